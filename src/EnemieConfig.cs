@@ -1,0 +1,148 @@
+using System.Collections.Generic;
+using SimpleJSON;
+using UnityEngine;
+using System;
+
+public enum EnemieType
+{
+    Undefined,
+    Marodeur,
+    Terrorist,
+    Thief,
+    LeadRunner,
+    Gardener,
+    Teamleader,
+    Zaitsev,
+    Alexandrov,
+    Minutkin,
+    Voroncov,
+    Medvedev,
+    Lisunov,
+    Blacksmith,
+    Rico,
+    Castro,
+    Dondoshick,
+    Danker,
+    Jigulin,
+    Ptaha,
+    Finn,
+    Hedin,
+    Viking,
+    Yaropolk,
+    Kopetun,
+    Kamenz,
+    Adriano,
+    Randolf,
+    MotherOfRats,
+    Lottery,
+    Hyena,
+    Turtle,
+}
+
+/// <summary>
+/// Loads per-enemy balance rows from a JSON array into the static Enemies table, keyed by the enum
+/// value named in each row.
+/// </summary>
+public class EnemieConfig
+{
+    public static Dictionary<EnemieType, EnemieName> Enemies;
+
+    public void Init(string param)
+    {
+        // Init replaces the whole table, so calling it again drops earlier entries rather than
+        // merging.
+        Enemies = new Dictionary<EnemieType, EnemieName>();
+        var N = JSON.Parse(param);
+        // Reads at most 26 rows; rows past that index are ignored even if present.
+        for (int i = 0; i < 26; i++)
+        {
+            string name;
+            // A failed read of the name ends the loop, so the first missing row stops loading and
+            // earlier rows stay.
+            try
+            {
+                name = (string) N[i][BasicParams.EnemieName];
+            }
+
+            catch
+            {
+                break;
+            }
+
+            var damageString = (string)N[i][BasicParams.DamageEnemie];
+            // int.Parse throws on a missing or non-integer field, which aborts the whole Init with
+            // a partly filled table.
+            var damage = int.Parse(damageString);
+
+            var helthString = (string)N[i][BasicParams.Health];
+            var helth = int.Parse(helthString);
+
+            var shootTimeString = (string)N[i][BasicParams.ShootTime];
+            var shootTime = int.Parse(shootTimeString);
+
+            var shootAmmoTimeString = (string) N[i][BasicParams.ShootAmmoTime];
+            var shootAmmoTime = int.Parse(shootAmmoTimeString);
+            // Config stores milliseconds; converted to seconds here, e.g. 1500 becomes 1.5f.
+            float res = shootAmmoTime/1000f;
+
+            var armorString = (string)N[i][BasicParams.Armor];
+            var armor = int.Parse(armorString);
+
+            var agrroString = (string)N[i][BasicParams.EnemieAgrr];
+            var agrro = int.Parse(agrroString);
+
+            var shootsString = (string)N[i][BasicParams.EnemieShoots];
+            var shoots = int.Parse(shootsString);
+
+           var activityString = (string)N[i][BasicParams.EnemieActivity];
+           var activity = int.Parse(activityString);
+
+           var croshairString = (string)N[i][BasicParams.CrosHair];
+           var croshair = int.Parse(croshairString);
+
+           var behaviorString = (string)N[i][BasicParams.EnemieBehaviour];
+           var behavior = int.Parse(behaviorString);
+
+            var dropString = (string)N[i][BasicParams.EnemyMoney];
+            var drop = int.Parse(dropString);
+
+            var dropPoints = (string)N[i][BasicParams.EnemyPoint];
+            var points = int.Parse(dropPoints);
+
+            var typeString = (string)N[i][BasicParams.EnemyMoneyType];
+            var type = int.Parse(typeString);
+
+            // AsInt fields fall back to SimpleJSON's default instead of throwing when absent.
+            var vuln = N[i]["level_enemy_attention_2"].AsInt;
+            var dropFuel = N[i]["enemy_fuel"].AsInt;
+            var dropChanceFuel = N[i]["enemy_chance_fuel"].AsInt;
+            var dropChance = N[i]["enemy_chance_m"].AsInt;
+
+            var enemie = new EnemieName
+                             {
+                                 VulnerubleChance = vuln,
+                                 Damage = damage,
+                                 Health = helth,
+                                 ShootTime = shootTime,
+                                 ShootAmmoTime = res,
+                                 Behaviour = behavior,
+                                 Armor = armor,
+                                 Agro = agrro,
+                                 Activity = activity,
+                                 CroshairTime = croshair,
+                                 Shots = shoots,
+                                 Money = drop,
+                                 MoneyType = type,
+                                 Points = points,
+                                 FuelDropped = dropFuel,
+                                 FuelDropChance = dropChanceFuel,
+                                 MoneyChance = dropChance
+                             };
+
+            // The name must match an EnemieType member exactly; Enum.Parse throws otherwise, and
+            // Add throws on a duplicate name.
+            Enemies.Add((EnemieType)Enum.Parse(typeof(EnemieType),name),enemie);
+        }
+
+    }
+}
