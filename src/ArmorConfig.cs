@@ -3,6 +3,15 @@ using System.Collections.Generic;
 using System;
 using SimpleJSON;
 
+public enum ArmorType
+{
+    Armor1,
+    Armor2,
+    Armor3,
+    Armor4,
+    Armor5,
+}
+
 public class ArmorConfig
 {
     public static Dictionary<ArmorType, Armor> Armors;

@@ -3,6 +3,20 @@ using System;
 using System.Collections.Generic;
 using SimpleJSON;
 
+public enum BonusType
+{
+    Type1,
+    Type2,
+    Type3,
+    Type4,
+    Type5,
+    Type6,
+    Type7,
+    Type8,
+    Type9,
+    Type10,
+}
+
 public class BoxConfig
 {
     public static Dictionary<BonusType, BoxType> Bonuses;

@@ -37,6 +37,21 @@ public enum EnemieType
     Lottery,
     Hyena,
     Turtle,
+    Enemies1,
+    Enemies2,
+    Enemies3,
+    Enemies4,
+    Enemies5,
+    Sniper1,
+    Sniper2,
+    Sniper3,
+    Sniper4,
+    Sniper5,
+    Grenadier1,
+    Grenadier2,
+    Grenadier3,
+    Grenadier4,
+    Grenadier5,
 }
 
 /// <summary>

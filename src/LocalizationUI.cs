@@ -2,6 +2,13 @@ using UnityEngine;
 using System.Collections.Generic;
 using SimpleJSON;
 
+public enum LanguageEnum
+{
+    EN,
+    RU,
+    UA,
+}
+
 
 /// <summary>
 /// Caches lookups from the JSON text held in Localization, one entry per requested key.

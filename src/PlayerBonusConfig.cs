@@ -1,6 +1,11 @@
 using SimpleJSON;
 using UnityEngine;
 
+public enum PlayerBonusType
+{
+    Undefined,
+}
+
 /// <summary>
 /// Has no loading logic; Init does nothing.
 /// </summary>

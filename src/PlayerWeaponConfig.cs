@@ -2,6 +2,15 @@ using SimpleJSON;
 using System;
 using System.Collections.Generic;
 
+public enum WeaponType
+{
+    Weapon1,
+    Weapon2,
+    Weapon3,
+    Weapon4,
+    Weapon5,
+}
+
 /// <summary>
 /// Per-weapon settings parsed from JSON into the static Weapon map, up to ten upgrade levels per
 /// weapon type.

@@ -181,7 +181,7 @@ public class ShopSkillItem : MonoBehaviour
 
 
 			}
-				else if (Type == SkillType.Airstrike) {
+				else if (Type == SkillType.AirStrike) {
 				description.text = LocalizationUI.Request ("SkillAmmo");
 				description8.text = SkillConfig.Skills [Type].Ammo [currSkillLevel].ToString ();
 				
@@ -287,7 +287,7 @@ public class ShopSkillItem : MonoBehaviour
 			description4.text = SkillConfig.Skills [Type].Time [currSkillLevel+1].ToString ();	
 			description2.gameObject.SetActive (false);
 			
-			} else if (Type == SkillType.Airstrike) {
+			} else if (Type == SkillType.AirStrike) {
 				description3.gameObject.SetActive(true);
 				description4.gameObject.SetActive(true);
 				description5.gameObject.SetActive(true);

@@ -95,7 +95,7 @@ public class ShopSkillManager : MonoBehaviour {
 		SkillInfo.gameObject.SetActive (true);
 		
 		SkillInfoLabel.text =	LocalizationUI.Request (type.ToString () + "Info");
-		if (type == SkillType.Airstrike) {
+		if (type == SkillType.AirStrike) {
 			SkillInfoSprite.spriteName = "airstrike_enabled-копия";
 			SkillInfoSprite.width = 122;
 			SkillInfoSprite.height = 124;

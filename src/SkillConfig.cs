@@ -18,6 +18,8 @@ public enum SkillType
     Supplies,
     FirstAlert,
     DoubleKillmoney,
+    Angry,
+    Immortal,
 }
 
 /// <summary>

@@ -473,9 +473,9 @@ public class UiController : MonoBehaviour
 		    	moneyTweener.enabled = true;
 		    	moneyTweener.Play();
 		     }
-		    if (_score > _scoreCurr)
+		    if (Score > _scoreCurr)
 		     {
-		    	_scoreCurr = _score;
+		    	_scoreCurr = Score;
 		    	scoreTweener.enabled = true;
 		    	scoreTweener.Play();
 		     }
