@@ -9,6 +9,8 @@ public static partial class Scenes
     public static void Register()
     {
         Host.RegisterScene(0, Loading);
+        Host.RegisterScene(1, Menu);
+        Host.RegisterScene(2, Level);
     }
 
     static GameObject Obj(string name, Transform parent, bool active = true)

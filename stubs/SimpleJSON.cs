@@ -45,11 +45,6 @@ namespace SimpleJSON
             missing = true;
         }
 
-        private static JSONNode Missing()
-        {
-            return new JSONNode();
-        }
-
         public JSONNode this[string key]
         {
             get
@@ -60,7 +55,7 @@ namespace SimpleJSON
                 {
                     return new JSONNode(value);
                 }
-                return Missing();
+                return new JSONNode();
             }
         }
 
@@ -74,13 +69,13 @@ namespace SimpleJSON
             {
                 if (missing)
                 {
-                    return Missing();
+                    return new JSONNode();
                 }
                 if (element.ValueKind == JsonValueKind.Array)
                 {
                     if (index < 0 || index >= element.GetArrayLength())
                     {
-                        return Missing();
+                        return new JSONNode();
                     }
                     return new JSONNode(element[index]);
                 }
@@ -97,7 +92,7 @@ namespace SimpleJSON
                     }
                     throw new IndexOutOfRangeException("JSON object has no value at position " + index);
                 }
-                return Missing();
+                return new JSONNode();
             }
         }
 
@@ -179,11 +174,6 @@ namespace SimpleJSON
         public override int GetHashCode()
         {
             return base.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return missing ? "" : element.GetRawText();
         }
     }
 }

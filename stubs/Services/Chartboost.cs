@@ -43,6 +43,16 @@ namespace ChartboostSDK
         public static readonly List<string> Shown = new List<string>();
         private static bool adsPlay;
 
+        internal static void Reset()
+        {
+            didCompleteRewardedVideo = null;
+            didFailToLoadRewardedVideo = null;
+            didFailToLoadInterstitial = null;
+            didCloseInterstitial = null;
+            Shown.Clear();
+            adsPlay = false;
+        }
+
         /// <summary>For a test's own call only: the next ads play to the end.</summary>
         public static void PlayAdsForTest(bool play)
         {

@@ -17,6 +17,11 @@ namespace GooglePlayGames
         /// <summary>What was reported, as "achievement id: progress" or "leaderboard id: score".</summary>
         public readonly List<string> Reports = new List<string>();
 
+        internal static void Reset()
+        {
+            instance = null;
+        }
+
         public static PlayGamesPlatform Instance
         {
             get { return instance ?? (instance = new PlayGamesPlatform()); }

@@ -18,6 +18,13 @@ public static class IAP
     public static readonly List<string> Purchases = new List<string>();
     private static bool nextPays;
 
+    internal static void Reset()
+    {
+        Purchases.Clear();
+        nextPays = false;
+        AdMobAndroid.Calls.Clear();
+    }
+
     public static void init(string androidPublicKey)
     {
         Debug.Log("IAP.init");

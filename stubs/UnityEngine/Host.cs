@@ -105,6 +105,11 @@ namespace UnityEngine
             PlayerPrefs.Reopen(prefsFile);
             Random.InitState(seed);
             Social.Active = null;
+            Debug.errors = 0;
+            ChartboostSDK.Chartboost.Reset();
+            IAP.Reset();
+            GooglePlayGames.PlayGamesPlatform.Reset();
+            NotificationMAnager.Scheduled.Clear();
         }
     }
 }
