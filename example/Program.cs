@@ -1,6 +1,6 @@
 // The start: does the host's part that Unity plays for the game. It registers the scene builders,
 // loads scene 0 (or, with --inventory, the inventory example scene) and reads typed commands from
-// standard input, one a line, each followed by one frame:
+// standard input, one a line, each followed by one frame (--seed N: repeatable random draws):
 //   click PATH, dclick PATH, touch PATH, key escape, wait SECONDS, show, quit
 // PATH is an object's name or a "/" path of names; the first active match is taken.
 using System;
@@ -12,6 +12,8 @@ public static class Program
     public static void Main(string[] args)
     {
         Scenes.Register();
+        int seed = Array.IndexOf(args, "--seed");
+        if (seed >= 0) UnityEngine.Random.InitState(int.Parse(args[seed + 1]));
         if (Array.IndexOf(args, "--inventory") >= 0) Host.Build(Scenes.Inventory);
         else Host.Load(0);
         string line;

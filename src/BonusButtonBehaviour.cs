@@ -28,7 +28,6 @@ public class BonusButtonBehaviour : MonoBehaviour
 	private void Start()
 	{
 		this.BuyButton.onClick = (UIEventListener.VoidDelegate)System.Delegate.Combine(this.BuyButton.onClick, new UIEventListener.VoidDelegate(this.ClickBuy));
-		// Config values are cached here, so OnEnable before the first Start shows a time of 0.
 		this._bonusTimer = GameBonusConfig.Bonuses[this.BonusType].Time;
 		this._bonusPriceType = GameBonusConfig.Bonuses[this.BonusType].PriceType;
 		this._bonusPrice = GameBonusConfig.Bonuses[this.BonusType].Price;
@@ -46,7 +45,7 @@ public class BonusButtonBehaviour : MonoBehaviour
 	{
 		this.nameLabel.text = LocalizationUI.Request(GameBonusConfig.Bonuses[this.BonusType].Name);
 		this.description.text = LocalizationUI.Request(GameBonusConfig.Bonuses[this.BonusType].Name + "_description");
-		this.descriptionTime.text = LocalizationUI.Request("bonus_timer_info") + this._bonusTimer;
+		this.descriptionTime.text = LocalizationUI.Request("bonus_timer_info") + GameBonusConfig.Bonuses[this.BonusType].Time;
 	}
 
 	private void HideBuyButton()

@@ -344,6 +344,7 @@ public class InfoController : MonoBehaviour {
 	}
 
 	private void SkillClick (GameObject go, bool state = false) {
+		if (!state) return;
 		StartCoroutine ("OpenSkill");		
 		ChangePopup (SkillObj);
 		AudioManager.Instance.PlaySound (14);
@@ -351,6 +352,7 @@ public class InfoController : MonoBehaviour {
 	
 
 	private void ShopClick (GameObject go, bool state = false) {
+		if (!state) return;
 		StartCoroutine ("OpenShop");
 		ChangePopup (ShopObj);
 		AudioManager.Instance.PlaySound (14);

@@ -160,7 +160,7 @@ public class LevelLogic : MonoBehaviour
 
     void ResetTimer(GameBonusEnum bonus)
     {
-        if ((int)bonus == 0)
+        if (bonus == GameBonusEnum.Bonus0)
         {
             PlayerInfo.Instance.GameBonus1Activate = false;
 

@@ -1105,7 +1105,8 @@ public class SpounPosition : MonoBehaviour, IEnemie
         }
     }
     /// <summary>
-    /// Main tap handler. CanTap is cleared before Damage so that one tap deals one hit.
+    /// Main tap handler. CanTap is cleared after Damage, so that one tap deals one hit and a box's
+    /// BonusDamage, which checks CanTap itself, still takes the tap.
     /// </summary>
     public void OnRaycastHit()
     {
@@ -1125,9 +1126,9 @@ public class SpounPosition : MonoBehaviour, IEnemie
                                 
                                 if (!PlayerController.Instance.isDown)
                                 {
-                                    PlayerController.Instance.CanTap = false;
                                     Debug.LogError("DAMAGE");
                                     Damage();
+                                    PlayerController.Instance.CanTap = false;
                                 }
                                 else
                                 {

@@ -74,6 +74,9 @@ public class UIWinController : MonoBehaviour {
 	
 	void Start()
 	{
+		// Activate's catch may have run Start already; binding the buttons twice would pay a
+		// restart twice.
+		if(EnergyLabel){return;}
 		EnergyLabel = transform.FindChild("Restart").FindChild("Sprite").FindChild("Label").GetComponent<UILabel>();
 		PlayerController.Instance.ReloadGame.gameObject.SetActive(false);
 		

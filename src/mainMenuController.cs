@@ -86,11 +86,19 @@ public class mainMenuController : MonoBehaviour {
 	/// level is 1-based, 999 the tutorial. Callers have checked the energy; as the restart paths of
 	/// PauseController and UIWinController do, it is paid here (999 costs Locations entry 30, a
 	/// missing entry 1) and the full-energy notification is rescheduled. Scene 2 reads CurrLevel.
+	/// Until the tutorial level is done (won, or left through the pause menu), any level launched
+	/// is the tutorial.
 	/// </summary>
 	public void LoadLevel (int level) {
+		if (!PlayerInfo.Instance.TutorialLocationComplet) level = 999;
 		int index = level == 999 ? 30 : level - 1;
 		int needEnergy = LocationConfig.Locations.ContainsKey (index) ? LocationConfig.Locations [index].EnergyNeed : 1;
 		PlayerInfo.Instance.CurrLevel = level;
+		// At full energy NextEnergyTime is stale, so the refill countdown starts here: a remainder
+		// of -600 puts the next point one whole 600 s interval from now.
+		if (PlayerInfo.Instance.Energy >= PlayerInfo.Instance.EnergyMax) {
+			PlayerInfo.Instance.SaveTime (-600);
+		}
 		PlayerInfo.Instance.Energy = System.Math.Max (0, PlayerInfo.Instance.Energy - needEnergy);
 		PlayerInfo.Instance.CalculateNotificationTimer ();
 		Application.LoadLevel (2);

@@ -157,6 +157,12 @@ public class UIPopupList : MonoBehaviour
             }
         }
     }
+
+    /// <summary>A tap opens the list and picks the item after the current one (nothing is drawn).</summary>
+    void OnClick()
+    {
+        if (items.Count > 0) value = items[(items.IndexOf(value) + 1) % items.Count];
+    }
 }
 
 /// <summary>Runs from its start to its end value over duration, then stops.</summary>

@@ -30,9 +30,10 @@ namespace UnityEngine
             get { return Engine.quitRequested; }
         }
 
+        /// <summary>A quit asked for between frames (the typed quit) ends with the next frame's teardown.</summary>
         public static void Frame()
         {
-            if (!Engine.quitRequested) Engine.Frame();
+            if (!Engine.quitRequested || Engine.objects.Count > 0) Engine.Frame();
         }
 
         /// <summary>Runs frames for that many seconds of real frames (1/30 s each).</summary>
