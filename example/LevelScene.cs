@@ -4,7 +4,6 @@
 // (UiController, UiEfectController, ammo row, skill buttons, tagged bars and combo label), the
 // reload ring, the start countdown, and the popups (pause, options, last chance, result screen,
 // alert), inactive until opened. The tutorial panels are placed only for level 999.
-using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -104,13 +103,13 @@ public static partial class Scenes
         start.Crosshair = crosshair;
         start.Labels = new GameObject[6];
         start.Labels[0] = LvText("Label0", start.transform, "Level_TapToStart").gameObject;
-        for (int i = 1; i < 6; i++) start.Labels[i] = Add<UILabel>("Label" + i, start.transform, false).gameObject;
-        for (int i = 1; i < 6; i++) start.Labels[i].GetComponent<UILabel>().text = (5 - i).ToString();
+        for (int i = 1; i < 6; i++) (start.Labels[i] = Label("Label" + i, start.transform, (5 - i).ToString()).gameObject).SetActive(false);
         if (tutorialStart != null) start.tutorial = tutorialStart;
         Label("Hint", start.transform).gameObject.AddComponent<LoadingHintController>();
 
         OptionsController options = Add<OptionsController>("Options", null, false);
         options.isLevel = true;
+        LvText("Title", options.transform, "Options");
         options.EnButton = Button("EN", options.transform);
         options.RuButton = Button("RU", options.transform);
 
@@ -136,7 +135,7 @@ public static partial class Scenes
         win.BonusSprite = Add<UISprite>("BonusSprite", win.BonusObj.transform);
         win.Alert = alert;
         // The inspector wires its serialized status label to the title.
-        typeof(UIWinController).GetField("statusLabel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(win, Label("Victory", win.transform));
+        Set(win, "statusLabel", Label("Victory", win.transform));
 
         ui.Menu = options.gameObject;
         ui.PauseObj = pause.gameObject;
@@ -174,14 +173,15 @@ public static partial class Scenes
         foreach (string model in new[] { "Soldier", "Gunner", "Sniper", "Greanader" }) Obj(model, point.transform);
         Obj("Bonus", point.transform, false).transform.localPosition = new Vector3(0, 0, 0.5f);
         spawn.ScoreText = Add<HitScore>("ScoreText", point.transform).gameObject;
-        Add<EnemiesHealthBar>("Bar", point.transform);
+        EnemiesHealthBar bar = Add<EnemiesHealthBar>("Bar", point.transform);
+        bar.barLabel = bar.barLabelBack = Add<UILabel>("Label", bar.transform, false); // replaced in its Start
         Obj("EnemiesBar" + name.Remove(0, 5), bars).transform.localPosition = position;
         return spawn;
     }
 
     static UILabel LvText(string name, Transform parent, string key)
     {
-        UILabel label = Label(name, parent, key);
+        UILabel label = Label(name, parent, LocalizationUI.Request(key)); // shown until its TextLocalization starts
         label.gameObject.AddComponent<TextLocalization>().Text = key;
         return label;
     }

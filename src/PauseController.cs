@@ -25,9 +25,9 @@ public class PauseController : MonoBehaviour
 		OptionsButton.onPress += new UIEventListener.BoolDelegate (OptionsClick);
 		ResumeButton.onPress += new UIEventListener.BoolDelegate (ResumeButtonClick);
 
-		// Levels are numbered from 1 while Locations is indexed from 0. Level 999 reads index 998
-		// here.
-		int needEnergy = LocationConfig.Locations[PlayerInfo.Instance.CurrLevel-1].EnergyNeed;
+		// Levels are numbered from 1 while Locations is indexed from 0. Level 999 uses entry 30, as
+		// in RestartEvent.
+		int needEnergy = LocationConfig.Locations[PlayerInfo.Instance.CurrLevel == 999 ? 30 : PlayerInfo.Instance.CurrLevel-1].EnergyNeed;
 		EnergyLabel.text = needEnergy.ToString();
 	}
 

@@ -283,6 +283,10 @@ public class LevelTests
         Play.Click("PauseMenu/MainMenu");
         Assert.Equal(1, Application.loadedLevel);
         Assert.True(PlayerInfo.Instance.MainMenuNeedOpenLevel);
+
+        Enter(999);
+        Play.Click("Hud/Pause");
+        Assert.Equal("1", Play.Text("PauseMenu/Restart/Sprite/Label")); // the tutorial's restart costs entry 30
     }
 
     [Fact]
@@ -330,6 +334,7 @@ public class LevelTests
         Go();
         Win();
         Assert.True(PlayerInfo.Instance.MedKitOpen);
+        Assert.Equal("50", Play.Text("Win/Combo")); // five kills, each within 10 s of the last
         Enter(4);
         Go();
         Win();
