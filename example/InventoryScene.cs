@@ -2,7 +2,8 @@
 // knight who equips two of them at start (EquipItems), equips a random one when clicked
 // (EquipRandomItem) and shows them at his hand and head (InvAttachmentPoint), a weapon slot
 // (UIEquipmentSlot) and a bag slot holding an axe (UIStorageSlot). `click WeaponSlot` picks the
-// weapon up, `click BagSlot` puts it in the bag and picks the axe up, and so on.
+// weapon up, `click BagSlot` puts it in the bag and picks the axe up, and so on. It also holds the
+// scripts no game scene places: UIViewport, FontFinder and TEstScript.
 using UnityEngine;
 
 public static partial class Scenes
@@ -34,6 +35,20 @@ public static partial class Scenes
         bagSlot.storage = bag;
         bagSlot.slot = 0;
         bagSlot.label = Label("Label", bagSlot.transform);
+
+        // The UI's camera; a window whose corners frame the knight's camera (UIViewport), and the
+        // editor's font tool over the UI's labels (FontFinder: ticking Check restyles them once).
+        UIViewport view = Add<Camera>("KnightCamera", null).gameObject.AddComponent<UIViewport>();
+        view.sourceCamera = ui.gameObject.AddComponent<Camera>();
+        Transform window = Obj("Window", ui).transform;
+        window.localPosition = new Vector3(880, 360, 0);
+        (view.topLeft = Obj("TopLeft", window).transform).localPosition = new Vector3(-240, 240, 0);
+        (view.bottomRight = Obj("BottomRight", window).transform).localPosition = new Vector3(240, -240, 0);
+        ui.gameObject.AddComponent<FontFinder>();
+        // The test switch (TEstScript): one launch in nine shows Obj1 instead of Obj2.
+        TEstScript test = Add<TEstScript>("TEstScript", null);
+        test.Obj1 = Obj("Obj1", test.transform, false);
+        test.Obj2 = Obj("Obj2", test.transform);
     }
 
     // An item kind whose prefab (a blank model with a label naming it) waits under the inactive holder.

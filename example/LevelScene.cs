@@ -42,6 +42,9 @@ public static partial class Scenes
         LvBar("PlayerHealthBar", "PlayerHealthBar", hud);
         LvBar("PlayerArmorBar", "PlayerArmorBar", hud);
         GameObject crosshair = Obj("Crosshair", hud, false);
+        // The dev info label (shown by PlayerInfoButton when DevUserInfo is on) lists the weapon's stats.
+        ui.PlayerInfoLabel = Label("PlayerInfoLabel", hud);
+        ui.PlayerInfoLabel.gameObject.AddComponent<PlayerDevPArams>();
 
         UiEfectController effects = Add<UiEfectController>("Effects", hud);
         effects.Reload = Add<UISprite>("Reloading", effects.transform, false);
@@ -170,12 +173,17 @@ public static partial class Scenes
         point.AddComponent<BoxCollider2D>();
         SpounPosition spawn = point.AddComponent<SpounPosition>();
         spawn.Layer = layer;
-        foreach (string model in new[] { "Soldier", "Gunner", "Sniper", "Greanader" }) Obj(model, point.transform);
+        // The models sort their meshes by the point's Layer (EEnemieLayer; GrenaderLayer for the grenader).
+        foreach (string model in new[] { "Soldier", "Gunner", "Sniper" }) Obj(model, point.transform).AddComponent<EEnemieLayer>();
+        Obj("Greanader", point.transform).AddComponent<GrenaderLayer>();
         Obj("Bonus", point.transform, false).transform.localPosition = new Vector3(0, 0, 0.5f);
         spawn.ScoreText = Add<HitScore>("ScoreText", point.transform).gameObject;
         EnemiesHealthBar bar = Add<EnemiesHealthBar>("Bar", point.transform);
         bar.barLabel = bar.barLabelBack = Add<UILabel>("Label", bar.transform, false); // replaced in its Start
-        Obj("EnemiesBar" + name.Remove(0, 5), bars).transform.localPosition = position;
+        Transform floating = Obj("EnemiesBar" + name.Remove(0, 5), bars).transform;
+        floating.localPosition = position;
+        // Its seven floating damage numbers (DamageBarBehaviour), hidden until a hit.
+        for (int i = 0; i < 7; i++) Add<UILabel>("BarDamage " + i, floating, false).gameObject.AddComponent<DamageBarBehaviour>();
         return spawn;
     }
 

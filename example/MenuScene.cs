@@ -153,6 +153,14 @@ public static partial class Scenes
         shop.weaponShop.InfoObject = Add<ShopInfoPopup>("ShopInfoPopup", shop.transform, false).gameObject;
         shop.ArmorShop = Obj("ArmorShop", shop.transform, false);
         shop.ArmorScroll = Obj("ArmorScroll", shop.ArmorShop.transform);
+        // The armour rows scroll by the arrows held down (SlideCursor over the scroll bar).
+        SlideCursor slide = shop.ArmorShop.AddComponent<SlideCursor>();
+        slide.LeftButton = Button("ArrowLeft", shop.ArmorShop.transform);
+        slide.RightButton = Button("ArrowRight", shop.ArmorShop.transform);
+        slide.Left = slide.LeftButton.GetComponent<UISprite>();
+        slide.Right = slide.RightButton.GetComponent<UISprite>();
+        slide.Scroll = Add<UIScrollBar>("ScrollBar", shop.ArmorShop.transform);
+        slide.ScrollSpeed = 0.02f;
         shop.ArmorPopups = new ArmorController[5];
         for (int i = 0; i < 5; i++)
         {
