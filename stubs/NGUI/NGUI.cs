@@ -58,11 +58,6 @@ public class UIEventListener : MonoBehaviour
     public BoolDelegate onPress;
     public BoolDelegate onHover;
 
-    public static UIEventListener Get(GameObject go)
-    {
-        return go.GetComponent<UIEventListener>();
-    }
-
     void OnClick()
     {
         if (onClick != null) onClick(gameObject);
@@ -185,11 +180,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void Play()
-    {
-        Play(true);
-    }
-
-    public void PlayForward()
     {
         Play(true);
     }

@@ -60,13 +60,6 @@ namespace UnityEngine
             return true;
         }
 
-        public static bool Hover(GameObject go, bool over)
-        {
-            if (go == null || !go.activeInHierarchy) return false;
-            Engine.Send(go, "OnHover", over, true, false);
-            return true;
-        }
-
         /// <summary>A one-frame touch at the object's screen point, for the next frame.</summary>
         public static bool Touch(GameObject go)
         {

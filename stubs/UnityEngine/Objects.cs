@@ -156,11 +156,6 @@ namespace UnityEngine
             if (before != activeInHierarchy) Engine.ActiveChanged(this, !before);
         }
 
-        public bool CompareTag(string t)
-        {
-            return tag == t;
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -254,14 +249,6 @@ namespace UnityEngine
                 if (go.tag == tag && go.activeInHierarchy) return go;
             return null;
         }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject go in Engine.objects.ToArray())
-                if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
-        }
     }
 
     public class Component : Object
@@ -288,11 +275,6 @@ namespace UnityEngine
         {
             get { return attachedTo.tag; }
             set { attachedTo.tag = value; }
-        }
-
-        public bool CompareTag(string t)
-        {
-            return attachedTo.tag == t;
         }
 
         public T GetComponent<T>()
@@ -395,20 +377,9 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public int childCount
         {
             get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         /// <summary>
@@ -434,11 +405,6 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform Find(string n)
-        {
-            return FindChild(n);
-        }
-
         public void LookAt(Transform target)
         {
             LookAt(target.position);
@@ -450,11 +416,6 @@ namespace UnityEngine
             float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
             float pitch = (float)(-Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI);
             rotation = Quaternion.Euler(pitch, yaw, 0);
-        }
-
-        public void Translate(Vector3 v)
-        {
-            localPosition += v;
         }
 
         public IEnumerator GetEnumerator()
@@ -537,25 +498,6 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time });
         }
 
-        public void CancelInvoke()
-        {
-            Engine.invokes.RemoveAll(i => i.target == this);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.invokes.Exists(i => i.target == this && i.method == methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -595,11 +537,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
     {
     }
 

@@ -22,7 +22,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
 
         internal static void Advance()
@@ -43,20 +42,9 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase
-    {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
-    }
-
     public struct Touch
     {
         public Vector2 position { get; internal set; }
-        public TouchPhase phase { get; internal set; }
-        public int fingerId { get; internal set; }
     }
 
     public static class Input
@@ -82,20 +70,10 @@ namespace UnityEngine
             return keys.Contains(key);
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return keys.Contains(key);
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && touch.HasValue;
-        }
-
         /// <summary>A tap at a screen point for the next frame (one frame long).</summary>
         internal static void SetTouch(Vector3 screenPoint)
         {
-            touch = new Touch { position = screenPoint, phase = TouchPhase.Began };
+            touch = new Touch { position = screenPoint };
             mousePosition = screenPoint;
         }
 
@@ -146,13 +124,6 @@ namespace UnityEngine
         Unknown
     }
 
-    public enum RuntimePlatform
-    {
-        Android,
-        IPhonePlayer,
-        LinuxPlayer
-    }
-
     public static class Application
     {
         internal static int loadedLevelValue;
@@ -165,11 +136,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage
         {
             get { return SystemLanguage.English; }
-        }
-
-        public static RuntimePlatform platform
-        {
-            get { return RuntimePlatform.Android; }
         }
 
         /// <summary>The scene changes at the end of the frame, as in Unity.</summary>
@@ -248,30 +214,9 @@ namespace UnityEngine
             dirty = true;
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            SetString(key, value.ToString());
-        }
-
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            dirty |= Values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            dirty = true;
         }
 
         public static void Save()
@@ -300,16 +245,14 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool showLogs = true;
-
         public static void Log(object message)
         {
-            if (showLogs) Console.Error.WriteLine(message);
+            Console.Error.WriteLine(message);
         }
 
         public static void LogWarning(object message)
         {
-            if (showLogs) Console.Error.WriteLine("Warning: " + message);
+            Console.Error.WriteLine("Warning: " + message);
         }
 
         public static void LogError(object message)
@@ -372,7 +315,6 @@ namespace UnityEngine
         private Material _material;
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
 
         public Material material
         {
@@ -466,8 +408,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
-        public bool mute;
 
         public bool isPlaying { get; private set; }
 
@@ -488,8 +428,6 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour
     {
-        public static float volume = 1f;
-        public static bool pause;
     }
 
     public class Animator : Behaviour
@@ -512,11 +450,6 @@ namespace UnityEngine
         }
 
         public void SetInteger(string name, int value)
-        {
-            parameters[name] = value;
-        }
-
-        public void SetFloat(string name, float value)
         {
             parameters[name] = value;
         }

@@ -43,9 +43,9 @@ public class ScriptsTests
         Assert.False(number.activeSelf);
 
         Transform point = EnemiesSpounController.Instance.spouwn[5].transform; // Layer 6
-        Assert.Equal(6, point.Find("Gunner/root/pelvis/pelvis_01/pelvis_01").GetComponent<MeshRenderer>().sortingOrder);
-        Assert.Equal(1, point.Find("Greanader/root/pelvis/torso/torso_01/torso_01").GetComponent<MeshRenderer>().sortingOrder);
-        Assert.Equal(7, point.Find("Greanader/root/pelvis/torso/shoulder_L/arm_L/hand_L/weapon/weapon_2/weapon_02").GetComponent<MeshRenderer>().sortingOrder);
+        Assert.Equal(6, point.FindChild("Gunner/root/pelvis/pelvis_01/pelvis_01").GetComponent<MeshRenderer>().sortingOrder);
+        Assert.Equal(1, point.FindChild("Greanader/root/pelvis/torso/torso_01/torso_01").GetComponent<MeshRenderer>().sortingOrder);
+        Assert.Equal(7, point.FindChild("Greanader/root/pelvis/torso/shoulder_L/arm_L/hand_L/weapon/weapon_2/weapon_02").GetComponent<MeshRenderer>().sortingOrder);
     }
 
     [Fact]
@@ -67,8 +67,8 @@ public class ScriptsTests
             UnityEngine.Random.InitState(seed);
             Host.Build(Scenes.Inventory);
             Transform test = Play.Find("TEstScript").transform;
-            Assert.NotEqual(test.Find("Obj1").gameObject.activeSelf, test.Find("Obj2").gameObject.activeSelf);
-            shown += test.Find("Obj1").gameObject.activeSelf ? 1 : 0;
+            Assert.NotEqual(test.FindChild("Obj1").gameObject.activeSelf, test.FindChild("Obj2").gameObject.activeSelf);
+            shown += test.FindChild("Obj1").gameObject.activeSelf ? 1 : 0;
         }
         Assert.InRange(shown, 1, 15);
     }
