@@ -206,7 +206,7 @@ public class LevelTests
         Play.Click("Angry");
         Assert.True(PlayerController.Instance.IsAngry);
         Host.Wait(15);
-        Assert.True(Points.Any(s => s.isActivated && s._health > 0));
+        Assert.Contains(Points, s => s.isActivated && s._health > 0);
         Play.Click("AirStrike");
         Assert.True(LevelLogic.Instance.AirTargets.Count > 0);
         SpounPosition[] targets = LevelLogic.Instance.AirTargets.Cast<SpounPosition>().ToArray();

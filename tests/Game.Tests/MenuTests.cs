@@ -260,6 +260,14 @@ public class MenuTests
             Play.Click("EnergyPopup/plusButton");
         Assert.Equal(new[] { "rewarded Default", "interstitial Default" }, Chartboost.Shown);
         Assert.Equal(8, p.Energy);
+
+        p.Energy = 5;
+        Host.Wait(1.1f);
+        Chartboost.PlayAdsForTest(true);
+        using (new Online())
+            Play.Click("EnergyPopup/plusButton");
+        Assert.Equal("rewarded Default", Chartboost.Shown.Last());
+        Assert.Equal(7, p.Energy); // a watched video pays 2 (CharboostEvents)
     }
 
     [Fact]
