@@ -181,7 +181,7 @@ namespace UnityEngine
             Debug.LogError(e.ToString());
         }
 
-        internal static bool Invoke(Object target, MethodInfo m, object value)
+        internal static void Invoke(Object target, MethodInfo m, object value)
         {
             try
             {
@@ -192,7 +192,6 @@ namespace UnityEngine
             {
                 Report(e);
             }
-            return true;
         }
 
         internal static void Call(Behaviour b, string name)
@@ -427,16 +426,10 @@ namespace UnityEngine
             foreach (Component c in added)
             {
                 var clone = (Component)map[c];
-                if (c is Behaviour) behaviours.Add((Behaviour)clone);
+                Fill(clone);
+                if (clone is Behaviour b && !b.destroyed && clone.gameObject.activeInHierarchy) Wake(b);
             }
-            foreach (Component c in added) WakeClone((Component)map[c]);
             return map[original];
-        }
-
-        private static void WakeClone(Component c)
-        {
-            Fill(c);
-            if (c is Behaviour b && !b.destroyed && c.gameObject.activeInHierarchy) Wake(b);
         }
 
         private static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map, List<Component> added)
@@ -459,7 +452,11 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed) continue;
                 var clone = (Component)Activator.CreateInstance(c.GetType(), true);
                 clone.attachedTo = go;
-                if (c is Behaviour b) ((Behaviour)clone).enabledValue = b.enabledValue;
+                if (c is Behaviour b)
+                {
+                    ((Behaviour)clone).enabledValue = b.enabledValue;
+                    behaviours.Add((Behaviour)clone);
+                }
                 go.components.Add(clone);
                 map[c] = clone;
                 added.Add(c);
@@ -490,10 +487,9 @@ namespace UnityEngine
         /// <summary>Copies the serialized fields; references inside the copied tree point to the copies.</summary>
         private static void Remap(Component clone, Component source, Dictionary<Object, Object> map)
         {
-            for (Type t = source.GetType(); t != null && t != typeof(Component); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(All))
-                    if (Serialized(f) || (!IsGameType(t) && !f.IsStatic && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType) && f.DeclaringType != typeof(Behaviour) && f.DeclaringType != typeof(MonoBehaviour)))
-                        f.SetValue(clone, MapValue(f.GetValue(source), map));
+            foreach (FieldInfo f in Fields(source.GetType()))
+                if (Serialized(f) || (!IsGameType(f.DeclaringType) && !f.IsStatic && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                    f.SetValue(clone, MapValue(f.GetValue(source), map));
         }
 
         internal static GameObject FindActive(string path)
