@@ -12,10 +12,6 @@ public class ExitRequest: MonoBehaviour
 	void Start () {
 		Yes.onClick += ExitClick;
 		No.onClick += NoClick;
-		// These handlers are never removed, so they stay on the Chartboost events after this
-		// object is destroyed.
-		ChartboostSDK.Chartboost.didCloseInterstitial += CloseInterstitioal;
-		ChartboostSDK.Chartboost.didFailToLoadInterstitial += FailLoadInterstitial;
 	}
 
 	void FailLoadInterstitial (ChartboostSDK.CBLocation arg1, ChartboostSDK.CBImpressionError arg2) {
@@ -36,6 +32,8 @@ public class ExitRequest: MonoBehaviour
 		if (PlayerInfo.Instance.CheckForInternetConnection ()) {
 			if (PlayerInfo.Instance.DevShowAds) {
 				Debug.Log ("YES");
+				ChartboostSDK.Chartboost.didCloseInterstitial += CloseInterstitioal;
+				ChartboostSDK.Chartboost.didFailToLoadInterstitial += FailLoadInterstitial;
 				ChartboostSDK.Chartboost.showInterstitial (ChartboostSDK.CBLocation.Default);
 			} else {
 				UnityEngine.Application.Quit ();		

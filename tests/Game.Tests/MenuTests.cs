@@ -136,8 +136,14 @@ public class MenuTests
         Play.Click("ExitRequest/No");
         Assert.False(Shown("ExitRequest"));
 
+        // After No, the locked level's failed interstitial doesn't quit the game.
         Play.Click("Play");
         Play.Click("SceneSelecter");
+        Host.Click(Play.Find("Level2"), true);
+        Host.Frame();
+        Assert.Equal("interstitial Default", Chartboost.Shown.Last());
+        Assert.Equal(En("Level_NotComplet"), Alert);
+        Assert.False(Host.HasQuit);
         Play.Click("Info/HomeButton");
         Assert.Empty(InfoController.Instance.currPopup);
         Assert.False(Shown("LevelSelecter") || Shown("Location1") || Shown("Info/Money") || Shown("MissionInfo"));
