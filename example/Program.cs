@@ -1,7 +1,7 @@
 // The start: does the host's part that Unity plays for the game. It registers the scene builders,
 // loads scene 0 (or, with --inventory, the inventory example scene) and reads typed commands from
 // standard input, one a line, each followed by one frame (--seed N: repeatable random draws):
-//   click PATH, dclick PATH, touch PATH, key escape, wait SECONDS, show, quit
+//   click PATH, dclick PATH, press PATH, release PATH, touch PATH, key escape, wait SECONDS, show, quit
 // PATH is an object's name or a "/" path of names; the first active match is taken.
 using System;
 using System.Globalization;
@@ -53,9 +53,13 @@ public static class Program
                 break;
             case "click":
             case "dclick":
+            case "press":
+            case "release":
             case "touch":
                 GameObject go = Host.Find(arg);
-                bool done = go != null && (command == "touch" ? Host.Touch(go) : Host.Click(go, command == "dclick"));
+                bool done = go != null && (command == "touch" ? Host.Touch(go)
+                    : command == "press" || command == "release" ? Host.Press(go, command == "press")
+                    : Host.Click(go, command == "dclick"));
                 if (!done) Console.WriteLine("no active object: " + arg);
                 break;
             default:

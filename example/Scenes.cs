@@ -375,6 +375,8 @@ public static partial class Scenes
 
         LevelLogic logic = Add<LevelLogic>("LevelLogic", null);
         logic.SpounBonus = Add<BonusSpounController>("BonusSpoun", logic.transform);
+        // The kill progress bar, empty until KillCurr sets it.
+        (logic.LevelProgres = Add<UIProgressBar>("LevelProgres", logic.transform)).value = 0;
         EnemiesSpounController spawner = Add<EnemiesSpounController>("Enemies", null);
         Transform bars = Obj("EnemiesBars", null).transform;
         spawner.spouwn = new SpounPosition[12];
@@ -480,8 +482,10 @@ public static partial class Scenes
         effect.foregroundWidget = Add<UISprite>("Fill", effect.transform);
     }
 
-    // A spawn point: tap collider, the models' holders, the inactive box and the bar whose
-    // floating UI is "EnemiesBar" + the name past its five-character prefix.
+    // A spawn point: tap collider, the head (its OnClick wiring stands for the inspector's, as on
+    // the menu's buttons: a tap there is SpounPosition's headshot), the models' holders, the
+    // inactive box and the bar whose floating UI is "EnemiesBar" + the name past its
+    // five-character prefix.
     static SpounPosition LvSpawn(string name, Transform parent, Transform bars, Vector3 position, int layer)
     {
         GameObject point = Obj(name, parent);
@@ -489,6 +493,7 @@ public static partial class Scenes
         point.AddComponent<BoxCollider2D>();
         SpounPosition spawn = point.AddComponent<SpounPosition>();
         spawn.Layer = layer;
+        OnClick(Button("Head", point.transform), spawn.OnRaycastHitHeadshot); // the head's tap (a headshot)
         // The models sort their meshes by the point's Layer (EEnemieLayer; GrenaderLayer for the grenader).
         foreach (string model in new[] { "Soldier", "Gunner", "Sniper" }) Obj(model, point.transform).AddComponent<EEnemieLayer>();
         Obj("Greanader", point.transform).AddComponent<GrenaderLayer>();

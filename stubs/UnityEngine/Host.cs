@@ -3,6 +3,7 @@
 // touches and keys, as DESIGN.md describes. The example and the tests drive the game through it.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -60,6 +61,15 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>NGUI's press (OnPress true) or release (OnPress false, then OnClick) on an active object.</summary>
+        public static bool Press(GameObject go, bool pressed)
+        {
+            if (go == null || !go.activeInHierarchy) return false;
+            Engine.Send(go, "OnPress", pressed, true, false);
+            if (!pressed) Engine.Send(go, "OnClick", null, false, false);
+            return true;
+        }
+
         /// <summary>A one-frame touch at the object's screen point, for the next frame.</summary>
         public static bool Touch(GameObject go)
         {
@@ -81,13 +91,15 @@ namespace UnityEngine
             return path;
         }
 
-        /// <summary>The screen: each active label as "path: text".</summary>
+        /// <summary>The screen: each active label as "path: text", each active bar as "path: value".</summary>
         public static List<string> Show()
         {
             var lines = new List<string>();
             foreach (Behaviour b in Engine.behaviours.ToArray())
                 if (b is UILabel label && label.isActiveAndEnabled)
                     lines.Add(PathOf(label.gameObject) + ": " + label.text);
+                else if (b is UIProgressBar bar && bar.isActiveAndEnabled)
+                    lines.Add(PathOf(bar.gameObject) + ": " + bar.value.ToString("0.00", CultureInfo.InvariantCulture));
             return lines;
         }
 

@@ -129,6 +129,21 @@ public class LevelTests
     }
 
     [Fact]
+    public void AHeadTapIsOneHitCountedAsAHeadshot()
+    {
+        Enter(1);
+        Go();
+        SpounPosition enemy = Enemy();
+        Play.Click(enemy.name + "/Head");
+        string bar = "EnemiesBar" + enemy.name.Substring(5);
+        int damage = int.Parse(Play.Text(bar + "/BarDamage 0"));
+        Assert.Equal(Math.Max(0, 30 - damage), enemy._health);
+        Assert.Null(Host.Find(bar + "/BarDamage 1"));
+        Assert.Equal(7, PlayerController.Instance.Ammo);
+        Assert.Equal(1, PlayerInfo.Instance.AllHeadShot);
+    }
+
+    [Fact]
     public void WavesKeepToTheLevelsLimitOfEnemiesAndBoxWavesGiveMedkits()
     {
         Enter(1);
