@@ -53,10 +53,8 @@ namespace UnityEngine
         /// <summary>NGUI's press, release and click (and the double click) on an active object.</summary>
         public static bool Click(GameObject go, bool doubleClick)
         {
-            if (go == null || !go.activeInHierarchy) return false;
-            Engine.Send(go, "OnPress", true, true, false);
-            Engine.Send(go, "OnPress", false, true, false);
-            Engine.Send(go, "OnClick", null, false, false);
+            if (!Press(go, true)) return false;
+            Press(go, false);
             if (doubleClick) Engine.Send(go, "OnDoubleClick", null, false, false);
             return true;
         }
