@@ -247,6 +247,10 @@ public abstract class BasicEnemie : MonoBehaviour, IEnemie
 							AnimDie();
 						}
 					}
+					else if(damage == 0)
+					{
+						PlayerController.Instance.Shoot(transform.position);
+					}
 				
 				}
 				else
@@ -465,8 +469,10 @@ public abstract class BasicEnemie : MonoBehaviour, IEnemie
 		if(LevelLogic.Instance.isAirStrike)
 		{
 			// Returns a pending air-strike charge spent on this target.
-			LevelLogic.Instance.AirTargets.Remove(this);
-			LevelLogic.Instance.AirStrikeAmmo++;
+			if(LevelLogic.Instance.AirTargets.Remove(this))
+			{
+				LevelLogic.Instance.AirStrikeAmmo++;
+			}
 		}
 		
 		yield return new WaitForSeconds(0.9f);

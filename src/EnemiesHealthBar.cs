@@ -163,7 +163,7 @@ public class EnemiesHealthBar : MonoBehaviour {
     public void DeactivationSpoun()
     {
         RadialHealthBar.gameObject.SetActive(false);
-        StopAllCoroutines();
+        StopCoroutine("DeactivateDamageBar");
         barLabel.gameObject.SetActive(false);
         if (PlayerInfo.Instance.DevRespoun)
         {
@@ -256,8 +256,8 @@ public class EnemiesHealthBar : MonoBehaviour {
             armorBar.transform.localPosition = vector3;
         }
 
-        // Started by name, so StopAllCoroutines in DeactivationSpoun also stops it; it hides both
-        // flat bars after one second.
+        // Started by name, so DeactivationSpoun stops it by that name; it hides both flat bars
+        // after one second.
         StartCoroutine("DeactivateDamageBar");
     }
 
@@ -401,9 +401,8 @@ public class EnemiesHealthBar : MonoBehaviour {
 
         if (PlayerInfo.Instance.ShowEnemieDamage)
         {
-            // Takes the first free slot; the bound stops at Count - 1, so only six of the seven
-            // labels are ever used, and a hit is dropped when all are busy.
-            for (int i = 0; i < damageLabel.Count - 1; i++)
+            // Takes the first free slot of the seven; a hit is dropped when all are busy.
+            for (int i = 0; i < damageLabel.Count; i++)
             {
                 if (activatedDamage[i] == 0)
                 {

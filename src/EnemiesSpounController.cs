@@ -370,12 +370,12 @@ public class EnemiesSpounController : MonoBehaviour {
                         {
                             return;
                         }
-
-                        // Win
-                        Debug.Log("Check");
-                        LevelLogic.Instance.CompletLevelBug();
-                        return;
                     }
+
+                    // Win
+                    Debug.Log("Check");
+                    LevelLogic.Instance.CompletLevelBug();
+                    return;
                 }
 
             }

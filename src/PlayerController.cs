@@ -442,20 +442,21 @@ public class PlayerController : MonoBehaviour
                 Handheld.Vibrate();
             }
 
-            // Armour absorbs hits at half rate; overflow below zero is doubled back into health,
-            // e.g. Armor 3 minus 10 / 2 gives -2, so Health loses 4.
+            // Armour absorbs hits at half rate; once it is used up, the overflow below zero is
+            // doubled and taken from health as a hit of its own, e.g. Armor 3 minus 10 / 2 gives
+            // -2, so Health loses 4.
             if (Armor > 0 && !isSniper)
             {
                 Armor -= damage / 2;
 
-                if (Armor < 0)
+                if (Armor <= 0)
                 {
-                    Health += Armor * 2;
+                    damage = Armor * -2;
                     Armor = 0;
                 }
 
             }
-            else
+            if (Armor <= 0 || isSniper)
             {
                 Health -= damage;
 

@@ -152,7 +152,7 @@ public class PlayerHealthBar : MonoBehaviour
     }
     /// <summary>
     /// The damage argument is not used: the bars just show current / max from the controller, e.g.
-    /// 60 / 120 = 0.5. With zero max armour, the armour ratio is NaN or infinite.
+    /// 60 / 120 = 0.5. With zero max armour, the armour bar shows 0.
     /// </summary>
     public void ChangeBar(int damage, bool needShow = true)
     {
@@ -164,7 +164,7 @@ public class PlayerHealthBar : MonoBehaviour
         _LastArmorMax = _armorLast;
 
         float _healthCurr = (((float)(_healthLast) / _healthMax));
-        float _armorCurr = (((float)(_armorLast) / _armorMax));
+        float _armorCurr = _armorMax > 0 ? (((float)(_armorLast) / _armorMax)) : 0;
 
 
         HealthBar.value = _healthCurr;

@@ -70,13 +70,14 @@ public class ReloadGameBehaviour : MonoBehaviour {
 	void Start () {
 	}
 	/// <summary>
-	/// The tap is judged against currpetals, which RunCammomile has already advanced past the lit
-	/// petal, so the petal checked is the one after the lit one.
+	/// The tap is judged against the lit petal, the one before currpetals, since RunCammomile has
+	/// already advanced currpetals past it.
 	/// </summary>
 	public void RunnerClickEvent(GameObject go){
 		Debug.Log("click");
 		if(isStart){
-			if(petalsState[currpetals] == 2){
+			int lit = currpetals > 0 ? currpetals - 1 : 23;
+			if(petalsState[lit] == 2){
 				PlayerController.Instance.reloadTimeMax = 0;
 				UiEfectController.Instance.ReloadTextActiv(LocalizationUI.Request("Reload Complet"), false);
 				int i = 25;
@@ -84,7 +85,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 				reloadSucces++;
 				isStart = false;
 			}
-			else if(petalsState[currpetals] == 3){
+			else if(petalsState[lit] == 3){
 				PlayerController.Instance.reloadTimeMax = 0;
 				UiEfectController.Instance.ReloadTextActiv(LocalizationUI.Request("Reload Complet Advance"), false);
 				int i = 50;

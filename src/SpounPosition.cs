@@ -829,7 +829,8 @@ public class SpounPosition : MonoBehaviour, IEnemie
                         armorOut = _damage;
                     }
 
-                    if (damage == 0)
+                    // A hit that breaks the armour plays its shot below, with the overflow.
+                    if (damage == 0 && armor >= 0)
                     {
                         PlayerController.Instance.Shoot(transform.position);
                     }
@@ -1351,8 +1352,8 @@ public class SpounPosition : MonoBehaviour, IEnemie
     }
 
     /// <summary>
-    /// Ends the vulnerable window: the collider is switched off and a new vulnerability check
-    /// starts after the next shot.
+    /// Ends the vulnerable window: the collider stays on, so the enemy can still be hit, and a new
+    /// vulnerability check starts after the next shot.
     /// </summary>
     void DeactivateVungle()
     {
@@ -1360,7 +1361,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
         anim.SetTrigger("isIdle");
         isVulnerable = false;
         CrossHair.SetActive(false);
-        boxMain.enabled = false;
+        boxMain.enabled = true;
         NeedVulnerubleCorutine = true;
     }
 
@@ -1506,7 +1507,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
     /// </summary>
     void Hide()
     {
-        StopCoroutine(CrossHairActive());
+        StopCoroutine("CrossHairActive");
         for (int i = 0; i < EnemiePart.Count; i++)
         {
             EnemiePart[i].material.color = new Color(1, 1, 1);
@@ -1819,8 +1820,8 @@ public class SpounPosition : MonoBehaviour, IEnemie
     }
 
     /// <summary>
-    /// Runs every frame during an air strike, so the target is added and ammo decremented each
-    /// frame while the enemy is alive.
+    /// Marks this enemy as an air-strike target and spends one charge on it. Update calls it during
+    /// an air strike only while the enemy is not yet a target, so each is added once.
     /// </summary>
     public void AirStrikeBehaviour()
     {
@@ -1914,7 +1915,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
 
                 if (isActivated && CurrActivIDType == 1)
                 {
-                    if(LevelLogic.Instance.isAirStrike && !isDie)
+                    if(LevelLogic.Instance.isAirStrike && !isDie && !LevelLogic.Instance.AirTargets.Contains(this))
                     {
                         AirStrikeBehaviour();
                     }

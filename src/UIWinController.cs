@@ -304,17 +304,17 @@ public class UIWinController : MonoBehaviour {
 			GPSLeaderboadrd = 2;
 		}
 		else if(currlevel > 12 && currlevel < 19){
-			min = 13;
+			min = 12;
 			max = 18;
 			GPSLeaderboadrd = 3;
 		}
 		else if(currlevel > 18 && currlevel < 25){
-			min = 19;
+			min = 18;
 			max = 24;
 			GPSLeaderboadrd = 4;
 		}
 		else if(currlevel > 24 && currlevel < 31){
-			min = 25;
+			min = 24;
 			max = 30;
 			GPSLeaderboadrd = 5;
 		}
@@ -533,7 +533,7 @@ public class UIWinController : MonoBehaviour {
 		}
 		else
 		{
-			if(PlayerInfo.Instance.CurrLevel != 31 || PlayerInfo.Instance.CurrLevel != 999){
+			if(PlayerInfo.Instance.CurrLevel != 31 && PlayerInfo.Instance.CurrLevel != 999){
 			PlayerInfo.Instance.needShowAds = true;
 			}
 			

@@ -469,7 +469,7 @@ public class UiController : MonoBehaviour
 		{
 		     if (_money + _realMoney > _moneyCurr)
 		     { 			
-		     	_moneyCurr = _money;
+		     	_moneyCurr = _money + _realMoney;
 		    	moneyTweener.enabled = true;
 		    	moneyTweener.Play();
 		     }

@@ -83,6 +83,7 @@ public class UiEfectController : MonoBehaviour
 	public void ShowHeadShot()
 	{
 		Headshoot.gameObject.SetActive(true);
+		StopCoroutine("HideHead");
 		StartCoroutine("HideHead");
 	}
 
@@ -93,6 +94,7 @@ public class UiEfectController : MonoBehaviour
 		pos.y += 0.5f;
 		TweenerCrit.transform.position = pos;
 
+		StopCoroutine("HideCrit");
 		StartCoroutine("HideCrit");
 	}
 

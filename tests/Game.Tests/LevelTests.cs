@@ -113,16 +113,19 @@ public class LevelTests
         Assert.Equal(ammo - 1, player.Ammo);
         Assert.Equal(1, LevelLogic.Instance.KillCurr);
 
-        // Left alone, the enemies aim, shoot and hide; the armour bar goes first.
-        bool aimed = false, hid = false;
+        // Left alone, the enemies aim, shoot and hide; the armour bar goes first. A live enemy
+        // stays tappable throughout, also once a vulnerable window ends while it aims.
+        bool aimed = false, hid = false, untappable = false;
         for (int i = 0; i < 3000 && player.Health == 100; i++, Host.Frame())
             foreach (SpounPosition s in Points)
             {
                 aimed |= s.EnemiePart[0].material.color.g < 1; // the aim tint
                 hid |= s.isActivated && s.isHide;
+                untappable |= s.isActivated && !s.activationTimer && s._health > 0 && !s.GetComponent<BoxCollider2D>().enabled;
             }
         Assert.True(aimed);
         Assert.True(hid);
+        Assert.False(untappable);
         Assert.Equal(0, player.Armor);
         Assert.True(GameObject.FindGameObjectWithTag("PlayerHealthBar").GetComponent<UIProgressBar>().value < 1);
         Assert.Equal(0, GameObject.FindGameObjectWithTag("PlayerArmorBar").GetComponent<UIProgressBar>().value);
@@ -141,6 +144,31 @@ public class LevelTests
         Assert.Null(Host.Find(bar + "/BarDamage 1"));
         Assert.Equal(7, PlayerController.Instance.Ammo);
         Assert.Equal(1, PlayerInfo.Instance.AllHeadShot);
+    }
+
+    [Fact]
+    public void ADamageNumberShownJustBeforeTheEnemyStandsUpStillFreesItsSlot()
+    {
+        Enter(7); // its third wave's snipers peek through a 4 s countdown
+        Go();
+        SpounPosition s = null;
+        for (int i = 0; i < 3000 && s == null; i++, Host.Frame())
+        {
+            s = Points.FirstOrDefault(p => p.activationTimer && p.isActivated);
+            SpounPosition e = Points.FirstOrDefault(p => p.isActivated && !p.activationTimer && p._health > 0 && !p.isHide);
+            if (s == null && e != null) Host.Touch(e.gameObject);
+        }
+        Host.Wait(3.6f);
+        Host.Touch(s.gameObject);
+        Host.Frame();
+        string bar = "EnemiesBar" + s.name.Substring(5);
+        Assert.NotNull(Host.Find(bar + "/BarDamage 0"));
+        Host.Wait(1); // stands up meanwhile
+        Assert.False(s.activationTimer);
+        Host.Touch(s.gameObject);
+        Host.Frame();
+        Assert.NotNull(Host.Find(bar + "/BarDamage 0"));
+        Assert.Null(Host.Find(bar + "/BarDamage 1"));
     }
 
     [Fact]
@@ -172,7 +200,7 @@ public class LevelTests
         Assert.Equal("Clip is full", Effect);
         var ring = PlayerController.Instance.ReloadGame;
         int[] score = { 50, -100, 25 }; // by state % 3
-        foreach (int state in new[] { 2, 3, 1 })
+        foreach (int state in new[] { 3, 2, 1 })
         {
             Tap(Play.Find("Background"));
             UiController.Instance.killsAll = 500;
@@ -183,7 +211,7 @@ public class LevelTests
             for (int i = 0; i < 60 && !judged; i++, Host.Frame())
             {
                 int lit = ring.petals.FindIndex(p => p.spriteName.EndsWith("_effect"));
-                if (lit >= 0 && ring.petalsState[(lit + 1) % 24] == state)
+                if (lit >= 0 && ring.petalsState[lit] == state && ring.petalsState[(lit + 1) % 24] != state) // the lit petal counts, not the next
                 {
                     Play.Click("Hud/Reload");
                     judged = true;
@@ -450,6 +478,17 @@ public class LevelTests
         Assert.Contains("ACHIEVEMENT_ID_KILL_1: 100", reports);
         Assert.Contains("ACHIEVEMENT_LOCATION_1_ID: 100", reports);
         Assert.Contains("LEADERBOARD_ID: " + PlayerInfo.Instance.AllScore, reports);
+
+        // Location 3 is levels 13 to 18: its first level won last completes it too.
+        Enter(13, p =>
+        {
+            ((UnityEngine.SocialPlatforms.Impl.LocalUser)Social.localUser).SetAuthenticated(true);
+            p.LevelPass.AddRange(new[] { 14, 15, 16, 17, 18 });
+        });
+        Go();
+        LevelLogic.Instance.KillCurr = LevelLogic.Instance.NeedToKill - 1;
+        Win();
+        Assert.Contains("ACHIEVEMENT_LOCATION_3_ID: 100", ((PlayGamesPlatform)Social.Active).Reports);
     }
 
     [Fact]
@@ -467,5 +506,15 @@ public class LevelTests
         Tap(s.gameObject);
         Assert.True(Play.Find("Hud/Effects/Crit").activeSelf);
         Assert.InRange(50 - s._health, 24, 64);
+
+        // The player's armour alike: a shot through its last point carries the overflow into
+        // health, and when that empties it the player dies: the last chance shows.
+        PlayerController player = PlayerController.Instance;
+        player.Armor = 1;
+        player.Health = 1;
+        for (int i = 0; i < 900 && player.Health > 0; i++) Host.Frame();
+        Host.Frame();
+        Assert.Equal(0, player.Health);
+        Assert.Equal("10", Play.Text("LastChance/LastChanceTimerLable"));
     }
 }
