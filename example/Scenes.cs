@@ -128,7 +128,7 @@ public static partial class Scenes
         Localized("Label", optionsButton.transform, "Options");
         OnClick(optionsButton, () => options.gameObject.SetActive(true));
 
-        // The map: a card per location, its button (SceneSelecter opens the first) and progress.
+        // The map: a card per location, its button (SceneSelecter opens the first, ItemN the Nth) and progress.
         selecter.Base = hq;
         selecter.Shop = shop.gameObject;
         selecter.Skill = skill.gameObject;
@@ -140,7 +140,7 @@ public static partial class Scenes
             card.StartLevel = k * 6 + 1;
             card.locationLevelStart = k * 6;
             card.LocationLEvelEnd = k * 6 + 6;
-            selecter.Items.Add(Button(k == 0 ? "SceneSelecter" : "Item" + k, card.transform));
+            selecter.Items.Add(Button(k == 0 ? "SceneSelecter" : "Item" + (k + 1), card.transform));
         }
 
         // The locations share one mission panel beside them and the bonus prefab.

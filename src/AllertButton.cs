@@ -28,7 +28,8 @@ public class AllertButton : MonoBehaviour {
         // Hidden until the tutorial level has been completed.
         if (!PlayerInfo.Instance.TutorialLevelComplet)
             gameObject.SetActive(false);
-        StartCoroutine("Timer");
+        else
+            StartCoroutine("Timer");
     }
 
     private void OnDisable()

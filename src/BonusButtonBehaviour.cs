@@ -59,6 +59,7 @@ public class BonusButtonBehaviour : MonoBehaviour
 	{
 		this.BuyButton.gameObject.SetActive(true);
 		this.timer.gameObject.SetActive(false);
+		this.needShowTimer = false;
 		if (this._bonusPriceType == 1)
 		{
 			this.priceSprite.spriteName = "icon_cash";
@@ -181,6 +182,13 @@ public class BonusButtonBehaviour : MonoBehaviour
 			System.TimeSpan fromTimer = timer - new System.DateTime(0L).ToUniversalTime();
 			System.DateTime nowTime = System.DateTime.Now.ToUniversalTime();
 			System.TimeSpan fromNow = nowTime - new System.DateTime(0L).ToUniversalTime();
+			// At expiry the flag is cleared and the buy button returns, as CheckTimer does on Start.
+			if (fromTimer <= fromNow)
+			{
+				this.ResetTimer();
+				this.ShowBuyButton();
+				return;
+			}
 			// Hours, Minutes and Seconds are components of the span, so days are dropped; 25 hours
 			// left shows as 01:00:00.
 			int mintutes = (fromTimer - fromNow).Minutes;

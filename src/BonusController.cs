@@ -19,7 +19,8 @@ public class BonusController : MonoBehaviour
 
 	private void ActivationClick(GameObject go, bool state = false)
 	{
-		// onPress fires on press and release alike, so the popup is asked to open twice per tap.
+		// onPress fires on press and release alike; the popup opens on the press only.
+		if (!state) return;
 		mainMenuController.Instance.ShowBonusCinfirm(this.Type);
 	}
 

@@ -117,6 +117,8 @@ public class EnetgyBehaviour : MonoBehaviour {
 	/// failures.
 	/// </summary>
 	void OnEnable () {
+		// A disable stops TapHold before it resets canTap, so the tap hold is released here.
+		canTap = true;
 		ChartboostSDK.Chartboost.didFailToLoadRewardedVideo += FailLoadVideo;
 		ChartboostSDK.Chartboost.didFailToLoadInterstitial += FailLoadInterstitial;
 	}

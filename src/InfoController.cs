@@ -188,17 +188,17 @@ public class InfoController : MonoBehaviour {
 			}
 			UnityEngine.Debug.Log("clcik");
 			int i = currPopup.Count - 1;
-			// When the top entry is inactive, index Count is used, which is past the end and
-			// throws; the Escape path catches this and shows the quit prompt.
+			// When the top entry is inactive (already closed), the entry below it is closed; with
+			// no entry below this throws, and the Escape path catches it and shows the quit prompt.
 			if (currPopup[i].active) {
 				currPopup[i].SendMessage("Close");
 			} else {
-				i++;
+				i--;
 				currPopup[i].SendMessage("Close");
 			}
-			// The new title comes from the entry below the one removed, so popping the only entry
-			// throws.
-			if (i >= 0)
+			// The new title comes from the entry below the one removed; popping the bottom entry
+			// leaves the title alone.
+			if (i > 0)
 				StartCoroutine( ChangeText(currPopup[i-1].name));
 			currPopup.RemoveAt(i);
 		}

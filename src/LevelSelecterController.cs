@@ -111,9 +111,9 @@ public class LevelSelecterController : MonoBehaviour {
 			//e.g. Item1 - Item 5
 			string str = go.name;
 			try {
-				// Names such as "Item3" drop four characters to give 3; a name that fails to parse
-				// picks location 0, and 5 or more goes past LocationSelecter's five entries.
-				i = int.Parse (str.Remove (0, 4));
+				// Names such as "Item3" drop four characters to give the third location, index 2; a
+				// name that fails to parse picks location 0.
+				i = int.Parse (str.Remove (0, 4)) - 1;
 			} catch {
 				i = 0;
 			}

@@ -1339,12 +1339,11 @@ public class LocationController : MonoBehaviour {
 			DateTime currT = DateTime.Now;
 			
 			
-			// TimeSpan components are taken separately, so Hours excludes whole days and a search
-			// longer than 24 hours would show only the remainder. Once the target time has passed
-			// all three turn zero or negative, which ends the timer below.
+			// TimeSpan components are taken separately; hours are the total, so a search longer
+			// than 24 hours shows them all. Reaching the target time ends the timer below.
 			int minute 	= (timetoContinue - currT).Minutes;
 			int sec 	= (timetoContinue - currT).Seconds;
-			int hours 	= (timetoContinue - currT).Hours;
+			int hours 	= (int)(timetoContinue - currT).TotalHours;
 			
 			string secText = string.Empty;
 			
@@ -1376,7 +1375,7 @@ public class LocationController : MonoBehaviour {
 			// Completion is detected only while needUpdateTimer is set; a timer that ran out while
 			// this screen was inactive is instead caught by IsTimerComplet when the level info is
 			// rebuilt.
-			if (hours <=0 && minute <= 0 && sec <=0)
+			if (timetoContinue <= currT)
 				CompletTimer();
 			
 		}

@@ -214,7 +214,7 @@ public class LocationItemBehaviour : MonoBehaviour
 			
 			int mins = (timetoContinue-dt).Minutes;
 			int secs = (timetoContinue-dt).Seconds;
-			int hours = (timetoContinue-dt).Hours;
+			int hours = (int)(timetoContinue-dt).TotalHours;
 			
 			string sseconds = String.Empty;
 			sseconds = secs.ToString ();
@@ -230,16 +230,16 @@ public class LocationItemBehaviour : MonoBehaviour
 				mmins = "0" + mins.ToString ();		
 			}         
 
-			// Hours appear only from one hour up: 1h 5m 3s shows "1:05:03", and 4m 9s shows
-			// "04:09".
+			// Hours, days included, appear only from one hour up: 1h 5m 3s shows "1:05:03", 1d 2h
+			// shows "26:00:00", and 4m 9s shows "04:09".
 			if(hours < 1)
 				BonusTimer.text = mmins + ":" + sseconds;
 			else
 				BonusTimer.text = hours + ":" + mmins + ":" + sseconds;
 
-			// After the end time all components are zero or negative. CompletTimer then clears the
-			// label written just above and shows the alert.
-			if (hours <= 0 && mins <= 0 && secs <= 0) {
+			// Once the end time is reached, CompletTimer clears the label written just above and
+			// shows the alert.
+			if (timetoContinue <= dt) {
 				CompletTimer();
 			}
 

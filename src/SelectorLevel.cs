@@ -395,9 +395,8 @@ public class SelectorLevel : MonoBehaviour
 				mmins = "0" + mins.ToString ();		
 			}         
 			
-			// Once the end time has passed, all components are zero or negative and the countdown
-			// ends.
-			if (hours <= 0 && mins <= 0 && secs <= 0) {
+			// Once the end time is reached, the countdown ends.
+			if (timetoContinue <= dt) {
 				CompletTimer();
 			}			
 

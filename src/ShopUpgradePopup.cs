@@ -50,16 +50,16 @@ public class ShopUpgradePopup : MonoBehaviour {
 	{
 		if(ShopController.Instance.TryUpgradeWeapon(currWeapon))
 		{
-			// The post-increment passes the old index to Open, then currWeapon moves to the
-			// following weapon, so the lines below read the next weapon's level and stats.
+			// Open sets currWeapon back to the index passed, so the post-increment is undone and the
+			// lines below read the upgraded weapon's new level and stats.
 			Open(currWeapon++);
 			WeaponType weapon = BasicParams.WeaponTypeFromInt (currWeapon);
 			
 			int currWeaponLevel = PlayerInfo.Instance.Weapons[currWeapon];
 			
-			// A damageMin of zero or less at the following level is treated as no further upgrade,
-			// and the button is hidden.
-			int nonUpgradeble = PlayerWeaponConfig.Weapon[weapon].damageMin[currWeaponLevel + 1];
+			// The last level, 9, or a damageMin of zero or less at the following level is treated as
+			// no further upgrade, and the button is hidden.
+			int nonUpgradeble = currWeaponLevel < 9 ? PlayerWeaponConfig.Weapon[weapon].damageMin[currWeaponLevel + 1] : 0;
 			if (nonUpgradeble <=0)
 			{
 				UpgradeButton.gameObject.SetActive(false);

@@ -540,7 +540,8 @@ public class ShopWeaponController: MonoBehaviour
 			CriticalDamgeBarUpgrade.spriteName = "line_weapon-barRed";
 		}
 		
-		if(W1reload <= W2reloadNext)
+		// The reload bar is not inverted, so the shorter reload is the better one.
+		if(W1reload >= W2reloadNext)
 		{
 			ReloadBarPrevWeapon.fillAmount = W2reloadNext;
 			ReloadBarPrevWeapon.spriteName = "line_weapon-barGreen";

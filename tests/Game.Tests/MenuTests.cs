@@ -131,7 +131,9 @@ public class MenuTests
         // Back at the root closes the map; Escape there opens the quit prompt.
         Host.Key(KeyCode.Escape);
         Host.Wait(0.05f);
-        Assert.False(Shown("LevelSelecter"));
+        Assert.False(Shown("LevelSelecter") || Shown("ExitRequest"));
+        Host.Key(KeyCode.Escape);
+        Host.Wait(0.05f);
         Assert.Equal(En("ExitRequest_Text"), Play.Text("ExitRequest/Label"));
         Play.Click("ExitRequest/No");
         Assert.False(Shown("ExitRequest"));
@@ -179,10 +181,14 @@ public class MenuTests
         Play.Click("Info/BackButton");
         Host.Frame();
         Assert.Equal("Map", Title);
-        Play.Click("Item1");
+        Play.Click("Item2");
         Host.Frame();
         Assert.Equal("Harbor", Title);
         Assert.Equal(En("level_name_7"), Play.Text("MissionInfo/LevelName"));
+        Play.Click("Info/BackButton");
+        Play.Click("Item5");
+        Host.Frame();
+        Assert.Equal("Fortress", Title);
         Play.Click("Info/BackButton");
         Play.Click("SceneSelecter");
 
@@ -317,6 +323,24 @@ public class MenuTests
     }
 
     [Fact]
+    public void ASearchTimerCountsItsWholeDaysAsHoursOnTheCardAndTheLocation()
+    {
+        PlayerInfo p = Map(q => { q.LevelPass.AddRange(new[] { 1, 2, 3, 4, 5 }); q.LevelBestScore[6] = 1; });
+        p.BonusLevel1TimerActive = true;
+        p.Bonus1Timer = DateTime.Now.AddDays(1).AddMilliseconds(900);
+        Host.Frame();
+        Host.Frame();
+        Assert.Matches("^2[34]:[0-5][0-9]:[0-5][0-9]$", Play.Text("Card_0/BonusTimer"));
+        Assert.False(Shown("Card_0/Alert"));
+
+        p.Bonus1Timer = DateTime.Now.AddDays(2);
+        Play.Click("SceneSelecter");
+        Play.Click("Level6");
+        Host.Frame();
+        Assert.Matches("^" + En("Search...") + "47:59:[0-5][0-9]$", Play.Text("MissionInfo/ClockLabel"));
+    }
+
+    [Fact]
     public void Job8_WeaponsAreBoughtUpgradedToStage5EquippedAndExplained()
     {
         PlayerInfo p = Map(q => q.Money = 5000);
@@ -374,6 +398,10 @@ public class MenuTests
         Assert.Equal(En("bonus_notice") + En("Bonus2"), Alert);
         Host.Frame();
         Assert.Matches("^00:(29|30):[0-5][0-9]$", Play.Text("Bonus2/timer"));
+        p.GameBonusTimers[(int)GameBonusEnum.Bonus2] = DateTime.Now.ToUniversalTime();
+        Host.Frame();
+        Assert.False(p.GameBonus3Activate);
+        Assert.True(Shown("Bonus2/BuyButton") && !Shown("Bonus2/timer"));
         Play.Click("PlayerBonus/ActivateButton");
         Assert.Equal("Undefined", Play.Text("BonusPopuConfirm/Name"));
         Play.Click("BonusPopuConfirm/CloseButton");
@@ -574,7 +602,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void ThePopupStackPushesOncePerTapAndBackFromTheOnlyEntryThrowsToTheQuitPrompt()
+    public void ThePopupStackPushesOncePerTapAndBackClosesTheShownEntryDownToAnEmptyStack()
     {
         Map();
         Play.Click("Info/ShopButton");
@@ -583,8 +611,19 @@ public class MenuTests
         Assert.Single(InfoController.Instance.currPopup);
         Play.Click("Info/BackButton");
         Assert.False(Shown("LevelSelecter"));
-        Assert.Single(InfoController.Instance.currPopup);
+        Assert.Empty(InfoController.Instance.currPopup);
         Assert.False(Shown("ExitRequest"));
+
+        // A shop closed by its own Close stays on top, hidden: Back closes the location beneath it.
+        Play.Click("Play");
+        Play.Click("SceneSelecter");
+        Play.Click("Info/ShopButton");
+        Play.Find("Menu/Shop").SendMessage("Close");
+        Host.Frame();
+        Play.Click("Info/BackButton");
+        Host.Frame();
+        Assert.False(Shown("Location1"));
+        Assert.Equal("Map", Title);
     }
 
     [Fact]
