@@ -68,8 +68,8 @@ public class EnemieConfig
         // merging.
         Enemies = new Dictionary<EnemieType, EnemieName>();
         var N = JSON.Parse(param);
-        // Reads at most 26 rows; rows past that index are ignored even if present.
-        for (int i = 0; i < 26; i++)
+        // Reads at most one row per EnemieType member, each row naming its own type.
+        for (int i = 0; i < Enum.GetNames(typeof(EnemieType)).Length; i++)
         {
             string name;
             // A failed read of the name ends the loop, so the first missing row stops loading and

@@ -59,8 +59,8 @@ public class GameInfo : MonoBehaviour
     };
 
     /// <summary>
-    /// Also re-entered from AlmosDone after a failed load with ErrorInternetLoad set, so every step
-    /// here must tolerate running a second time in the same scene instance.
+    /// Also re-entered from AlmosDone after a failed network load with ErrorInternetLoad set, so
+    /// every step here must tolerate running a second time in the same scene instance.
     /// </summary>
     void Awake()
     {
@@ -189,8 +189,9 @@ public class GameInfo : MonoBehaviour
         Label.text = GetText(4);
         
 
-        // Scene 1 loads only when all five flags are set; otherwise the whole Awake sequence
-        // reruns in local mode, starting every coroutine again.
+        // Scene 1 loads only when all five flags are set; otherwise, after a network load, the
+        // whole Awake sequence reruns in local mode, starting every coroutine again. A failed
+        // local load stays here for the 30-second error panel.
         if (enemieCheck && levelConfigCheck && weaponLoad && loadEn && loadRu)
         {
             Application.LoadLevel(1);
@@ -198,8 +199,11 @@ public class GameInfo : MonoBehaviour
         else
         {
             Label.text = "Config Error";
-            ErrorInternetLoad = true;
-            Awake();
+            if (!LocalConfig)
+            {
+                ErrorInternetLoad = true;
+                Awake();
+            }
         }
     }
 
@@ -207,10 +211,14 @@ public class GameInfo : MonoBehaviour
     {
         if (!LocalConfig)
         {
-            // The downloaded text is cached and marked loaded without checking loadconfig.error,
-            // so a failed request stores whatever text it returned.
+            // A failed request leaves the cache and loadEn alone, so AlmosDone reruns the load
+            // from the cache.
             WWW loadconfig = new WWW(EnLocalization);
             yield return loadconfig;
+            if (!string.IsNullOrEmpty(loadconfig.error))
+            {
+                yield break;
+            }
             PlayerPrefs.SetString("LocalizationEN", loadconfig.text);
             if (PlayerInfo.Instance.Language == LanguageEnum.EN)
             {
@@ -250,6 +258,10 @@ public class GameInfo : MonoBehaviour
         {
             WWW loadconfig = new WWW(RuLocalization);
             yield return loadconfig;
+            if (!string.IsNullOrEmpty(loadconfig.error))
+            {
+                yield break;
+            }
             PlayerPrefs.SetString("LocalizationRU", loadconfig.text);
             if (PlayerInfo.Instance.Language == LanguageEnum.RU)
             {
@@ -288,16 +300,15 @@ public class GameInfo : MonoBehaviour
             WWW loadconfig = new WWW(ReloadConfig);
             yield return loadconfig;
             ReloadConfig bonusController = new ReloadConfig();
-            PlayerPrefs.SetString("ReloadConfig", loadconfig.text);
             bonusController.Init(loadconfig.text);
+            PlayerPrefs.SetString("ReloadConfig", loadconfig.text);
         }
         else
         {
             string localStorage = PlayerPrefs.GetString("ReloadConfig");
             if (localStorage == string.Empty)
             {
-                // The empty-cache fallback for ReloadConfig loads the "Bonus" resource.
-                TextAsset file = (TextAsset)Resources.Load("Bonus");
+                TextAsset file = (TextAsset)Resources.Load("ReloadParam");
                 localStorage = file.text;
                 PlayerPrefs.SetString("ReloadConfig", file.text);
             }
@@ -314,8 +325,8 @@ public class GameInfo : MonoBehaviour
             WWW loadconfig = new WWW(BonusConfig);
             yield return loadconfig;
             GameBonusConfig bonusController = new GameBonusConfig();
-            PlayerPrefs.SetString("BonusConfig", loadconfig.text);
             bonusController.Init(loadconfig.text);
+            PlayerPrefs.SetString("BonusConfig", loadconfig.text);
         }
         else
         {
@@ -338,8 +349,8 @@ public class GameInfo : MonoBehaviour
             WWW loadconfig = new WWW(BoxConfig);
             yield return loadconfig;
             global::BoxConfig boxConfig = new global::BoxConfig();
-            PlayerPrefs.SetString("BoxConfig", loadconfig.text);
             boxConfig.Init(loadconfig.text);             
+            PlayerPrefs.SetString("BoxConfig", loadconfig.text);
         }
         else
         {
@@ -431,10 +442,10 @@ public class GameInfo : MonoBehaviour
             WWW loadconfig = new WWW(weaponConfigsFromWeb);
             yield return loadconfig;
             PlayerWeaponConfig weaponConf = new PlayerWeaponConfig();
-            // Unlike enemy and level configs, weapon text is cached before Init, so text that
-            // makes Init throw is still stored and reused offline.
-            PlayerPrefs.SetString("PlayerWeaponConfig", loadconfig.text);
+            // As with enemy and level configs, Init runs before the text is cached, so text that
+            // makes Init throw is not stored.
             weaponConf.Init(loadconfig.text);
+            PlayerPrefs.SetString("PlayerWeaponConfig", loadconfig.text);
             weaponLoad = true;
             // Reload config is chained after weapons, started by name.
             StartCoroutine("DownloadReloadConfig");
@@ -463,9 +474,9 @@ public class GameInfo : MonoBehaviour
         {
             WWW loadconfig = new WWW(skillConfigsFromWeb);
             yield return loadconfig;
-            PlayerPrefs.SetString("skillConfigsFromWeb", loadconfig.text);
             SkillConfig skil = new SkillConfig();
             skil.Init(loadconfig.text);
+            PlayerPrefs.SetString("skillConfigsFromWeb", loadconfig.text);
         }
         else
         {

@@ -413,7 +413,8 @@ public class PlayerInfo
 	}
 
 	/// <summary>
-	/// lostTime is the remainder left by CheckEnergy, which is zero or negative. The result is now
+	/// lostTime is the remainder left by CheckEnergy, zero or negative unless it stopped at
+	/// EnergyMax. The result is now
 	/// + 600 - (600 + lostTime) = now - lostTime. For example, with lostTime = -200 the next point
 	/// is due 200 s from now, so a partly elapsed interval carries over.
 	/// </summary>
@@ -479,8 +480,7 @@ public class PlayerInfo
 	}
 	/// <summary>
 	/// Adds one energy point for every 600 s elapsed since NextEnergyTime, then re-bases the timer
-	/// from the leftover. The loop does not stop at EnergyMax, so a long absence can push Energy
-	/// above the maximum.
+	/// from the leftover. The loop stops at EnergyMax, so a long absence only fills energy up.
 	/// </summary>
 	public void CheckEnergy()
 	{
@@ -492,9 +492,9 @@ public class PlayerInfo
 
 			double timer = curTime - tickTime;
 			bool ischange = false;
-			// The loop exits with timer at zero or below, which is the negative remainder that
-			// SaveTime expects. For example, 1300 s overdue adds 3 points and leaves -500.
-			while (timer > 0) {
+			// Below the maximum the loop exits with timer at zero or below, which is the negative
+			// remainder that SaveTime expects. For example, 1300 s overdue adds 3 points and leaves -500.
+			while (timer > 0 && Instance.Energy < Instance.EnergyMax) {
 				UnityEngine.Debug.Log ("addEnergy " + timer);
 				timer -= TimeToNextEnergy;
 				ischange = true;
@@ -664,10 +664,11 @@ public class PlayerInfo
 	}
 
 	/// <summary>
-	/// This increments Weapons, not an armour array, and does not save.
+	/// This increments Weapons, not an armour array: ShopController upgrades weapons through it.
 	/// </summary>
 	public void UpgradeArmor(int i){
 		Weapons [i]++;
+		Save();
 	}
 
 	public void BuyArmor(int i)

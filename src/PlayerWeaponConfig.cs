@@ -1,6 +1,7 @@
 using SimpleJSON;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public enum WeaponType
 {
@@ -51,14 +52,14 @@ public class PlayerWeaponConfig
                 int maxdamg = int.Parse(damagemax);
 
                 string ReloadTime = (string)node[s][i][BasicParams.ReloadTime];
-                float reloadTime = float.Parse(ReloadTime);
+                float reloadTime = float.Parse(ReloadTime, CultureInfo.InvariantCulture);
 
                 string TapHold = (string)node[s][i][BasicParams.TapHold];
                 // TapHold is given in milliseconds, e.g. 250 becomes 0.25 s.
-                float tapHoold = float.Parse(TapHold) / 1000f;
+                float tapHoold = float.Parse(TapHold, CultureInfo.InvariantCulture) / 1000f;
 
                 string critchanse = (string)node[s][i][BasicParams.CritChance];
-                float critChanse = float.Parse(critchanse);
+                float critChanse = float.Parse(critchanse, CultureInfo.InvariantCulture);
 
                 string price = (string)node[s][i][BasicParams.WeaponPrice];
                 int price1 = int.Parse(price);

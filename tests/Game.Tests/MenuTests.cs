@@ -54,7 +54,7 @@ public class MenuTests
     /// A connection for the test's duration: CheckForInternetConnection goes through a local proxy
     /// that answers every request with 200 (the configs were already read offline in scene 0).
     /// </summary>
-    sealed class Online : IDisposable
+    internal sealed class Online : IDisposable
     {
 #pragma warning disable SYSLIB0014
         readonly IWebProxy before = WebRequest.DefaultWebProxy;
