@@ -16,8 +16,10 @@ public class BonusPopuConfirm : MonoBehaviour
 	public void Show(PlayerBonusType type)
 	{
 		// Each Show first removes the handlers an earlier Show added, so each click runs them once.
-		this.CloseButton.onClick = (UIEventListener.VoidDelegate)Delegate.Combine(Delegate.Remove(this.CloseButton.onClick, new UIEventListener.VoidDelegate(this.CloseClick)), new UIEventListener.VoidDelegate(this.CloseClick));
-		this.BuyButton.onClick = (UIEventListener.VoidDelegate)Delegate.Combine(Delegate.Remove(this.BuyButton.onClick, new UIEventListener.VoidDelegate(this.BuyClick)), new UIEventListener.VoidDelegate(this.BuyClick));
+		this.CloseButton.onClick = (UIEventListener.VoidDelegate)Delegate.Remove(this.CloseButton.onClick, new UIEventListener.VoidDelegate(this.CloseClick));
+		this.BuyButton.onClick = (UIEventListener.VoidDelegate)Delegate.Remove(this.BuyButton.onClick, new UIEventListener.VoidDelegate(this.BuyClick));
+		this.CloseButton.onClick = (UIEventListener.VoidDelegate)Delegate.Combine(this.CloseButton.onClick, new UIEventListener.VoidDelegate(this.CloseClick));
+		this.BuyButton.onClick = (UIEventListener.VoidDelegate)Delegate.Combine(this.BuyButton.onClick, new UIEventListener.VoidDelegate(this.BuyClick));
 		this.Price.text = "Price: 100";
 		this.Name.text = type.ToString();
 		this.Description.text = "Description " + type.ToString();
