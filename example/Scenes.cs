@@ -59,7 +59,7 @@ public static partial class Scenes
         audio.Clips = new AudioClip[39];
         for (int i = 0; i < audio.Clips.Length; i++) audio.Clips[i] = new AudioClip { name = "clip" + i };
         Add<AdMobController>("AdMobController", null);
-        Add<CharboostEvents>("CharboostEvents", null);
+        Add<ChartboostEvents>("ChartboostEvents", null);
         Add<SaveBehaviour>("SaveBehaviour", null);
     }
 

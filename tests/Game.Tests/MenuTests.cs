@@ -279,7 +279,7 @@ public class MenuTests
         using (new Online())
             Play.Click("EnergyPopup/plusButton");
         Assert.Equal("rewarded Default", Chartboost.Shown.Last());
-        Assert.Equal(7, p.Energy); // a watched video pays 2 (CharboostEvents)
+        Assert.Equal(7, p.Energy); // a watched video pays 2 (ChartboostEvents)
     }
 
     [Fact]

@@ -1,8 +1,8 @@
 using UnityEngine;
 
-public class CharboostEvents : MonoBehaviour {
+public class ChartboostEvents : MonoBehaviour {
 
-    public static CharboostEvents Instance;
+    public static ChartboostEvents Instance;
 	// Use this for initialization
 	void Start () {
 
@@ -19,10 +19,10 @@ public class CharboostEvents : MonoBehaviour {
             return;
         }
 
-        ChartboostSDK.Chartboost.didCompleteRewardedVideo += CompletRevardVideo; 
+        ChartboostSDK.Chartboost.didCompleteRewardedVideo += CompleteRewardedVideo; 
 	}
 
-    private void CompletRevardVideo(ChartboostSDK.CBLocation arg1, int arg2)
+    private void CompleteRewardedVideo(ChartboostSDK.CBLocation location, int reward)
     {
         // Adds 2 only when below the maximum, then clamps. With Energy 9 and EnergyMax 10, 11
         // becomes 10.
