@@ -7,7 +7,7 @@ public class TEstScript : MonoBehaviour
 	public GameObject Obj1;
 	public GameObject Obj2;
 	
-	void ResetTutoeial()
+	void ResetDevFlags()
 	{
 		if(!isDevVersion)
 		{
@@ -55,7 +55,7 @@ public class TEstScript : MonoBehaviour
         }
     }
 	
-	void ChecTutorial()
+	void CheckTutorial()
 	{
 		// Players who already scored on level 1 skip the remaining tutorial steps.
 		if(!PlayerInfo.Instance.TutorialLevelComplet && PlayerInfo.Instance.LevelBestScore[1] > 0)
