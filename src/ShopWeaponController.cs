@@ -82,7 +82,7 @@ public class ShopWeaponController: MonoBehaviour
 	/// <summary>
 	/// The max* fields are the divisors that map raw stats onto 0..1 fill amounts for the bars.
 	/// </summary>
-	int maxWaponDamage = 50;
+	int maxWeaponDamage = 50;
 
 	float maxShootPeriod = 1;
 
@@ -132,8 +132,7 @@ public class ShopWeaponController: MonoBehaviour
 			W.onPress += new UIEventListener.BoolDelegate (WeaponCellClick);
 			// weaponsScroll is built in WeaponCell order, one entry per cell, so each cell object
 			// needs a ShopWeaponScrollController.
-			ShopWeaponScrollController l =  W.gameObject.GetComponent<ShopWeaponScrollController>();
-			weaponsScroll.Add(l);
+			weaponsScroll.Add(W.gameObject.GetComponent<ShopWeaponScrollController>());
 		}
 		// Clears the comparison bars at startup so none show before a weapon is picked.
 		ResetNextWeapon();
@@ -146,7 +145,7 @@ public class ShopWeaponController: MonoBehaviour
 	/// Repaints every cell so its background and selection frame match the bought weapons, the
 	/// equipped weapon and weaponSelect.
 	/// </summary>
-	void ScrollResrtState()
+	void ScrollResetState()
 	{
 		foreach(ShopWeaponScrollController W in weaponsScroll)
 		{
@@ -158,7 +157,7 @@ public class ShopWeaponController: MonoBehaviour
 	{
 		if (state) {
 			InfoObject.SetActive(true);
-			WeaponType wType = (WeaponType)BasicParams.WeaponTypeFromInt(weaponSelect);
+			WeaponType wType = BasicParams.WeaponTypeFromInt(weaponSelect);
 			InfoObject.SendMessageUpwards("Open",wType);
 		}
 	}
@@ -172,11 +171,11 @@ public class ShopWeaponController: MonoBehaviour
 			if (ShopController.Instance.TryUpgradeWeapon(weaponSelect)) 
 			{
 				ChangeParams (weaponSelect);
-				string WeaponName = "name_";
-				WeaponName += ((WeaponType)BasicParams.WeaponTypeFromInt(weaponSelect)).ToString();
-				WeaponName = LocalizationUI.Request(WeaponName);
+				string weaponName = "name_";
+				weaponName += BasicParams.WeaponTypeFromInt(weaponSelect).ToString();
+				weaponName = LocalizationUI.Request(weaponName);
 				AudioManager.Instance.PlaySound(23);
-				mainMenuController.Instance.ShowBounusBuyPopub(LocalizationUI.Request("WeaponUpgrade") + WeaponName, true,0);
+				mainMenuController.Instance.ShowBounusBuyPopub(LocalizationUI.Request("WeaponUpgrade") + weaponName, true,0);
 			}
 			else 
 			{
@@ -198,7 +197,7 @@ public class ShopWeaponController: MonoBehaviour
 			
 			ChangeParams (i);
 			
-			ScrollResrtState();
+			ScrollResetState();
 
 			Debug.Log ("click");
 			// Closes an open upgrade selector so it doesn't keep showing the weapon that was
@@ -220,10 +219,10 @@ public class ShopWeaponController: MonoBehaviour
 			{
 				
 				ChangeParams (weaponSelect);
-				string WeaponName = "name_";
-				WeaponName += ((WeaponType)BasicParams.WeaponTypeFromInt(weaponSelect)).ToString();
-				WeaponName = LocalizationUI.Request(WeaponName);
-				mainMenuController.Instance.ShowBounusBuyPopub(LocalizationUI.Request("WeaponBuy") + WeaponName,true,0);
+				string weaponName = "name_";
+				weaponName += BasicParams.WeaponTypeFromInt(weaponSelect).ToString();
+				weaponName = LocalizationUI.Request(weaponName);
+				mainMenuController.Instance.ShowBounusBuyPopub(LocalizationUI.Request("WeaponBuy") + weaponName,true,0);
 				AudioManager.Instance.PlaySound(28);
 			}
 			else 
@@ -231,7 +230,7 @@ public class ShopWeaponController: MonoBehaviour
 			}
 			// Runs whether or not the purchase went through, so the cells always show the current
 			// owned state.
-			ScrollResrtState();
+			ScrollResetState();
 		}
 	}
 
@@ -248,7 +247,7 @@ public class ShopWeaponController: MonoBehaviour
 			
 			PlayerInfo.Instance.PlayerWeapon = weapon;
 			
-			ScrollResrtState();
+			ScrollResetState();
 			
 			ChangeParams (weaponSelect);
 			
@@ -336,8 +335,8 @@ public class ShopWeaponController: MonoBehaviour
 			
 			// The min + max sum is divided as an int, so the average is truncated before it
 			// becomes a float: (7 + 10) / 2 gives 8.
-			float damge = (PlayerWeaponConfig.Weapon[weapon].damageMin[upgradeStage] + PlayerWeaponConfig.Weapon[weapon].damageMax[upgradeStage]) / 2;
-			DamageBar.fillAmount = damge / maxWaponDamage;
+			float damage = (PlayerWeaponConfig.Weapon[weapon].damageMin[upgradeStage] + PlayerWeaponConfig.Weapon[weapon].damageMax[upgradeStage]) / 2;
+			DamageBar.fillAmount = damage / maxWeaponDamage;
 			// The fire-rate bar is inverted, so a shorter TapHold gives a fuller bar: a TapHold of
 			// 0.25 gives 0.75.
 			FireRateBar.fillAmount = maxShootPeriod - PlayerWeaponConfig.Weapon[weapon].TapHold[upgradeStage];
@@ -429,7 +428,7 @@ public class ShopWeaponController: MonoBehaviour
 		int Level1 = 0;
 		
 		float W1damage = (PlayerWeaponConfig.Weapon[W1].damageMin[Level1] + PlayerWeaponConfig.Weapon[W1].damageMax[Level1]) / 2;
-		var W1d = W1damage/ maxWaponDamage;
+		var W1d = W1damage/ maxWeaponDamage;
 		var W1f = maxShootPeriod - PlayerWeaponConfig.Weapon[W1].TapHold[Level1];
 		var W1a = (float)(PlayerWeaponConfig.Weapon[W1].ammo[Level1]) / maxAmmo;
 		var W1critD = (float)(PlayerWeaponConfig.Weapon[W1].CritDamage[Level1]) / maxCritDamage;
@@ -448,7 +447,7 @@ public class ShopWeaponController: MonoBehaviour
 		
 		float W2damageNext = (PlayerWeaponConfig.Weapon[W2].damageMin[Level1] + PlayerWeaponConfig.Weapon[W2].damageMax[Level1]) / 2;
 		
-		var W2dNext = W2damageNext / maxWaponDamage;
+		var W2dNext = W2damageNext / maxWeaponDamage;
 		var W2fNext = maxShootPeriod - PlayerWeaponConfig.Weapon[W2].TapHold[Level1];
 		var W2aNext = (float)(PlayerWeaponConfig.Weapon[W2].ammo[Level1]) / maxAmmo;
 		var W2critDNext = (float)(PlayerWeaponConfig.Weapon[W2].CritDamage[Level1]) / maxCritDamage;
@@ -569,8 +568,8 @@ public class ShopWeaponController: MonoBehaviour
 		
 		int upgradeStage = PlayerInfo.Instance.Weapons[i];
 		
-		float damge = (PlayerWeaponConfig.Weapon[weapon].damageMin[upgradeStage+1] +  PlayerWeaponConfig.Weapon[weapon].damageMax[upgradeStage+1])/2;
-		DamageBarUpgrade.fillAmount = damge  / maxWaponDamage;
+		float damage = (PlayerWeaponConfig.Weapon[weapon].damageMin[upgradeStage+1] +  PlayerWeaponConfig.Weapon[weapon].damageMax[upgradeStage+1])/2;
+		DamageBarUpgrade.fillAmount = damage  / maxWeaponDamage;
 		FireRateBarUpgrade.fillAmount = maxShootPeriod - PlayerWeaponConfig.Weapon[weapon].TapHold[upgradeStage+1];
 		AmmoBarUpgrade.fillAmount = (float)(PlayerWeaponConfig.Weapon[weapon].ammo[upgradeStage+1]) / maxAmmo;
 		CriticalDamgeBarUpgrade.fillAmount = (float)(PlayerWeaponConfig.Weapon[weapon].CritDamage[upgradeStage+1]) / maxCritDamage;
@@ -603,7 +602,7 @@ public class ShopWeaponController: MonoBehaviour
 
 		ChangeParams (weaponSelect);
 		
-		ScrollResrtState();
+		ScrollResetState();
 	}
 
 
