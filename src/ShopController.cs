@@ -57,8 +57,7 @@ public class ShopController : MonoBehaviour
 		ArmorController[] armorPopups = this.ArmorPopups;
 		for (int i = 0; i < armorPopups.Length; i++)
 		{
-			ArmorController current = armorPopups[i];
-			current.ResetEquipText();
+			armorPopups[i].ResetEquipText();
 		}
 	}
 

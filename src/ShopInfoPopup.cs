@@ -24,8 +24,7 @@ public class ShopInfoPopup : MonoBehaviour
 	/// </summary>
 	public void Open(WeaponType type)
 	{
-		string info = LocalizationUI.Request(type.ToString());
-		this.Label.text = info;
+		this.Label.text = LocalizationUI.Request(type.ToString());
 	}
 
 	private void Update()

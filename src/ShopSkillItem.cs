@@ -24,7 +24,7 @@ public class ShopSkillItem : MonoBehaviour
 	private UILabel description6;
 	private UILabel description7;
 	private UILabel description8;
-	private UILabel name;
+	private UILabel nameLabel;
 	private UILabel cost;
 	private ShopUpgradeParam upgrade;
 	[SerializeField]
@@ -40,7 +40,7 @@ public class ShopSkillItem : MonoBehaviour
 		// leaves manager null and breaks buy and info clicks.
 		manager = transform.parent.parent.GetComponent<ShopSkillManager> ();
 		buyButton = transform.FindChild ("Buy").GetComponent<UIEventListener> ();
-		name = transform.FindChild ("Name Armor").GetComponent<UILabel> ();
+		nameLabel = transform.FindChild ("Name Armor").GetComponent<UILabel> ();
 		cost = transform.FindChild ("Price").GetComponent<UILabel> ();
 		buyButtonLabel = transform.FindChild ("Buy").FindChild ("Lock").GetComponent<UILabel> ();
 		description = transform.FindChild ("ArmorINfo").GetComponent<UILabel> ();
@@ -123,7 +123,7 @@ public class ShopSkillItem : MonoBehaviour
 			MAxUpgrade.SetActive (true);
 			cost.text = SkillConfig.Skills [Type].Price [currSkillLevel].ToString ();
 			cost.gameObject.SetActive (false);
-			name.text = LocalizationUI.Request (Type.ToString ());
+			nameLabel.text = LocalizationUI.Request (Type.ToString ());
 			description.gameObject.SetActive (true);
 			description1.gameObject.SetActive (true);
 			description2.gameObject.SetActive (true);
@@ -215,7 +215,7 @@ public class ShopSkillItem : MonoBehaviour
 			int currPriceType = SkillConfig.Skills [Type].PriceType [currSkillLevel];
 			
 			cost.text = SkillConfig.Skills [Type].Price [currSkillLevel].ToString ();
-			name.text = LocalizationUI.Request (Type.ToString ());
+			nameLabel.text = LocalizationUI.Request (Type.ToString ());
 			if (currPriceType == 1) {
 				moneyType.spriteName = "icon_cash";
 			} else {

@@ -38,9 +38,9 @@ public class ShopSkillManager : MonoBehaviour {
 			if (PlayerInfo.Instance.Money >= Price) {
 				PlayerInfo.Instance.Money = PlayerInfo.Instance.Money - Price;
 				PlayerInfo.Instance.BuySkill (id);
-				string weapon = type.ToString ();
-				weapon = LocalizationUI.Request ("SkillUpgrade") + " " + '"' + LocalizationUI.Request (weapon) + '"';
-				mainMenuController.Instance.ShowBounusBuyPopub (weapon, true, 0);
+				string skillName = type.ToString ();
+				skillName = LocalizationUI.Request ("SkillUpgrade") + " " + '"' + LocalizationUI.Request (skillName) + '"';
+				mainMenuController.Instance.ShowBounusBuyPopub (skillName, true, 0);
 				// Refreshes every row, not only the bought one, so all rows read the new levels.
 				Show ();
 			
@@ -54,11 +54,11 @@ public class ShopSkillManager : MonoBehaviour {
 		} else {
 			if (PlayerInfo.Instance.RealMoney >= Price) {
 					
-				string weapon = type.ToString ();
-				weapon = LocalizationUI.Request ("SkillUpgrade") + " " + '"' + LocalizationUI.Request (weapon) + '"';
+				string skillName = type.ToString ();
+				skillName = LocalizationUI.Request ("SkillUpgrade") + " " + '"' + LocalizationUI.Request (skillName) + '"';
 				// Here the success popup is shown before the deduction, unlike the Money branch;
 				// both end with the level raised and a redraw.
-				mainMenuController.Instance.ShowBounusBuyPopub (weapon, true, 0);
+				mainMenuController.Instance.ShowBounusBuyPopub (skillName, true, 0);
 				PlayerInfo.Instance.RealMoney = PlayerInfo.Instance.RealMoney - Price;
 				PlayerInfo.Instance.BuySkill (id);
 				Show ();

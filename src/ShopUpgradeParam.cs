@@ -17,8 +17,7 @@ public class ShopUpgradeParam : MonoBehaviour
 		// any missing child throws on lookup.
 		upgradeCell = new List<GameObject> ();
 		for (int i = 0; i < 10; i++) {
-			GameObject cell = transform.FindChild ("UpgradeCell " + i).gameObject;
-			upgradeCell.Add (cell);
+			upgradeCell.Add (transform.FindChild ("UpgradeCell " + i).gameObject);
 		}
 	}
 
@@ -67,8 +66,8 @@ public class ShopUpgradeParam : MonoBehaviour
 
 	public void Open (SkillType type)
 	{
-		int weaponIndex = BasicParams.SkillTypeToInt(type);
-		int currLevel = PlayerInfo.Instance.Skills[weaponIndex];
+		int skillIndex = BasicParams.SkillTypeToInt(type);
+		int currLevel = PlayerInfo.Instance.Skills[skillIndex];
 		Debug.Log("OPen");
 		for (int i = 0; i < upgradeCell.Count; i++) {
 			if (i <= currLevel) {
@@ -99,8 +98,8 @@ public class ShopUpgradeParam : MonoBehaviour
 
 	public void OpenUpgrade (SkillType type)
 	{
-		int weaponIndex = BasicParams.SkillTypeToInt(type);
-		int currLevel = PlayerInfo.Instance.Skills[weaponIndex];
+		int skillIndex = BasicParams.SkillTypeToInt(type);
+		int currLevel = PlayerInfo.Instance.Skills[skillIndex];
 
 		for (int i = 0; i < upgradeCell.Count; i++) {
 

@@ -32,7 +32,7 @@ public class ShopUpgradePopup : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		UpgradeButton.onClick += UpgradeClcick;
+		UpgradeButton.onClick += UpgradeClick;
 		CloseButton.onClick += CloseClick;
 
 	}
@@ -46,7 +46,7 @@ public class ShopUpgradePopup : MonoBehaviour {
 		transform.parent.SendMessage("Open");
 	}
 
-	void UpgradeClcick(GameObject go)
+	void UpgradeClick(GameObject go)
 	{
 		if(ShopController.Instance.TryUpgradeWeapon(currWeapon))
 		{
@@ -59,8 +59,8 @@ public class ShopUpgradePopup : MonoBehaviour {
 			
 			// The last level, 9, or a damageMin of zero or less at the following level is treated as
 			// no further upgrade, and the button is hidden.
-			int nonUpgradeble = currWeaponLevel < 9 ? PlayerWeaponConfig.Weapon[weapon].damageMin[currWeaponLevel + 1] : 0;
-			if (nonUpgradeble <=0)
+			int nextDamageMin = currWeaponLevel < 9 ? PlayerWeaponConfig.Weapon[weapon].damageMin[currWeaponLevel + 1] : 0;
+			if (nextDamageMin <=0)
 			{
 				UpgradeButton.gameObject.SetActive(false);
 			}
