@@ -52,10 +52,9 @@ public class EnetgyBehaviour : MonoBehaviour {
 		     }    
 		
 		     DateTime timerNow = DateTime.Now.ToUniversalTime();
-		     TimeSpan min = timerNow - new System.DateTime(0).ToUniversalTime();
-		     double currMin = (min).TotalSeconds;
+		     TimeSpan sinceZero = timerNow - new System.DateTime(0).ToUniversalTime();
 		
-		     double currTime = currMin;
+		     double currTime = sinceZero.TotalSeconds;
 		
 		     // Elapsed seconds since DateTime(0) minus the stored target; negated below so
 		     // TimerTime is the seconds left, e.g. target 1000, now 940 gives 60.
@@ -67,15 +66,15 @@ public class EnetgyBehaviour : MonoBehaviour {
 		FirstLaunch ();
 	}
 	void FirstLaunch () {
-		int i = PlayerInfo.Instance.Energy;
-		EnergyLabel.text = i.ToString () + "/" + MaxEnergy.ToString();
+		int energy = PlayerInfo.Instance.Energy;
+		EnergyLabel.text = energy.ToString () + "/" + MaxEnergy.ToString();
 		EnergyTimer.text = string.Empty;
 		if (PlayerInfo.Instance.EnergyMax <= PlayerInfo.Instance.Energy) {
 			plusButtonSprite.color = new Color(0.3f,0.3f,0.3f);
 		} else {
 			plusButtonSprite.color = new Color(1.0f,1.0f,1.0f);
 		}
-		if (i < MaxEnergy) {
+		if (energy < MaxEnergy) {
 			TimerTime -= Time.deltaTime;
 			
 			// The cast binds to TimerTime before the division, so 125.7 seconds gives min 2; the
@@ -95,7 +94,7 @@ public class EnetgyBehaviour : MonoBehaviour {
 			
 			// Runs after min and sec are taken, so a refill granted here shows in the timer text
 			// only from the next frame.
-			CompletTimerNew();
+			CompleteTimerNew();
 			
 			if (min < 10) {
 				minLabel = "0";
@@ -210,31 +209,30 @@ public class EnetgyBehaviour : MonoBehaviour {
 	/// Each whole or partial 600-second step past the stored target adds one energy up to
 	/// MaxEnergy, e.g. 1300 seconds late gives three.
 	/// </summary>
-	void CompletTimerNew () {
+	void CompleteTimerNew () {
 		if (PlayerInfo.Instance.Energy < MaxEnergy) {
 			nextEnergyTimer = PlayerInfo.Instance.NextEnergyTime;
 			plusButtonSprite.color = new Color(1.0f,1.0f,1.0f);
 			DateTime timerNow = DateTime.Now.ToUniversalTime();
-			TimeSpan min = timerNow - new System.DateTime(0).ToUniversalTime();
-			double currMin = (min).TotalSeconds;
+			TimeSpan sinceZero = timerNow - new System.DateTime(0).ToUniversalTime();
 			
-			double currTime = currMin;
+			double currTime = sinceZero.TotalSeconds;
 			double TimeDif = currTime - nextEnergyTimer;
 			TimerTime = TimeDif;
 			TimerTime *= -1;
 
-			bool t = false;
+			bool refilled = false;
 			
 			while (TimeDif > 0) {
 				TimeDif -= 600;
-				t = true;
+				refilled = true;
 				if (PlayerInfo.Instance.Energy < MaxEnergy) {
 					PlayerInfo.Instance.Energy++;
 				}
 			}
 			// The leftover, zero or negative, is saved only when at least one step ran, so the
 			// countdown keeps the remainder.
-			if (t == true) {
+			if (refilled == true) {
 				Debug.Log(TimeDif);
 				PlayerInfo.Instance.SaveTime (TimeDif);
 			}
@@ -250,8 +248,8 @@ public class EnetgyBehaviour : MonoBehaviour {
 	/// every frame below max.
 	/// </summary>
 	void Update () {
-		int i = PlayerInfo.Instance.Energy;
-		EnergyLabel.text = i.ToString () + "/" + MaxEnergy.ToString();
+		int energy = PlayerInfo.Instance.Energy;
+		EnergyLabel.text = energy.ToString () + "/" + MaxEnergy.ToString();
 		EnergyTimer.text = string.Empty;	
 		if (PlayerInfo.Instance.EnergyMax <= PlayerInfo.Instance.Energy) {
 			plusButtonSprite.color = new Color(0.3f,0.3f,0.3f);
@@ -259,7 +257,7 @@ public class EnetgyBehaviour : MonoBehaviour {
 		} else {
 			plusButtonSprite.color = new Color(1.0f,1.0f,1.0f);
 		}
-		if (i < MaxEnergy) {
+		if (energy < MaxEnergy) {
 			TimerTime -= Time.deltaTime;
 
 			int min = (int)TimerTime/60;
@@ -274,7 +272,7 @@ public class EnetgyBehaviour : MonoBehaviour {
 			while (sec >= 60) {
 				sec -= 60;
 			}
-			CompletTimerNew();
+			CompleteTimerNew();
 			if (min < 10) {
 				minLabel = "0";
 			}

@@ -8,7 +8,7 @@ public class TestBuildButton : MonoBehaviour
 {
 	public  UILabel label;
 	public UIPopupList list;
-	bool isDevice;
+	bool isActive;
 	public int ID;
 
 
@@ -19,10 +19,10 @@ public class TestBuildButton : MonoBehaviour
 		{
 			list.value = "active";
 
-			isDevice = true;
+			isActive = true;
 		}else
 		{
-			isDevice = false;
+			isActive = false;
 			list.value = "not active";
 		}
 	}
@@ -41,13 +41,13 @@ public class TestBuildButton : MonoBehaviour
 	{
 		if(value == "active")
 		{
-			isDevice = true;
+			isActive = true;
 			SetValue(true);
 		}
 		else
 		{
 			
-			isDevice = false;
+			isActive = false;
 			SetValue(false);
 		}
 	}
