@@ -24,16 +24,16 @@ public class ShopSkillManager : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Price and currency are read at the current level s, so the table entry at index s is the
-	/// cost of moving from s to s+1. PriceType 1 spends Money; any other value spends RealMoney.
+	/// Price and currency are read at the current level, so the table entry at index level is the
+	/// cost of moving from level to level+1. PriceType 1 spends Money; any other value spends RealMoney.
 	/// </summary>
 	public void BuySkill (SkillType type)
 	{
 		int id = BasicParams.SkillTypeToInt (type);
-		int s = PlayerInfo.Instance.Skills [id];
-		int Price = SkillConfig.Skills [type].Price [s];
-		int PriceType = SkillConfig.Skills [type].PriceType [s];
-		Debug.Log ("skill level " + s);
+		int level = PlayerInfo.Instance.Skills [id];
+		int Price = SkillConfig.Skills [type].Price [level];
+		int PriceType = SkillConfig.Skills [type].PriceType [level];
+		Debug.Log ("skill level " + level);
 		if (PriceType == 1) {
 			if (PlayerInfo.Instance.Money >= Price) {
 				PlayerInfo.Instance.Money = PlayerInfo.Instance.Money - Price;

@@ -271,7 +271,7 @@ public class ShopWeaponController: MonoBehaviour
 		
 		// A damageMin of zero or less at the next stage marks that there is no further upgrade;
 		// the check at the end of this method uses it to hide the upgrade controls.
-		int HaveUpgrade = PlayerWeaponConfig.Weapon[weapon].damageMin[upgradeStage+1];
+		int nextDamageMin = PlayerWeaponConfig.Weapon[weapon].damageMin[upgradeStage+1];
 
 		UnlockLable.gameObject.SetActive(true);
 		if(!PlayerInfo.Instance.WeaponBuy[i])
@@ -380,7 +380,7 @@ public class ShopWeaponController: MonoBehaviour
 
 		// A second way to reach max: a weapon with fewer than five stages stops once its next
 		// stage has no damage entry.
-		if(HaveUpgrade <= 0)
+		if(nextDamageMin <= 0)
 		{
 			MaxUpgrade.SetActive(true);
 			UpgradeButton.gameObject.SetActive(false);
