@@ -24,23 +24,23 @@ public class ShopSkillManager : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Price and currency are read at the current level s, so the table entry at index s is the
-	/// cost of moving from s to s+1. PriceType 1 spends Money; any other value spends RealMoney.
+	/// Price and currency are read at the current level, so the table entry at index level is the
+	/// cost of moving from level to level+1. PriceType 1 spends Money; any other value spends RealMoney.
 	/// </summary>
 	public void BuySkill (SkillType type)
 	{
 		int id = BasicParams.SkillTypeToInt (type);
-		int s = PlayerInfo.Instance.Skills [id];
-		int Price = SkillConfig.Skills [type].Price [s];
-		int PriceType = SkillConfig.Skills [type].PriceType [s];
-		Debug.Log ("skill level " + s);
+		int level = PlayerInfo.Instance.Skills [id];
+		int Price = SkillConfig.Skills [type].Price [level];
+		int PriceType = SkillConfig.Skills [type].PriceType [level];
+		Debug.Log ("skill level " + level);
 		if (PriceType == 1) {
 			if (PlayerInfo.Instance.Money >= Price) {
 				PlayerInfo.Instance.Money = PlayerInfo.Instance.Money - Price;
 				PlayerInfo.Instance.BuySkill (id);
-				string weapon = type.ToString ();
-				weapon = LocalizationUI.Request ("SkillUpgrade") + " " + '"' + LocalizationUI.Request (weapon) + '"';
-				mainMenuController.Instance.ShowBounusBuyPopub (weapon, true, 0);
+				string skillName = type.ToString ();
+				skillName = LocalizationUI.Request ("SkillUpgrade") + " " + '"' + LocalizationUI.Request (skillName) + '"';
+				mainMenuController.Instance.ShowBounusBuyPopub (skillName, true, 0);
 				// Refreshes every row, not only the bought one, so all rows read the new levels.
 				Show ();
 			
@@ -54,11 +54,11 @@ public class ShopSkillManager : MonoBehaviour {
 		} else {
 			if (PlayerInfo.Instance.RealMoney >= Price) {
 					
-				string weapon = type.ToString ();
-				weapon = LocalizationUI.Request ("SkillUpgrade") + " " + '"' + LocalizationUI.Request (weapon) + '"';
+				string skillName = type.ToString ();
+				skillName = LocalizationUI.Request ("SkillUpgrade") + " " + '"' + LocalizationUI.Request (skillName) + '"';
 				// Here the success popup is shown before the deduction, unlike the Money branch;
 				// both end with the level raised and a redraw.
-				mainMenuController.Instance.ShowBounusBuyPopub (weapon, true, 0);
+				mainMenuController.Instance.ShowBounusBuyPopub (skillName, true, 0);
 				PlayerInfo.Instance.RealMoney = PlayerInfo.Instance.RealMoney - Price;
 				PlayerInfo.Instance.BuySkill (id);
 				Show ();
