@@ -13,18 +13,18 @@ public class GameInfo : MonoBehaviour
     public bool isDevVersion;
     public string Version;
     
-    private string enemieConfigFromWeb = "http://files.example/SHOOTER_CONFIG/EnmiesConfog.json";
+    private string enemyConfigFromWeb = "http://files.example/SHOOTER_CONFIG/EnmiesConfog.json";
     private string levelConfigsFromWeb = "http://files.example/SHOOTER_CONFIG/LevelsConfig.json";
     private string armorConfigsFromWeb = "http://files.example/SHOOTER_CONFIG/Armor.json";
     private string skillConfigsFromWeb = "http://files.example/SHOOTER_CONFIG/Skills.json";
     private string weaponConfigsFromWeb = "http://files.example/SHOOTER_CONFIG/Weapon.json";
     private string EnLocalization = "http://files.example/SHOOTER_CONFIG/En.json";
     private string RuLocalization = "http://files.example/SHOOTER_CONFIG/Ru.json";
-    private string BoxConfig = "http://files.example/SHOOTER_CONFIG/Box.json";
-    private string BonusConfig = "http://files.example/SHOOTER_CONFIG/Bonus.json";
-    private string ReloadConfig = "http://files.example/SHOOTER_CONFIG/ReloadParam.json";
+    private string boxConfigFromWeb = "http://files.example/SHOOTER_CONFIG/Box.json";
+    private string bonusConfigFromWeb = "http://files.example/SHOOTER_CONFIG/Bonus.json";
+    private string reloadConfigFromWeb = "http://files.example/SHOOTER_CONFIG/ReloadParam.json";
 
-    private bool enemieCheck;
+    private bool enemyCheck;
     private bool levelConfigCheck;
     private bool level1Check;
     private bool weaponLoad;
@@ -128,8 +128,7 @@ public class GameInfo : MonoBehaviour
 
         for (int i = 0; i < 200; i++)
         {
-            int current = UnityEngine.Random.Range(1, 10);
-            Debug.Log(current);
+            Debug.Log(UnityEngine.Random.Range(1, 10));
         }
     }
 
@@ -172,7 +171,7 @@ public class GameInfo : MonoBehaviour
     IEnumerator StartRead()
     {
         Label.text = GetText(0);
-        UpdateHealthBar(10);
+        UpdateLoadingBar(10);
         yield return new WaitForSeconds(0.5f);
         StartCoroutine("DownloadEnemiesConfig");
     }
@@ -184,7 +183,7 @@ public class GameInfo : MonoBehaviour
     IEnumerator AlmosDone()
     {
         Label.text = GetText(3);
-        UpdateHealthBar(100);
+        UpdateLoadingBar(100);
         yield return new WaitForSeconds(0.5f);
         Label.text = GetText(4);
         
@@ -192,7 +191,7 @@ public class GameInfo : MonoBehaviour
         // Scene 1 loads only when all five flags are set; otherwise, after a network load, the
         // whole Awake sequence reruns in local mode, starting every coroutine again. A failed
         // local load stays here for the 30-second error panel.
-        if (enemieCheck && levelConfigCheck && weaponLoad && loadEn && loadRu)
+        if (enemyCheck && levelConfigCheck && weaponLoad && loadEn && loadRu)
         {
             Application.LoadLevel(1);
         }
@@ -297,10 +296,10 @@ public class GameInfo : MonoBehaviour
     {
         if (!LocalConfig)
         {
-            WWW loadconfig = new WWW(ReloadConfig);
+            WWW loadconfig = new WWW(reloadConfigFromWeb);
             yield return loadconfig;
-            ReloadConfig bonusController = new ReloadConfig();
-            bonusController.Init(loadconfig.text);
+            ReloadConfig reloadConfig = new ReloadConfig();
+            reloadConfig.Init(loadconfig.text);
             PlayerPrefs.SetString("ReloadConfig", loadconfig.text);
         }
         else
@@ -312,8 +311,8 @@ public class GameInfo : MonoBehaviour
                 localStorage = file.text;
                 PlayerPrefs.SetString("ReloadConfig", file.text);
             }
-            ReloadConfig bonusController = new ReloadConfig();
-            bonusController.Init(localStorage);
+            ReloadConfig reloadConfig = new ReloadConfig();
+            reloadConfig.Init(localStorage);
         }
     }
 
@@ -322,10 +321,10 @@ public class GameInfo : MonoBehaviour
     {
         if (!LocalConfig)
         {
-            WWW loadconfig = new WWW(BonusConfig);
+            WWW loadconfig = new WWW(bonusConfigFromWeb);
             yield return loadconfig;
-            GameBonusConfig bonusController = new GameBonusConfig();
-            bonusController.Init(loadconfig.text);
+            GameBonusConfig bonusConfig = new GameBonusConfig();
+            bonusConfig.Init(loadconfig.text);
             PlayerPrefs.SetString("BonusConfig", loadconfig.text);
         }
         else
@@ -337,8 +336,8 @@ public class GameInfo : MonoBehaviour
                 localStorage = file.text;
                 PlayerPrefs.SetString("BonusConfig", file.text);
             }
-            GameBonusConfig bonusController = new GameBonusConfig();
-            bonusController.Init(localStorage);
+            GameBonusConfig bonusConfig = new GameBonusConfig();
+            bonusConfig.Init(localStorage);
         }
     }
 
@@ -346,7 +345,7 @@ public class GameInfo : MonoBehaviour
     {
         if (!LocalConfig)
         {
-            WWW loadconfig = new WWW(BoxConfig);
+            WWW loadconfig = new WWW(boxConfigFromWeb);
             yield return loadconfig;
             global::BoxConfig boxConfig = new global::BoxConfig();
             boxConfig.Init(loadconfig.text);             
@@ -368,22 +367,22 @@ public class GameInfo : MonoBehaviour
 
     /// <summary>
     /// Runs before DownloadLevelConfig, which it starts by name only after Init succeeds; an
-    /// exception in Init leaves enemieCheck false and the chain stops, leaving the 30-second error
+    /// exception in Init leaves enemyCheck false and the chain stops, leaving the 30-second error
     /// panel.
     /// </summary>
     IEnumerator DownloadEnemiesConfig()
     {
         Label.text = GetText(1);
-        UpdateHealthBar(33);
+        UpdateLoadingBar(33);
         if (!LocalConfig)
         {
-            WWW loadconfig = new WWW(enemieConfigFromWeb);
+            WWW loadconfig = new WWW(enemyConfigFromWeb);
             yield return loadconfig;
-            EnemieConfig enem = new EnemieConfig();
+            EnemieConfig enemyConfig = new EnemieConfig();
             // Init runs before the text is cached, so text that makes Init throw is not written to
             // PlayerPrefs.
-            enem.Init(loadconfig.text);
-            enemieCheck = true;
+            enemyConfig.Init(loadconfig.text);
+            enemyCheck = true;
             PlayerPrefs.SetString("enemiesConfig", loadconfig.text);
             StartCoroutine("DownloadLevelConfig");
 
@@ -400,9 +399,9 @@ public class GameInfo : MonoBehaviour
                 
             }
             
-            EnemieConfig enem = new EnemieConfig();
-            enem.Init(localStorage);
-            enemieCheck = true;
+            EnemieConfig enemyConfig = new EnemieConfig();
+            enemyConfig.Init(localStorage);
+            enemyCheck = true;
             StartCoroutine("DownloadLevelConfig");
         }
    }
@@ -474,8 +473,8 @@ public class GameInfo : MonoBehaviour
         {
             WWW loadconfig = new WWW(skillConfigsFromWeb);
             yield return loadconfig;
-            SkillConfig skil = new SkillConfig();
-            skil.Init(loadconfig.text);
+            SkillConfig skillConfig = new SkillConfig();
+            skillConfig.Init(loadconfig.text);
             PlayerPrefs.SetString("skillConfigsFromWeb", loadconfig.text);
         }
         else
@@ -488,15 +487,15 @@ public class GameInfo : MonoBehaviour
                 PlayerPrefs.SetString("skillConfigsFromWeb", file.text);
                 localStorage = file.text;
             }
-            SkillConfig skil = new SkillConfig();
-            skil.Init(localStorage);
+            SkillConfig skillConfig = new SkillConfig();
+            skillConfig.Init(localStorage);
         }
     }
 
     IEnumerator DownloadLevelConfig()
     {
         Label.text = GetText(2);
-        UpdateHealthBar(85);
+        UpdateLoadingBar(85);
         if(!LocalConfig)
         {
             WWW loadconfig = new WWW(levelConfigsFromWeb);
@@ -539,12 +538,11 @@ public class GameInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// persent is 0 to 100; for example 85 gives fillAmount 0.85.
+    /// percent is 0 to 100; for example 85 gives fillAmount 0.85.
     /// </summary>
-    private void UpdateHealthBar(int persent)
+    private void UpdateLoadingBar(int percent)
     {
-        LabelLoadingPersent.text = persent.ToString();
-        float per = persent * 0.01f;
-        LoadingSprite.fillAmount = per;
+        LabelLoadingPersent.text = percent.ToString();
+        LoadingSprite.fillAmount = percent * 0.01f;
     }
 }
