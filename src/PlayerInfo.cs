@@ -32,9 +32,9 @@ public class PlayerInfo
 	public WeaponType PlayerWeapon;
 	public bool[] WeaponBuying;
 
-	bool medkitAchiv1;
-	bool medkitAchiv2;
-	bool medkitAchiv3;
+	bool cashAchiv1;
+	bool cashAchiv2;
+	bool cashAchiv3;
 
 	public int _allMOney;
 	private int _money;
@@ -51,7 +51,7 @@ public class PlayerInfo
 	bool isAllkill4;
 	bool isAllkill5;
 
-	int _allkil;
+	int _allKill;
 	int _allUseMedkit;
 	bool _allskill1;
 	bool _allskill2;
@@ -249,18 +249,18 @@ public class PlayerInfo
 		set{
 			_allMOney = value;
 			if(Social.localUser.authenticated){
-				if(_allMOney>=5000&&!medkitAchiv1){
+				if(_allMOney>=5000&&!cashAchiv1){
 					(Social.Active as GooglePlayGames.PlayGamesPlatform).ReportProgress("ACHIEVEMENT_ID_CASH_1", 100.0f,(bool success) =>{
 					});
-					medkitAchiv1 = true;
-					}else if(_allMOney>=15000&&!medkitAchiv2){
+					cashAchiv1 = true;
+					}else if(_allMOney>=15000&&!cashAchiv2){
 								(Social.Active as GooglePlayGames.PlayGamesPlatform).ReportProgress("ACHIEVEMENT_ID_CASH_2", 100.0f,(bool success) =>{
 					});
-						medkitAchiv2 = true;
-					}else if(_allMOney>=30000&&!medkitAchiv3){
+						cashAchiv2 = true;
+					}else if(_allMOney>=30000&&!cashAchiv3){
 								(Social.Active as GooglePlayGames.PlayGamesPlatform).ReportProgress("ACHIEVEMENT_ID_CASH_3", 100.0f,(bool success) =>{
 					});
-						medkitAchiv3 = true;
+						cashAchiv3 = true;
 					}
 			}
 		}
@@ -316,27 +316,27 @@ public class PlayerInfo
 
 	public int AllKill
 	{
-		get { return _allkil; }
+		get { return _allKill; }
 		set {
-			_allkil = value;
+			_allKill = value;
 			if(Social.localUser.authenticated){
-				if(_allkil>=50&&!isAllkill1){
+				if(_allKill>=50&&!isAllkill1){
 					(Social.Active as GooglePlayGames.PlayGamesPlatform).ReportProgress("ACHIEVEMENT_ID_KILL_1", 100.0f,(bool success) =>{
 					});
 					isAllkill1 = true;
-				}else if(_allkil>=200&&!isAllkill2){
+				}else if(_allKill>=200&&!isAllkill2){
 					(Social.Active as GooglePlayGames.PlayGamesPlatform).ReportProgress("ACHIEVEMENT_ID_KILL_2", 100.0f,(bool success) =>{
 					});
 					isAllkill2 = true;
-				}else if(_allkil>=500&&!isAllkill3){
+				}else if(_allKill>=500&&!isAllkill3){
 					(Social.Active as GooglePlayGames.PlayGamesPlatform).ReportProgress("ACHIEVEMENT_ID_KILL_3", 100.0f,(bool success) =>{
 					});
 					isAllkill3 = true;
-				}else if(_allkil>=1000&&!isAllkill4){
+				}else if(_allKill>=1000&&!isAllkill4){
 					(Social.Active as GooglePlayGames.PlayGamesPlatform).ReportProgress("ACHIEVEMENT_ID_KILL_4", 100.0f,(bool success) =>{
 					});
 					isAllkill4 = true;
-				}else if(_allkil>=5000&&!isAllkill5){
+				}else if(_allKill>=5000&&!isAllkill5){
 					(Social.Active as GooglePlayGames.PlayGamesPlatform).ReportProgress("ACHIEVEMENT_ID_KILL_5", 100.0f,(bool success) =>{
 					});
 					isAllkill5 = true;

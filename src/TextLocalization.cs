@@ -23,8 +23,7 @@ public class TextLocalization : MonoBehaviour
         // reused after a language change.
         if (Text == string.Empty)
         {
-            string t = label.text;
-            Text = t;
+            Text = label.text;
         }
         label.text = LocalizationUI.Request(Text);
         // An empty translation is replaced with a visible marker so that missing keys show up on
