@@ -76,7 +76,7 @@ public class EnemieConfig
             // earlier rows stay.
             try
             {
-                name = (string) N[i][BasicParams.EnemieName];
+                name = (string) N[i][BasicParams.EnemyName];
             }
 
             catch
@@ -84,13 +84,13 @@ public class EnemieConfig
                 break;
             }
 
-            var damageString = (string)N[i][BasicParams.DamageEnemie];
+            var damageString = (string)N[i][BasicParams.DamageEnemy];
             // int.Parse throws on a missing or non-integer field, which aborts the whole Init with
             // a partly filled table.
             var damage = int.Parse(damageString);
 
-            var helthString = (string)N[i][BasicParams.Health];
-            var helth = int.Parse(helthString);
+            var healthString = (string)N[i][BasicParams.Health];
+            var health = int.Parse(healthString);
 
             var shootTimeString = (string)N[i][BasicParams.ShootTime];
             var shootTime = int.Parse(shootTimeString);
@@ -98,31 +98,31 @@ public class EnemieConfig
             var shootAmmoTimeString = (string) N[i][BasicParams.ShootAmmoTime];
             var shootAmmoTime = int.Parse(shootAmmoTimeString);
             // Config stores milliseconds; converted to seconds here, e.g. 1500 becomes 1.5f.
-            float res = shootAmmoTime/1000f;
+            float shootAmmoSeconds = shootAmmoTime/1000f;
 
             var armorString = (string)N[i][BasicParams.Armor];
             var armor = int.Parse(armorString);
 
-            var agrroString = (string)N[i][BasicParams.EnemieAgrr];
-            var agrro = int.Parse(agrroString);
+            var aggroString = (string)N[i][BasicParams.EnemyAggr];
+            var aggro = int.Parse(aggroString);
 
-            var shootsString = (string)N[i][BasicParams.EnemieShoots];
+            var shootsString = (string)N[i][BasicParams.EnemyShoots];
             var shoots = int.Parse(shootsString);
 
-           var activityString = (string)N[i][BasicParams.EnemieActivity];
+           var activityString = (string)N[i][BasicParams.EnemyActivity];
            var activity = int.Parse(activityString);
 
-           var croshairString = (string)N[i][BasicParams.CrosHair];
-           var croshair = int.Parse(croshairString);
+           var crosshairString = (string)N[i][BasicParams.Crosshair];
+           var crosshair = int.Parse(crosshairString);
 
-           var behaviorString = (string)N[i][BasicParams.EnemieBehaviour];
+           var behaviorString = (string)N[i][BasicParams.EnemyBehaviour];
            var behavior = int.Parse(behaviorString);
 
             var dropString = (string)N[i][BasicParams.EnemyMoney];
             var drop = int.Parse(dropString);
 
-            var dropPoints = (string)N[i][BasicParams.EnemyPoint];
-            var points = int.Parse(dropPoints);
+            var pointsString = (string)N[i][BasicParams.EnemyPoint];
+            var points = int.Parse(pointsString);
 
             var typeString = (string)N[i][BasicParams.EnemyMoneyType];
             var type = int.Parse(typeString);
@@ -133,18 +133,18 @@ public class EnemieConfig
             var dropChanceFuel = N[i]["enemy_chance_fuel"].AsInt;
             var dropChance = N[i]["enemy_chance_m"].AsInt;
 
-            var enemie = new EnemieName
+            var enemy = new EnemieName
                              {
                                  VulnerubleChance = vuln,
                                  Damage = damage,
-                                 Health = helth,
+                                 Health = health,
                                  ShootTime = shootTime,
-                                 ShootAmmoTime = res,
+                                 ShootAmmoTime = shootAmmoSeconds,
                                  Behaviour = behavior,
                                  Armor = armor,
-                                 Agro = agrro,
+                                 Agro = aggro,
                                  Activity = activity,
-                                 CroshairTime = croshair,
+                                 CroshairTime = crosshair,
                                  Shots = shoots,
                                  Money = drop,
                                  MoneyType = type,
@@ -156,7 +156,7 @@ public class EnemieConfig
 
             // The name must match an EnemieType member exactly; Enum.Parse throws otherwise, and
             // Add throws on a duplicate name.
-            Enemies.Add((EnemieType)Enum.Parse(typeof(EnemieType),name),enemie);
+            Enemies.Add((EnemieType)Enum.Parse(typeof(EnemieType),name),enemy);
         }
 
     }

@@ -30,43 +30,43 @@ public class LevelController
 	                break;
 	            }
 
-	            var enemieNumberString = (string)N["Level" + i][j][BasicParams.EnemieNumber];
-	            var enemieNumber = int.Parse(enemieNumberString);
+	            var enemyNumberString = (string)N["Level" + i][j][BasicParams.EnemyNumber];
+	            var enemyNumber = int.Parse(enemyNumberString);
 
-	            var nexWaveString = N["Level" + i][j][BasicParams.NextWave].AsInt;
+	            var nextWave = N["Level" + i][j][BasicParams.NextWave].AsInt;
 
-	            var enemieIdString = (string)N["Level" + i][j][BasicParams.EnemieId];
-	            var enemieId = int.Parse(enemieIdString);
+	            var enemyIdString = (string)N["Level" + i][j][BasicParams.EnemyId];
+	            var enemyId = int.Parse(enemyIdString);
 
                 // LevelsParam is zero-based while levels start at 1, so Level1 uses
                 // LevelsParam[0].
-                int num = i - 1;
+                int paramIndex = i - 1;
 
 	            // These limits are the same for every wave of a level but are reassigned on each
 	            // wave.
-	            var spounLimitEnemieString = (string)N["LevelsParam"][num][BasicParams.LevelLimit];
-	            var spounLimitEnemie = int.Parse(spounLimitEnemieString);
+	            var spawnLimitEnemyString = (string)N["LevelsParam"][paramIndex][BasicParams.LevelLimit];
+	            var spawnLimitEnemy = int.Parse(spawnLimitEnemyString);
 
-	            var spounLimitBoxString = (string)N["LevelsParam"][num][BasicParams.LevelLimit2];
-	            var spounLimitBox = int.Parse(spounLimitBoxString);
+	            var spawnLimitBoxString = (string)N["LevelsParam"][paramIndex][BasicParams.LevelLimit2];
+	            var spawnLimitBox = int.Parse(spawnLimitBoxString);
 
-	            var bossString = (string)N["LevelsParam"][num][BasicParams.LevelLimit3];
+	            var bossString = (string)N["LevelsParam"][paramIndex][BasicParams.LevelLimit3];
 	            var boss = int.Parse(bossString);
 
-	            var spounTimeString = (string)N["Level" + i][j][BasicParams.SpounTime];
-	            var spounTime = int.Parse(spounTimeString);
+	            var spawnTimeString = (string)N["Level" + i][j][BasicParams.SpawnTime];
+	            var spawnTime = int.Parse(spawnTimeString);
 
-	            var spounTypeString = (string)N["Level" + i][j][BasicParams.SpounType];
-	            var spounType = int.Parse(spounTypeString);
+	            var spawnTypeString = (string)N["Level" + i][j][BasicParams.SpawnType];
+	            var spawnType = int.Parse(spawnTypeString);
 
-	            lvl.SpounLimitBox = spounLimitBox;
+	            lvl.SpounLimitBox = spawnLimitBox;
 	            lvl.SpounLimitBoss = boss;
-	            lvl.SpounType.Add(spounType);
-	            lvl.EnemieLength.Add(enemieNumber);
-	            lvl.NeedWaitNext.Add(nexWaveString);
-	            lvl.TypeId.Add(enemieId);
-	            lvl.SpounTime.Add(spounTime);
-	            lvl.SpounLimitEnemie = spounLimitEnemie;
+	            lvl.SpounType.Add(spawnType);
+	            lvl.EnemieLength.Add(enemyNumber);
+	            lvl.NeedWaitNext.Add(nextWave);
+	            lvl.TypeId.Add(enemyId);
+	            lvl.SpounTime.Add(spawnTime);
+	            lvl.SpounLimitEnemie = spawnLimitEnemy;
 	        }
             Level.Add(i,lvl);
 	    }
