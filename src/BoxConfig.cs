@@ -31,9 +31,9 @@ public class BoxConfig
             BoxType bonus = new BoxType();
             // Keys are BoxType plus a 1-based suffix and must name BonusType members. The entry at
             // i = 0 gets key suffix 1 and Id 0.
-            string numIndReal = BasicParams.BoxType + (i + 1);
+            string typeName = BasicParams.BoxType + (i + 1);
             // The JSON name is stored only as Name and never used as the key.
-            string numInd = (data["Bonuses"][i][BasicParams.BoxName]);
+            string boxName = (data["Bonuses"][i][BasicParams.BoxName]);
             string time = data["Bonuses"][i][BasicParams.BoxTime];
             int timeInt = Int32.Parse(time);
             string life = data["Bonuses"][i][BasicParams.BoxLife];
@@ -45,12 +45,12 @@ public class BoxConfig
             var pts = data["Bonuses"][i]["enemy_points"].AsInt;
 
             bonus.Health = lifeInt;
-            bonus.Name = numInd;
+            bonus.Name = boxName;
             bonus.Timer = timeInt;
             bonus.BonusType = bonInt;
             bonus.Id = i;
             bonus.Points = pts;
-            Bonuses.Add((BonusType)Enum.Parse(typeof(BonusType), numIndReal), bonus);
+            Bonuses.Add((BonusType)Enum.Parse(typeof(BonusType), typeName), bonus);
         }
     }
 }

@@ -40,10 +40,10 @@ public class GameBonusConfig
                 PriceType = priceType,
                 Price = price
             };
-            string b = "Bonus" + i;
+            string enumName = "Bonus" + i;
             // Enum.Parse needs a BonusN member for every i in the loop, so raising the count needs
             // new enum members.
-            Bonuses.Add((GameBonusEnum)System.Enum.Parse(typeof(GameBonusEnum), b), bonus);
+            Bonuses.Add((GameBonusEnum)System.Enum.Parse(typeof(GameBonusEnum), enumName), bonus);
         }
     }
 }

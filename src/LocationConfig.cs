@@ -81,31 +81,31 @@ public class LocationConfig
             {
                 advice = UnityEngine.Random.Range(1, 9);
             }
-	        List<int> tempList = new List<int>();
-	        var order2 = order.ToCharArray();
+	        List<int> closeLevels = new List<int>();
+	        var orderChars = order.ToCharArray();
 	        // Longer unlock strings are read by character position: indexes 0, 2 and 3 are taken
 	        // as single digits, e.g. "1,23" gives 1, 2, 3.
-	        if (order2.Length > 2)
+	        if (orderChars.Length > 2)
 	        {
-	            for (int j = 0; j < order2.Length; j++)
+	            for (int j = 0; j < orderChars.Length; j++)
 	            {
 	                if (j == 0)
 	                {
-	                    int firstLevel = int.Parse(order2[j].ToString());
+	                    int firstLevel = int.Parse(orderChars[j].ToString());
 
-	                    tempList.Add(firstLevel);
+	                    closeLevels.Add(firstLevel);
 	                }
 	                if (j == 2)
 	                {
-	                    int secondLevel = int.Parse(order2[j].ToString());
+	                    int secondLevel = int.Parse(orderChars[j].ToString());
 
-	                    tempList.Add(secondLevel);
+	                    closeLevels.Add(secondLevel);
 	                }
 	                if (j == 3)
 	                {
-	                    int thirdLevel = int.Parse(order2[j].ToString());
+	                    int thirdLevel = int.Parse(orderChars[j].ToString());
 
-	                    tempList.Add(thirdLevel);
+	                    closeLevels.Add(thirdLevel);
 	                }
 	            }
 	        }
@@ -114,7 +114,7 @@ public class LocationConfig
 	            // Strings of up to two characters are parsed whole, e.g. "12" gives 12.
 	            int singleLevel = int.Parse(order);
 
-	            tempList.Add(singleLevel);
+	            closeLevels.Add(singleLevel);
 	        }
 
 
@@ -127,7 +127,7 @@ public class LocationConfig
 			loc.EasyPoint = easyP;
 			loc.HardPoint = hardP;
             loc.NormalPoint = normalP;
-            loc.CloseLevel = tempList;
+            loc.CloseLevel = closeLevels;
             loc.SearchTime = waitTime;
 		    loc.SearchNeedMoney = needMoney;
 		    loc.BonusType = bonusType;

@@ -46,20 +46,20 @@ public class PlayerWeaponConfig
                 }
 
                 string damagemin = (string)node[s][i][BasicParams.DamageMin];
-                int mindam = int.Parse(damagemin);
+                int minDamage = int.Parse(damagemin);
 
                 string damagemax = (string)node[s][i][BasicParams.damageMax];
-                int maxdamg = int.Parse(damagemax);
+                int maxDamage = int.Parse(damagemax);
 
-                string ReloadTime = (string)node[s][i][BasicParams.ReloadTime];
-                float reloadTime = float.Parse(ReloadTime, CultureInfo.InvariantCulture);
+                string reloadTimeString = (string)node[s][i][BasicParams.ReloadTime];
+                float reloadTime = float.Parse(reloadTimeString, CultureInfo.InvariantCulture);
 
-                string TapHold = (string)node[s][i][BasicParams.TapHold];
+                string tapHoldString = (string)node[s][i][BasicParams.TapHold];
                 // TapHold is given in milliseconds, e.g. 250 becomes 0.25 s.
-                float tapHoold = float.Parse(TapHold, CultureInfo.InvariantCulture) / 1000f;
+                float tapHold = float.Parse(tapHoldString, CultureInfo.InvariantCulture) / 1000f;
 
-                string critchanse = (string)node[s][i][BasicParams.CritChance];
-                float critChanse = float.Parse(critchanse, CultureInfo.InvariantCulture);
+                string critChanceString = (string)node[s][i][BasicParams.CritChance];
+                float critChance = float.Parse(critChanceString, CultureInfo.InvariantCulture);
 
                 string price = (string)node[s][i][BasicParams.WeaponPrice];
                 int price1 = int.Parse(price);
@@ -68,21 +68,21 @@ public class PlayerWeaponConfig
                 int priceType1 = int.Parse(priceType);
 
                 string cd = (string)node[s][i][BasicParams.CritDamage];
-                int CritDamage = int.Parse(cd);
+                int critDamage = int.Parse(cd);
 
                 string ammo = (string)node[s][i][BasicParams.AmmoCount];
                 int ammocount = int.Parse(ammo);
 
                 pw.Price[i] = price1;
                 pw.PriceType[i] = priceType1;
-                pw.CritDamage[i] = CritDamage;
+                pw.CritDamage[i] = critDamage;
 
-                pw.damageMin[i] = mindam;
-                pw.damageMax[i] = maxdamg;
+                pw.damageMin[i] = minDamage;
+                pw.damageMax[i] = maxDamage;
                 pw.reloadTime[i] = reloadTime;
-                pw.critChance[i] = critChanse;
+                pw.critChance[i] = critChance;
                 pw.ammo[i] = ammocount;
-                pw.TapHold[i] = tapHoold;
+                pw.TapHold[i] = tapHold;
             }
 
             // Each enum name gets an entry, even with no levels; a second Init builds a fresh map.

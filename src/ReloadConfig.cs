@@ -26,16 +26,16 @@ public class ReloadConfig
                 break;
             }
 
-            int w1 = (node[i])["green"].AsInt;
-            int w2 = (node[i])["orange"].AsInt;
-            int w3 = (node[i])["white"].AsInt;
+            int green = (node[i])["green"].AsInt;
+            int orange = (node[i])["orange"].AsInt;
+            int white = (node[i])["white"].AsInt;
             // Speed is stored in milliseconds, e.g. 1500 becomes 1.5.
             float speed = (node[i])["speed"].AsInt / 1000f;
             int complex = (node[i])["complexity"].AsInt;
 
-            PlayerWeaponConfig.Weapon[BasicParams.WeaponTypeFromInt(i)].GreenLepets = w1;
-            PlayerWeaponConfig.Weapon[BasicParams.WeaponTypeFromInt(i)].OrangeLepets = w2;
-            PlayerWeaponConfig.Weapon[BasicParams.WeaponTypeFromInt(i)].WiteLepets = w3;
+            PlayerWeaponConfig.Weapon[BasicParams.WeaponTypeFromInt(i)].GreenLepets = green;
+            PlayerWeaponConfig.Weapon[BasicParams.WeaponTypeFromInt(i)].OrangeLepets = orange;
+            PlayerWeaponConfig.Weapon[BasicParams.WeaponTypeFromInt(i)].WiteLepets = white;
             PlayerWeaponConfig.Weapon[BasicParams.WeaponTypeFromInt(i)].Speed = speed;
             PlayerWeaponConfig.Weapon[BasicParams.WeaponTypeFromInt(i)].Complexity = complex;
         }

@@ -44,50 +44,43 @@ public class SkillConfig
            var price = new List<int>();
            var priceType = new List<int>();
            var bonus = new List<int>();
-		   var durat = new List<float>();
+		   var duration = new List<float>();
 		   var ammo = new List<int>();
 		   var damage = new List<int>();
 
             for (int j = 0; j < 10; j++)
             {
-                var priceString = N[skill][j][BasicParams.WeaponPrice].AsInt;
+                var skillPrice = N[skill][j][BasicParams.WeaponPrice].AsInt;
 
-                var priceTypeString = N[skill][j][BasicParams.WeaponPriceType].AsInt;
+                var skillPriceType = N[skill][j][BasicParams.WeaponPriceType].AsInt;
                 // Medkit fills only Bonus, and AirStrike fills only Time, Damage and Ammo; other
                 // lists stay empty for them.
                 if (skill == "Medkit")
                 {
-                    var bonusString = N[skill][j][BasicParams.SkillBonus].AsInt;
-                    bonus.Add(bonusString);
+                    bonus.Add(N[skill][j][BasicParams.SkillBonus].AsInt);
                 }
                 else if (skill == "AirStrike")
                 {
-                    var timeString = N[skill][j][BasicParams.SkillTime].AsInt;
-                    time.Add(timeString);
-                    var damageString = N[skill][j][BasicParams.SkillDamage].AsInt;
-                    damage.Add(damageString);
-                    var ammoString = N[skill][j][BasicParams.Skill_Ammo].AsInt;
-                    ammo.Add(ammoString);
+                    time.Add(N[skill][j][BasicParams.SkillTime].AsInt);
+                    damage.Add(N[skill][j][BasicParams.SkillDamage].AsInt);
+                    ammo.Add(N[skill][j][BasicParams.Skill_Ammo].AsInt);
                 }
                 else
                 {
-                    var bonusString = N[skill][j][BasicParams.SkillBonus].AsInt;
-                    bonus.Add(bonusString);
-                    var timeString = N[skill][j][BasicParams.SkillTime].AsInt;
-                    time.Add(timeString);
-                    var duratString = N[skill][j][BasicParams.SkillDuration].AsFloat;
-                    durat.Add(duratString);
+                    bonus.Add(N[skill][j][BasicParams.SkillBonus].AsInt);
+                    time.Add(N[skill][j][BasicParams.SkillTime].AsInt);
+                    duration.Add(N[skill][j][BasicParams.SkillDuration].AsFloat);
                 }
 
-                priceType.Add(priceTypeString);
-                price.Add(priceString);
+                priceType.Add(skillPriceType);
+                price.Add(skillPrice);
             }
 
            skillObj.Time = time;
            skillObj.Price = price;
            skillObj.PriceType = priceType;
            skillObj.Bonus = bonus;
-		   skillObj.Duration = durat; 
+		   skillObj.Duration = duration; 
 		   skillObj.Ammo = ammo;
 		   skillObj.Damage = damage;
            // Both Airstrike and AirStrike exist; only the exact spelling AirStrike takes the
