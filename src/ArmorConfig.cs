@@ -39,7 +39,7 @@ public class ArmorConfig
             int pTypeInt = data[str]["type_price"].AsInt;
             arm.PriceType = pTypeInt;
             arm.Hp = hpP;
-            arm.PlyerArmor = plAr;
+            arm.PlayerArmor = plAr;
             arm.Price = price;
 
             Armors.Add((ArmorType)Enum.Parse(typeof(ArmorType), str), arm);
@@ -50,7 +50,7 @@ public class ArmorConfig
 public class Armor
 {
     public int Hp;
-    public int PlyerArmor;
+    public int PlayerArmor;
     public int Price;
     public int PriceType;
 }

@@ -60,7 +60,7 @@ public class ArmorController : MonoBehaviour
 	{
 		this.NameLabe.text = LocalizationUI.Request("name_" + this.Type.ToString());
 		int hp = ArmorConfig.Armors[this.Type].Hp;
-		int arm = ArmorConfig.Armors[this.Type].PlyerArmor;
+		int arm = ArmorConfig.Armors[this.Type].PlayerArmor;
 		// A zero or negative stat leaves its label empty instead of showing a bare caption.
 		if (hp > 0)
 		{

@@ -718,7 +718,7 @@ public abstract class BasicEnemie : MonoBehaviour, IEnemie
 		var croshairTime = agro - EnemieConfig.Enemies[_enemyType].CroshairTime;
 		shootAmmoT = EnemieConfig.Enemies[_enemyType].ShootAmmoTime;
 		CrosHairTime = croshairTime;
-		vulnerableValue = EnemieConfig.Enemies[_enemyType].VulnerubleChance;
+		vulnerableValue = EnemieConfig.Enemies[_enemyType].VulnerableChance;
 		
 		FuelDropChance = EnemieConfig.Enemies[_enemyType].FuelDropChance;
 		FuelDropped = EnemieConfig.Enemies[_enemyType].FuelDropped;

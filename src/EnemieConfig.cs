@@ -135,7 +135,7 @@ public class EnemieConfig
 
             var enemy = new EnemieName
                              {
-                                 VulnerubleChance = vuln,
+                                 VulnerableChance = vuln,
                                  Damage = damage,
                                  Health = health,
                                  ShootTime = shootTime,

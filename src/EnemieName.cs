@@ -9,7 +9,7 @@ public class EnemieName {
     public int Damage;
     public int ShootTime;
     public int Behaviour;
-    public int VulnerubleChance;
+    public int VulnerableChance;
     public int Armor;
     public int Id;
     public int Agro;

@@ -107,7 +107,7 @@ public class PlayerController : MonoBehaviour
         // the armour alone sets the player's starting values.
         AcrivateArmor(BasicParams.ARmorTypeToInt(CurrArmor));
         damageNeedActive = new List<int>();
-        Armor += ArmorConfig.Armors[CurrArmor].PlyerArmor;
+        Armor += ArmorConfig.Armors[CurrArmor].PlayerArmor;
         Health += ArmorConfig.Armors[CurrArmor].Hp;
 
         ReloadGame = GameObject.FindGameObjectWithTag("ReloadGame").GetComponent<ReloadGameBehaviour>();

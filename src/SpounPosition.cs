@@ -418,7 +418,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
         float croshairTime = agro - EnemieConfig.Enemies[type].CroshairTime;
         shootAmmoT = EnemieConfig.Enemies[type].ShootAmmoTime;
         CrosHairTime = croshairTime;
-        vulnerableValue = EnemieConfig.Enemies[type].VulnerubleChance;
+        vulnerableValue = EnemieConfig.Enemies[type].VulnerableChance;
         activityChance = EnemieConfig.Enemies[type].Activity;
         FuelDropChance = EnemieConfig.Enemies[type].FuelDropChance;
         FuelDropped = EnemieConfig.Enemies[type].FuelDropped;
