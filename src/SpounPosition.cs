@@ -82,12 +82,12 @@ public class SpounPosition : MonoBehaviour, IEnemie
     public Animator anim;
     [SerializeField]
     private float CrosHairTime;
-    private GameObject enemieChild;
+    private GameObject enemyChild;
     private bool _needToHide;
     [SerializeField]private float _needToUp;
 
     public bool isHide;
-    private GameObject _HideEfect;
+    private GameObject _HideEffect;
     public bool activationTimer;
     // additional params
     [SerializeField]
@@ -122,7 +122,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
     public List<MeshRenderer> EnemiePart;
     [SerializeField]
     private bool isShootEfect;
-    private bool GrenaderCanAtack;
+    private bool GrenaderCanAttack;
     [SerializeField]
     private bool isVulnerable;
     private bool isNeedToVulnerable;
@@ -132,8 +132,8 @@ public class SpounPosition : MonoBehaviour, IEnemie
     /// </summary>
     private int vulnerableValue = 50;
     private Vector3 startPosition;
-    private bool NeedVulnerubleCorutine;
-    private int currBehabiour;
+    private bool NeedVulnerableCoroutine;
+    private int currBehaviour;
 
     private int FuelDropChance;
     private int FuelDropped;
@@ -156,7 +156,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
     /// Number of failed stay-up rolls while hidden. After more than 6 the enemy always comes back
     /// up.
     /// </summary>
-    private int checCountApp;
+    private int stayCheckCount;
     private bool isCanAnimDamage;
     void Awake()
     {
@@ -210,7 +210,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
         Bar = transform.FindChild("Bar").GetComponent<EnemiesHealthBar>();
         // Default animator and root are the gunner's. ActivateEnemies swaps them to the model
         // chosen by activID.
-        enemieChild = soldier.transform.FindChild("root").gameObject;
+        enemyChild = soldier.transform.FindChild("root").gameObject;
         anim = soldier.GetComponent<Animator>();
        
         Bonus = transform.FindChild("Bonus").gameObject;
@@ -297,7 +297,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
         GrenaderAmmo = transform.FindChild("Greanader").FindChild("root").FindChild("pelvis").FindChild("torso").FindChild("shoulder_L").FindChild("arm_L").FindChild("hand_L").FindChild("weapon").FindChild("weapon_06").FindChild("weapon_03").gameObject;
         GrenaderAmmo.SetActive(false);
     }
-    IEnumerator AgresiveColorActiveated()
+    IEnumerator AggressiveColorActivated()
     {
         yield return new WaitForSeconds(1);
     }
@@ -310,7 +310,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
     {
         boxMain.enabled = true;
         var type = BasicParams.IntToType(ID);
-        currBehabiour = EnemieConfig.Enemies[type].Behaviour;
+        currBehaviour = EnemieConfig.Enemies[type].Behaviour;
 
         anim.SetBool("isDie2", false);
         anim.SetBool("isDie", false);
@@ -396,7 +396,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
     }
     /// <summary>
     /// Loads all combat values from config for enemy type _type and shows the matching model. This
-    /// must run before ActivateLast or PreActivate, which rely on anim and enemieChild being set.
+    /// must run before ActivateLast or PreActivate, which rely on anim and enemyChild being set.
     /// </summary>
     public void ActivateEnemies(int _type)
     {
@@ -415,9 +415,9 @@ public class SpounPosition : MonoBehaviour, IEnemie
         MoneyType = EnemieConfig.Enemies[type].MoneyType;
         // The crosshair delay is the aggro time minus the config value. For example, agro 5 and
         // CroshairTime 2 show the crosshair 3 seconds after the enemy stands up.
-        float croshairTime = agro - EnemieConfig.Enemies[type].CroshairTime;
+        float crosshairTime = agro - EnemieConfig.Enemies[type].CroshairTime;
         shootAmmoT = EnemieConfig.Enemies[type].ShootAmmoTime;
-        CrosHairTime = croshairTime;
+        CrosHairTime = crosshairTime;
         vulnerableValue = EnemieConfig.Enemies[type].VulnerubleChance;
         activityChance = EnemieConfig.Enemies[type].Activity;
         FuelDropChance = EnemieConfig.Enemies[type].FuelDropChance;
@@ -428,7 +428,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
         {
             soldier.SetActive(true);
             anim = soldier.GetComponent<Animator>();
-            enemieChild = soldier.transform.FindChild("root").gameObject;
+            enemyChild = soldier.transform.FindChild("root").gameObject;
 
         }
         else
@@ -437,7 +437,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
             {
                 sniper.SetActive(true);
                 anim = sniper.GetComponent<Animator>();
-                enemieChild = sniper.transform.FindChild("root").gameObject;
+                enemyChild = sniper.transform.FindChild("root").gameObject;
 
             }else 
            if(activID >=21)
@@ -445,13 +445,13 @@ public class SpounPosition : MonoBehaviour, IEnemie
 
                 grenader.SetActive(true);
                 anim = grenader.GetComponent<Animator>();
-                enemieChild = grenader.transform.FindChild("root").gameObject;
+                enemyChild = grenader.transform.FindChild("root").gameObject;
             }
         }
         // Stale damage triggers from a previous life would otherwise fire right after respawn.
         anim.ResetTrigger("isDamage");
         anim.ResetTrigger("grenaderDamage");
-        enemieChild.SetActive(true);
+        enemyChild.SetActive(true);
 
         ammo = ammoMax;
         _timerToShoot = 0;
@@ -543,7 +543,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
 
     /// <summary>
     /// Re-shows the model chosen by ActivateEnemies and starts the hide-roll and crosshair timers.
-    /// It relies on enemieChild already being assigned.
+    /// It relies on enemyChild already being assigned.
     /// </summary>
     public void ActivateOzerParam()
     {
@@ -569,7 +569,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
             }
         }
         StartCoroutine(ChecIsNeedHide());
-        enemieChild.SetActive(true);
+        enemyChild.SetActive(true);
         isHide = false;
         StartCoroutine("CrossHairActive");
         _timerToShoot = 0;
@@ -749,7 +749,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
                 // resets ammo, hides the crosshair and sends it to reload.
                 if (activID >= 21)
                 {
-                    if(GrenaderCanAtack)
+                    if(GrenaderCanAttack)
                     {
                         anim.ResetTrigger("isDamage");
                         anim.SetTrigger("grenaderDamage");
@@ -773,7 +773,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
                         GrenaderAmmo.SetActive(false);
 
                         grenaderIsReloaded = false;
-                        GrenaderCanAtack = false;
+                        GrenaderCanAttack = false;
                     }
                     else
                     {
@@ -946,7 +946,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
     /// </summary>
     int CalculateDamage(bool isHead)
     {
-        var Crit = PlayerWeaponConfig.Weapon[PlayerController.Instance.CurrWeapon];
+        var weapon = PlayerWeaponConfig.Weapon[PlayerController.Instance.CurrWeapon];
         int _Min = PlayerController.Instance.MinDAmage;
         int _Max = PlayerController.Instance.MaxDamage;
 
@@ -967,7 +967,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
 
         if (!isBonus)
         {
-            if (curChance < Crit.critChance[0])
+            if (curChance < weapon.critChance[0])
             {
                 UiEfectController.Instance.ShowCritShoot(transform.position);
                 damageOut = curDamage * 2;
@@ -985,7 +985,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
         
         // A grenader that is not ready to throw takes only 20 percent, or 10 percent when hidden,
         // rounded up.
-        if(activID >= 21 && !GrenaderCanAtack)
+        if(activID >= 21 && !GrenaderCanAttack)
         {
             if(isHide)
             {
@@ -1093,8 +1093,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
                     {
                         if (PlayerController.Instance.CanTap)
                         {
-                            Vector3 missPos = Input.mousePosition;
-                            PlayerController.Instance.MissShoot(missPos);
+                            PlayerController.Instance.MissShoot(Input.mousePosition);
                         }
 
                     }
@@ -1151,8 +1150,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
                     {
                         if (PlayerController.Instance.CanTap)
                         {
-                            Vector3 missPos = Input.mousePosition;
-                            PlayerController.Instance.MissShoot(missPos);
+                            PlayerController.Instance.MissShoot(Input.mousePosition);
                         }
 
                     }
@@ -1290,9 +1288,9 @@ public class SpounPosition : MonoBehaviour, IEnemie
                 {
                     if (PlayerInfo.Instance.GameBonus2Activate)
                     {
-                        var bonusMAth = GameBonusConfig.Bonuses[GameBonusEnum.Bonus1].Add;
+                        var bonusMultiplier = GameBonusConfig.Bonuses[GameBonusEnum.Bonus1].Add;
 
-                        UiController.Instance.Money += Money * bonusMAth;
+                        UiController.Instance.Money += Money * bonusMultiplier;
                     }
                     else
                     {
@@ -1324,7 +1322,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
         }
 
         StopCoroutine(ChecIsNeedHide());
-        StopCoroutine(ChecCanStay());
+        StopCoroutine(CheckCanStay());
         LevelLogic.Instance.KillCurr += 1;
         isHide = false;
         yield return new WaitForSeconds(0.9f);
@@ -1355,14 +1353,14 @@ public class SpounPosition : MonoBehaviour, IEnemie
     /// Ends the vulnerable window: the collider stays on, so the enemy can still be hit, and a new
     /// vulnerability check starts after the next shot.
     /// </summary>
-    void DeactivateVungle()
+    void DeactivateVulnerable()
     {
         StopCoroutine("VurnelableCheck");
         anim.SetTrigger("isIdle");
         isVulnerable = false;
         CrossHair.SetActive(false);
         boxMain.enabled = true;
-        NeedVulnerubleCorutine = true;
+        NeedVulnerableCoroutine = true;
     }
 
 
@@ -1375,13 +1373,13 @@ public class SpounPosition : MonoBehaviour, IEnemie
 
 
         StopCoroutine(ColorChange());
-        float a = EnemiePart[1].material.color.a;
-        a -= 0.008f;
+        float alpha = EnemiePart[1].material.color.a;
+        alpha -= 0.008f;
         for (int i = 0; i < EnemiePart.Count; i++)
         {
 
 
-            EnemiePart[i].material.color = new Color(1, 1, 1, a);
+            EnemiePart[i].material.color = new Color(1, 1, 1, alpha);
         }
     }
     /// <summary>
@@ -1396,9 +1394,9 @@ public class SpounPosition : MonoBehaviour, IEnemie
 
         transform.position = startPosition;
 
-        StartCoroutine(LateDeactivationCorutine());
+        StartCoroutine(LateDeactivationCoroutine());
 
-        enemieChild.SetActive(false);
+        enemyChild.SetActive(false);
         EnemiesSpounController.Instance.SpounCurr -= 1;
 
 
@@ -1408,7 +1406,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
             DeathEffect.SetActive(false);
         }
     }
-    IEnumerator LateDeactivationCorutine()
+    IEnumerator LateDeactivationCoroutine()
     {
         
         yield return new WaitForSeconds(2);
@@ -1422,10 +1420,10 @@ public class SpounPosition : MonoBehaviour, IEnemie
     {
         for (int i = 0; i < 500; i++)
         {
-            float _timerToShot = agro - _timerToShoot;
-            if(_timerToShot < 0.5f)
+            float timeLeft = agro - _timerToShoot;
+            if(timeLeft < 0.5f)
             {
-                _timerToShot = 0.5f;
+                timeLeft = 0.5f;
 
             }
 
@@ -1433,7 +1431,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
 
             foreach (MeshRenderer part in EnemiePart)
             {
-                part.material.color = new Color(1, _timerToShot, _timerToShot);
+                part.material.color = new Color(1, timeLeft, timeLeft);
             }
             yield return null;
         }
@@ -1443,14 +1441,14 @@ public class SpounPosition : MonoBehaviour, IEnemie
     /// Starts the grenader reload animation 1 s before the crosshair appears. This only happens if
     /// the grenader is not already armed or hidden.
     /// </summary>
-    IEnumerator GrenaderActivae()
+    IEnumerator GrenaderActivate()
     {
 
         yield return new WaitForSeconds(CrosHairTime - 1f);
-        if (!GrenaderCanAtack && !isHide && !isHideAnim)
+        if (!GrenaderCanAttack && !isHide && !isHideAnim)
         {
             grenaderIsReloaded = true;
-            StopCoroutine(GrenaderActivae());
+            StopCoroutine(GrenaderActivate());
             isHideAnim = true;
             anim.SetTrigger("isReload");
 
@@ -1463,13 +1461,13 @@ public class SpounPosition : MonoBehaviour, IEnemie
 
     /// <summary>
     /// After CrosHairTime the enemy enters its shooting phase. A grenader only arms if the reload
-    /// in GrenaderActivae ran and it is not hidden.
+    /// in GrenaderActivate ran and it is not hidden.
     /// </summary>
     IEnumerator CrossHairActive()
     {
         if(activID >= 21)
         {
-            StartCoroutine(GrenaderActivae());
+            StartCoroutine(GrenaderActivate());
         }
         
         yield return new WaitForSeconds(CrosHairTime);
@@ -1478,12 +1476,12 @@ public class SpounPosition : MonoBehaviour, IEnemie
         {
             isHideAnim = false;
             CrossHair.SetActive(true);
-                GrenaderCanAtack = true;
+                GrenaderCanAttack = true;
             GrenaderAmmo.SetActive(true);
 
         }
     }
-    IEnumerator CrossHairActivewitchShoot()
+    IEnumerator CrossHairActiveWithShoot()
     {
         yield return new WaitForSeconds(shootAmmoT);
 
@@ -1555,12 +1553,12 @@ public class SpounPosition : MonoBehaviour, IEnemie
 
             }else
             {
-                StartCoroutine(ChecCanStay());
+                StartCoroutine(CheckCanStay());
             }
         }
         else
         {
-            StartCoroutine(ChecCanStay());
+            StartCoroutine(CheckCanStay());
         }
     }
     /// <summary>
@@ -1568,13 +1566,13 @@ public class SpounPosition : MonoBehaviour, IEnemie
     /// counts on the 3rd to 7th check, and past 6 failures the enemy stands up regardless. Example:
     /// 40 of 100 health stands on a roll below 40.
     /// </summary>
-    IEnumerator ChecCanStay()
+    IEnumerator CheckCanStay()
     {
         yield return new WaitForSeconds(1.0f);
-        float healPersent = (float)_health / (float)Health;
-        healPersent *= 100;
+        float healthPercent = (float)_health / (float)Health;
+        healthPercent *= 100;
         float random = Random.Range(0, 100);
-        if (random < healPersent && checCountApp > 1 && checCountApp < 7)
+        if (random < healthPercent && stayCheckCount > 1 && stayCheckCount < 7)
         {
             if (HideLeft)
             {
@@ -1601,12 +1599,12 @@ public class SpounPosition : MonoBehaviour, IEnemie
             _timerToShoot = 0;
             _needToHide = false;
             StartCoroutine("ChecIsNeedHide");
-            checCountApp = 0;
+            stayCheckCount = 0;
 
         }
         else
         {
-            if (checCountApp > 6)
+            if (stayCheckCount > 6)
             {
                 if (HideLeft)
                 {
@@ -1630,12 +1628,12 @@ public class SpounPosition : MonoBehaviour, IEnemie
                 isHide = false;
                 _needToHide = false;
                 StartCoroutine("ChecIsNeedHide");
-                checCountApp = 0;
+                stayCheckCount = 0;
             }
             else
             {
-                checCountApp++;
-                StartCoroutine(ChecCanStay());
+                stayCheckCount++;
+                StartCoroutine(CheckCanStay());
             }
         }
         
@@ -1649,7 +1647,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
     {
         yield return new WaitForSeconds(2f);
         int random = Random.Range(0, 100);
-        if (random < activityChance && !isShootEfect && !isHide && !GrenaderCanAtack && !isHideAnim)
+        if (random < activityChance && !isShootEfect && !isHide && !GrenaderCanAttack && !isHideAnim)
         {
             Hide();
         }
@@ -1850,11 +1848,11 @@ public class SpounPosition : MonoBehaviour, IEnemie
     /// Becomes vulnerable only when fully opaque, standing, not aiming, not in countdown and above
     /// half health. Integer halving means health 15 needs more than 7.
     /// </summary>
-    void ActivateVulneruble()
+    void ActivateVulnerable()
     {
 
-        float curr = EnemiePart[1].material.color.a;
-        if (curr == 1 && isNeedToVulnerable && !activationTimer && !isHide && !isDie && !isShootEfect && Health / 2 < _health)
+        float alpha = EnemiePart[1].material.color.a;
+        if (alpha == 1 && isNeedToVulnerable && !activationTimer && !isHide && !isDie && !isShootEfect && Health / 2 < _health)
         {
             isVulnerable = true;
             isNeedToVulnerable = false;
@@ -1904,8 +1902,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
                     }
                 }
             }
-            int _playerHp = PlayerController.Instance.Health;
-            if (_playerHp > 0)
+            if (PlayerController.Instance.Health > 0)
             {
                 if(isDie)
                 {
@@ -1941,7 +1938,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
                                 }else
                                 if(isVulnerable)
                                 {
-                                    DeactivateVungle();
+                                    DeactivateVulnerable();
                                 }
                                 if (!isDie)
                                 {
@@ -1958,7 +1955,7 @@ public class SpounPosition : MonoBehaviour, IEnemie
                                 {
                                     if (!isShootEfect)
                                     {
-                                        ActivateVulneruble();
+                                        ActivateVulnerable();
                                     }
                                 }
                             }
@@ -1987,20 +1984,20 @@ public class SpounPosition : MonoBehaviour, IEnemie
                                          else
                                          if (activID >= 21)
                                          {
-                                            if(GrenaderCanAtack)
+                                            if(GrenaderCanAttack)
                                             {
                                                 PlayerController.Instance.GrenaderDamage(damage, false);
                                                 GrenaderAmmo.SetActive(false);
-                                                GrenaderCanAtack = false;
+                                                GrenaderCanAttack = false;
                                                 grenaderIsReloaded = false;
                                             }
                                                  CrossHair.SetActive(false);
                                          }
                                      }
-                                     if (NeedVulnerubleCorutine && activID < 21)
+                                     if (NeedVulnerableCoroutine && activID < 21)
                                      {
                                          StartCoroutine("VurnelableCheck");
-                                         NeedVulnerubleCorutine = false;
+                                         NeedVulnerableCoroutine = false;
                                      }
                                      ammo -= 1;
                                      // A grenader empties its clip on every throw.
