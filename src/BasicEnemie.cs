@@ -112,8 +112,7 @@ public abstract class BasicEnemie : MonoBehaviour, IEnemie
 		// Collider is resized in code, so any size set on the prefab is overwritten here.
 		boxMain.size = new Vector2(1.83f, 1.2f);
 		
-		int width = Screen.width;
-		if(width < 1000){
+		if(Screen.width < 1000){
 			// On screens narrower than 1000 px the tap area grows by 30%, e.g. 1.83 x 1.2 becomes
 			// about 2.38 x 1.56.
 			boxMain.size = boxMain.size * 1.3f;
@@ -291,8 +290,7 @@ public abstract class BasicEnemie : MonoBehaviour, IEnemie
 	public virtual int CalculateDamage(bool isHead)
 	{
 		var currWeapon = PlayerWeaponConfig.Weapon[PlayerController.Instance.CurrWeapon];
-		int fullDamage = UnityEngine.Random.Range(currWeapon.damageMin[0], currWeapon.damageMax[0]);
-		int DamageToDeal = fullDamage;
+		int DamageToDeal = UnityEngine.Random.Range(currWeapon.damageMin[0], currWeapon.damageMax[0]);
 		int chance = 0;
 		if (isHead)
 		{
@@ -390,8 +388,7 @@ public abstract class BasicEnemie : MonoBehaviour, IEnemie
 			if (!PlayerController.Instance.isReloaded)
 			{
 				
-				Vector3 position = Input.mousePosition;
-				PlayerController.Instance.MissShoot(position);				
+				PlayerController.Instance.MissShoot(Input.mousePosition);				
 			}
 		}
 				}
@@ -503,11 +500,11 @@ public abstract class BasicEnemie : MonoBehaviour, IEnemie
 		
 		// Reads alpha from element 1, so EnemiePart needs at least two renderers; every part is
 		// then set white with that alpha.
-		float alfa = EnemiePart[1].material.color.a;
-		alfa -= 0.008f;
+		float alpha = EnemiePart[1].material.color.a;
+		alpha -= 0.008f;
 
 		foreach (var part in EnemiePart) {
-			part.material.color = new Color(1, 1, 1, alfa);	
+			part.material.color = new Color(1, 1, 1, alpha);	
 		}
 	}
 
@@ -534,15 +531,15 @@ public abstract class BasicEnemie : MonoBehaviour, IEnemie
 		int i = 0;
 		while (i < 500)
 		{
-			var _timerToShot = (agro - _timerToShoot);
+			var timeLeft = (agro - _timerToShoot);
 			
-			if (_timerToShot < 0.5f)
+			if (timeLeft < 0.5f)
 			{
-				_timerToShot = 0.5f;
+				timeLeft = 0.5f;
 			}
 			
 			foreach (var part in EnemiePart) {
-				part.material.color = new Color(1, _timerToShot, _timerToShot);
+				part.material.color = new Color(1, timeLeft, timeLeft);
 			}
 			
 			yield return null;
@@ -557,7 +554,7 @@ public abstract class BasicEnemie : MonoBehaviour, IEnemie
 	}
 
 
-	IEnumerator CrossHairActivewitchShoot()
+	IEnumerator CrossHairActiveWithShoot()
 	{
 		yield return new WaitForSeconds(shootAmmoT);
 	}
@@ -715,9 +712,9 @@ public abstract class BasicEnemie : MonoBehaviour, IEnemie
 		MoneyType = EnemieConfig.Enemies[_enemyType].MoneyType;
 
 		// Crosshair delay counts from agro down by the configured crosshair time.
-		var croshairTime = agro - EnemieConfig.Enemies[_enemyType].CroshairTime;
+		var crosshairTime = agro - EnemieConfig.Enemies[_enemyType].CroshairTime;
 		shootAmmoT = EnemieConfig.Enemies[_enemyType].ShootAmmoTime;
-		CrosHairTime = croshairTime;
+		CrosHairTime = crosshairTime;
 		vulnerableValue = EnemieConfig.Enemies[_enemyType].VulnerubleChance;
 		
 		FuelDropChance = EnemieConfig.Enemies[_enemyType].FuelDropChance;
