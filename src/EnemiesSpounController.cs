@@ -19,7 +19,7 @@ public class EnemiesSpounController : MonoBehaviour {
 
     public bool TutorialComplet;
 
-    private int _spounLimit;
+    private int _spawnLimit;
 
     [SerializeField]
     private int _spounLimitBonus;
@@ -50,7 +50,7 @@ public class EnemiesSpounController : MonoBehaviour {
         set { _spounBox = value; }
     }
 
-    bool bossSpoun;
+    bool bossSpawn;
     public bool CanSpounBox = true;
     public bool CanActivation
     {
@@ -63,7 +63,7 @@ public class EnemiesSpounController : MonoBehaviour {
     [SerializeField]
     private int boxCurrWave;
 
-    bool needspownBox;
+    bool needSpawnBox;
     bool needCheck = true;
 
     bool isTutorial;
@@ -81,10 +81,9 @@ public class EnemiesSpounController : MonoBehaviour {
             currlevel = 31;
         }
 
-        List<int> EnemiesLocal = LevelController.Level[currlevel].EnemieLength;
         // This is the level's own list, not a copy, so decrementing counts below changes the
         // shared level data; OnDestroy rebuilds it from the stored config for that reason.
-        Enemies = EnemiesLocal;
+        Enemies = LevelController.Level[currlevel].EnemieLength;
         currWave = 0;
         NextEnemieWait = LevelController.Level[currlevel].NeedWaitNext;
         EnemiesTypeID = LevelController.Level[currlevel].TypeId;
@@ -92,7 +91,7 @@ public class EnemiesSpounController : MonoBehaviour {
         EnemieSpounTime = LevelController.Level[currlevel].SpounTime;
         SpounTime = EnemieSpounTime[currWave];
         _spounTime = SpounTime;
-        _spounLimit = LevelController.Level[currlevel].SpounLimitEnemie;
+        _spawnLimit = LevelController.Level[currlevel].SpounLimitEnemie;
         _spounLimitBonus = LevelController.Level[currlevel].SpounLimitBox;
         SpounBoss = LevelController.Level[currlevel].SpounBoss;
     }
@@ -109,9 +108,9 @@ public class EnemiesSpounController : MonoBehaviour {
     void ActivateType1()
     {
 
-        // _spounLimit caps the total number of enemies placed across the whole level, since
+        // _spawnLimit caps the total number of enemies placed across the whole level, since
         // SpounCurr is never decreased here.
-        if (SpounCurr < _spounLimit)
+        if (SpounCurr < _spawnLimit)
         {
             int randSpoun = UnityEngine.Random.Range(0, spouwn.Length);
 
@@ -300,7 +299,7 @@ public class EnemiesSpounController : MonoBehaviour {
 
             if (Enemies[boxCurrWave] <= 0)
             {
-                needspownBox = false;
+                needSpawnBox = false;
             }
         }
     }
@@ -334,7 +333,7 @@ public class EnemiesSpounController : MonoBehaviour {
                 // only logs it.
                 if (SpounPositionType[currWave + 1] == 3)
                 {
-                    needspownBox = true;
+                    needSpawnBox = true;
                     boxCurrWave = currWave + 1;
                 }
             }
@@ -346,21 +345,21 @@ public class EnemiesSpounController : MonoBehaviour {
 
     }
 
-    void ChekWin()
+    void CheckWin()
     {
         // The win check needs no live enemies and every wave count at zero.
         if (LevelLogic.Instance.activeEnemies.Count == 0)
         {
             int length = Instance.Enemies.Count;
-            int i = 0;
+            int emptyWaves = 0;
             for (int j = 0; j < length; j++)
             {
                 if (Instance.Enemies[j] == 0)
                 {
-                    i++;
+                    emptyWaves++;
                 }
 
-                if (i == length)
+                if (emptyWaves == length)
                 {
                     int precLength = spouwn.Length;
                     int z = 0;
@@ -390,16 +389,16 @@ public class EnemiesSpounController : MonoBehaviour {
             
 
 
-            if (!bossSpoun)
+            if (!bossSpawn)
             {
                 SpounBoss -= Time.deltaTime;
                 if (SpounBoss <= 0)
                 {
-                    bossSpoun = true;
+                    bossSpawn = true;
                 }
             }
 
-            if (needspownBox && CanSpounBox)
+            if (needSpawnBox && CanSpounBox)
             {
                 ActivateBoxNew();
             }
