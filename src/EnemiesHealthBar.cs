@@ -32,45 +32,45 @@ public class EnemiesHealthBar : MonoBehaviour {
 	void Start () {
         damageLabel = new List<UILabel>();
 
-        string nameParanet = transform.parent.name;
+        string parentName = transform.parent.name;
 
         // Drops the first five characters of the parent's name, so a parent called "EnemyN" pairs
         // with "EnemiesBarN"; a name shorter than five characters throws here.
-        string ParenntNum = nameParanet.Remove(0, 5);
+        string parentNumber = parentName.Remove(0, 5);
 
         // Every link in this chain must exist in the prefab, otherwise FindChild returns null and
         // the next call throws.
         HeadTransform = transform.parent.FindChild("Soldier").FindChild("root").FindChild("pelvis").FindChild("torso").FindChild("head").FindChild("head_01").FindChild("head_01");
         RootTransform = transform.parent.FindChild("Soldier");
-        GameObject parent = GameObject.Find("EnemiesBar" + ParenntNum);
+        GameObject parent = GameObject.Find("EnemiesBar" + parentNumber);
         parentDamage = parent;
         parent.transform.localScale = new Vector3(3, 3, 3);
 
 
-        healtBar = parent.transform.FindChild("BarHealth").GetComponent<UIProgressBar>();
+        healthBar = parent.transform.FindChild("BarHealth").GetComponent<UIProgressBar>();
         armorBar = parent.transform.FindChild("BarArmor").GetComponent<UIProgressBar>();
         // Health sits at depth 3 over the trailing effect bar at depth 2, so the effect only shows
         // where health has already dropped.
-        healtBar.GetComponent<UISprite>().depth = 3;
-        healtBar.gameObject.SetActive(false);
+        healthBar.GetComponent<UISprite>().depth = 3;
+        healthBar.gameObject.SetActive(false);
         armorBar.gameObject.SetActive(false);
 
         barLabel = parent.transform.FindChild("HealtBar").GetComponent<UILabel>();
         barLabel.transform.localScale = new Vector3(0.8f, 0.8f, 1);
 
-        proggresBarEfect = healtBar.transform.FindChild("HealthEfect").GetComponent<UIProgressBar>();
+        proggresBarEfect = healthBar.transform.FindChild("HealthEfect").GetComponent<UIProgressBar>();
         proggresBarEfect.GetComponent<UISprite>().depth = 2;
 
-        healtBar.value = 1;
+        healthBar.value = 1;
         armorBar.value = 1;
         proggresBarEfect.value = 1;
 
 
         barLabel.depth = 20;
-        Vector3 myRes = transform.parent.localPosition;
-        myRes.x += 1;
-        myRes.y += 1;
-        barLabel.transform.position = myRes;
+        Vector3 labelPosition = transform.parent.localPosition;
+        labelPosition.x += 1;
+        labelPosition.y += 1;
+        barLabel.transform.position = labelPosition;
         positionToStart = HeadTransform.position;
         barLabel.color = new Color(1, 1, 0);
         barLabel.gameObject.SetActive(false);
@@ -81,9 +81,9 @@ public class EnemiesHealthBar : MonoBehaviour {
         RadialHealthBar = parent.transform.FindChild("BarHealthRadial").gameObject;
 
         RadialHealth = RadialHealthBar.transform.FindChild("Health").GetComponent<UISprite>();
-        RadialHealthEfect = RadialHealthBar.transform.FindChild("HealthEfect").GetComponent<UISprite>();
+        RadialHealthEffect = RadialHealthBar.transform.FindChild("HealthEfect").GetComponent<UISprite>();
         RadialArmor = RadialHealthBar.transform.FindChild("Armor").GetComponent<UISprite>();
-        RadialArmorEfect = RadialHealthBar.transform.FindChild("ArmorEfect").GetComponent<UISprite>();
+        RadialArmorEffect = RadialHealthBar.transform.FindChild("ArmorEfect").GetComponent<UISprite>();
         RadialHealthLabel = RadialHealthBar.transform.FindChild("Label").GetComponent<UILabel>();
         RadialHealthLabel.transform.localPosition = new Vector3(0, -1, 0);
 
@@ -175,7 +175,7 @@ public class EnemiesHealthBar : MonoBehaviour {
     /// Shows the bonus timer; on the first call it only looks up "Bonus", so the label moves to the
     /// box position from the second call on.
     /// </summary>
-    public void ChangeBonusTime(float i)
+    public void ChangeBonusTime(float time)
     {
         if (!Box)
         {
@@ -186,7 +186,7 @@ public class EnemiesHealthBar : MonoBehaviour {
             barLabel.transform.position = Box.position;
         }
         barLabel.gameObject.SetActive(true);
-        double value = System.Math.Round(i, 1);
+        double value = System.Math.Round(time, 1);
         barLabel.text = value.ToString();
     }
 
@@ -195,27 +195,27 @@ public class EnemiesHealthBar : MonoBehaviour {
         ChangeState(allLife, CurrLife, damage, id, isArmor, isLastActivation);
     }
 
-    UIProgressBar healtBar;
+    UIProgressBar healthBar;
     UIProgressBar armorBar;
 
     /// <summary>
     /// Shows the flat health or armour bar: the effect bar first jumps to the old value, then
-    /// EfectBarChange drops it to the new one after 0.4 s, which gives the trailing loss.
+    /// EffectBarChange drops it to the new one after 0.4 s, which gives the trailing loss.
     /// </summary>
-    private void HealtBarLogick(int allLife, int CurrLife, int damage, int id, bool isArmor = false)
+    private void HealthBarLogic(int allLife, int CurrLife, int damage, int id, bool isArmor = false)
     {
         if (!isArmor)
         {
-            healtBar.gameObject.SetActive(true);
+            healthBar.gameObject.SetActive(true);
         }
         else
         {
             armorBar.gameObject.SetActive(true);
         }
 
-        if (healtBar.value > 0)
+        if (healthBar.value > 0)
         {
-            proggresBarEfect.value = healtBar.value;
+            proggresBarEfect.value = healthBar.value;
         }
         else
         {
@@ -224,22 +224,22 @@ public class EnemiesHealthBar : MonoBehaviour {
             proggresBarEfect.value = 1f;
         }
 
-        float healt = 0;
+        float fill = 0;
 
         if (!isArmor)
         {
             // Life values are cast to float so the division gives a fraction; 30 of 120 gives 0.25
             // rather than 0.
-            healt = (float)CurrLife / (float)allLife;
-            healtBar.value = healt;
+            fill = (float)CurrLife / (float)allLife;
+            healthBar.value = fill;
         }
         else
         {
-            healt = (float)CurrLife / (float)allArmor;
-            armorBar.value = healt;
+            fill = (float)CurrLife / (float)allArmor;
+            armorBar.value = fill;
         }
 
-        StartCoroutine(EfectBarChange(healt));
+        StartCoroutine(EffectBarChange(fill));
 
 
         isMoveUp = true;
@@ -249,7 +249,7 @@ public class EnemiesHealthBar : MonoBehaviour {
 
         if (!isArmor)
         {
-            healtBar.transform.localPosition = vector3;
+            healthBar.transform.localPosition = vector3;
         }
         else
         {
@@ -265,7 +265,7 @@ public class EnemiesHealthBar : MonoBehaviour {
     /// Radial version: the effect ring marks health before the hit and catches up after 0.4 s; the
     /// bar then stays visible while _timer counts down in Update.
     /// </summary>
-    private void RadialHealthBarLogick(int allLife, int CurrLife, int damage, int id, bool isArmor = false, bool isLastActivation = false)
+    private void RadialHealthBarLogic(int allLife, int CurrLife, int damage, int id, bool isArmor = false, bool isLastActivation = false)
     {
         if (!isLastActivation)
         {
@@ -285,11 +285,11 @@ public class EnemiesHealthBar : MonoBehaviour {
         if (!isArmor)
         {
         RadialArmor.fillAmount = 0;
-        RadialArmorEfect.fillAmount = 0;
+        RadialArmorEffect.fillAmount = 0;
         }
 
 
-        float healt = 0;
+        float fill = 0;
 
         if (!isLastActivation)
         {
@@ -303,17 +303,17 @@ public class EnemiesHealthBar : MonoBehaviour {
 
             // Health before this hit as a fraction, e.g. 60 left after 20 damage out of 100 gives
             // 0.8 for the effect and 0.6 for health.
-            float efectBar = (float)(CurrLife + damage) / (float)allLife;
-            RadialHealthEfect.fillAmount = efectBar;
+            float effectBar = (float)(CurrLife + damage) / (float)allLife;
+            RadialHealthEffect.fillAmount = effectBar;
 
-            healt = (float)CurrLife / (float)allLife;
-            RadialHealth.fillAmount = healt;
+            fill = (float)CurrLife / (float)allLife;
+            RadialHealth.fillAmount = fill;
 
 
-            StartCoroutine(RadialEfectBarChange(healt));
+            StartCoroutine(RadialEffectBarChange(fill));
 
             RadialHealthLabel.text = CurrLife.ToString();
-            if (healt < 0)
+            if (fill < 0)
             {
                 RadialHealthLabel.text = "0";
             }
@@ -322,26 +322,26 @@ public class EnemiesHealthBar : MonoBehaviour {
         {
             // While armour absorbs the hit, health is drawn full.
             RadialHealth.fillAmount = 1;
-            RadialHealthEfect.fillAmount = 1f;
+            RadialHealthEffect.fillAmount = 1f;
 
-            float efectBar = (float)(CurrLife) + (float)(damage / allLife);
+            float effectBar = (float)(CurrLife) + (float)(damage / allLife);
             if (RadialArmor.fillAmount > 0)
             {
-                RadialArmorEfect.fillAmount =RadialArmor.fillAmount ;
+                RadialArmorEffect.fillAmount =RadialArmor.fillAmount ;
             }
             else
             {
-                RadialArmorEfect.fillAmount = 1;
+                RadialArmorEffect.fillAmount = 1;
             }
 
-            healt = (float)CurrLife / (float)allArmor;
+            fill = (float)CurrLife / (float)allArmor;
 
-            RadialArmor.fillAmount = healt;
+            RadialArmor.fillAmount = fill;
 
-            StartCoroutine(RadialEfectArmorBarChange(healt));
+            StartCoroutine(RadialEffectArmorBarChange(fill));
             RadialHealthLabel.text = CurrLife.ToString();
 
-            if (healt <= 0)
+            if (fill <= 0)
             {
                 // Once armour is gone, the label shows the full life value, since health is
                 // untouched.
@@ -373,10 +373,10 @@ public class EnemiesHealthBar : MonoBehaviour {
 
         if (id == 2)
         {
-            Vector3 temp = transform.parent.FindChild("Bonus").position;
-            temp.x -= 1f;
-            temp.y += 1f;
-            barLabel.transform.position = temp;
+            Vector3 bonusPosition = transform.parent.FindChild("Bonus").position;
+            bonusPosition.x -= 1f;
+            bonusPosition.y += 1f;
+            barLabel.transform.position = bonusPosition;
         }
         else
         {
@@ -394,7 +394,7 @@ public class EnemiesHealthBar : MonoBehaviour {
 
         if (PlayerInfo.Instance.ShowIndicator)
         {
-            RadialHealthBarLogick(allLife, CurrLife, damage, id, isArmor, isLastActivation);
+            RadialHealthBarLogic(allLife, CurrLife, damage, id, isArmor, isLastActivation);
         }
 
 
@@ -467,7 +467,7 @@ public class EnemiesHealthBar : MonoBehaviour {
     Vector3 positionToStart;
 
     /// <summary>
-    /// Hides the radial bar once the one-second timer set in RadialHealthBarLogick has run out.
+    /// Hides the radial bar once the one-second timer set in RadialHealthBarLogic has run out.
     /// </summary>
     void Update () {
 
@@ -503,32 +503,32 @@ public class EnemiesHealthBar : MonoBehaviour {
     int currDamageActive;
 
     UISprite RadialHealth;
-    UISprite RadialHealthEfect;
+    UISprite RadialHealthEffect;
     UISprite RadialArmor;
-    UISprite RadialArmorEfect;
+    UISprite RadialArmorEffect;
 
     GameObject RadialHealthBar;
     UILabel RadialHealthLabel;
 
     GameObject oldBar;
 
-    IEnumerator RadialEfectBarChange(float healt)
+    IEnumerator RadialEffectBarChange(float fill)
     {
         yield return new WaitForSeconds(0.4f);
-        RadialHealthEfect.fillAmount = healt;
+        RadialHealthEffect.fillAmount = fill;
     }
 
-    IEnumerator RadialEfectArmorBarChange(float healt)
+    IEnumerator RadialEffectArmorBarChange(float fill)
     {
         yield return new WaitForSeconds(0.4f);
-        RadialArmorEfect.fillAmount = healt;
+        RadialArmorEffect.fillAmount = fill;
     }
 
-    IEnumerator EfectBarChange(float healt)
+    IEnumerator EffectBarChange(float fill)
     {
         yield return new WaitForSeconds(0.4f);
 
-        proggresBarEfect.value = healt;
+        proggresBarEfect.value = fill;
     }
 
     IEnumerator DeactivateRadialBar()
@@ -541,7 +541,7 @@ public class EnemiesHealthBar : MonoBehaviour {
     {
         yield return new WaitForSeconds(1f);
 
-        healtBar.gameObject.SetActive(false);
+        healthBar.gameObject.SetActive(false);
         armorBar.gameObject.SetActive(false);
     }
 
@@ -555,7 +555,7 @@ public class EnemiesHealthBar : MonoBehaviour {
         damageLabelTweener[curr].ResetToBeginning();
         damageLabel[curr].gameObject.SetActive(false);
 
-        healtBar.gameObject.SetActive(false);
+        healthBar.gameObject.SetActive(false);
         armorBar.gameObject.SetActive(false);
         activatedDamage[curr] = 0;
     }
