@@ -22,8 +22,7 @@ public class EEnemieLayer : MonoBehaviour
         variable = transform.parent.GetComponent<SpounPosition>().Layer;
 
         Meshes = new List<MeshRenderer>();
-        MeshRenderer[] mshr = gameObject.GetComponentsInChildren<MeshRenderer>();
-        foreach (MeshRenderer mesh in mshr)
+        foreach (MeshRenderer mesh in gameObject.GetComponentsInChildren<MeshRenderer>())
         {
             // Every name other than Sniper uses the Gunner table.
             if (name == "Sniper")

@@ -152,7 +152,7 @@ public class GrenaderLayer : MonoBehaviour
                     .FindChild("torso").FindChild("shoulder_L").
                         FindChild("arm_L").FindChild("hand_L").
                             FindChild("hand_L_01").FindChild("hand_L_02").gameObject.GetComponent<MeshRenderer>();
-        // Granader
+        // Grenader
         GrenaderPart1 = transform.FindChild("root").FindChild("pelvis")
                     .FindChild("torso").FindChild("shell_01").
                         FindChild("shell_3").FindChild("shell_2").FindChild("shell_01").gameObject.GetComponent<MeshRenderer>();

@@ -20,9 +20,9 @@ public class HitScore : MonoBehaviour
     IEnumerator Deactivate()
     {
         yield return new WaitForSeconds(1);
-        foreach (var scor in scores)
+        foreach (var score in scores)
         {
-            scor.SetActive(false);
+            score.SetActive(false);
         }
     }
 

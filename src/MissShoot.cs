@@ -19,9 +19,7 @@ public class MissShoot : MonoBehaviour
                 // No miss shot while isReloaded is set or on level 999.
                 if (!PlayerController.Instance.isReloaded && PlayerInfo.Instance.CurrLevel != 999)
                 {
-                    Vector3 mousePos = Input.mousePosition;
-                    
-                    PlayerController.Instance.MissShoot(mousePos);
+                    PlayerController.Instance.MissShoot(Input.mousePosition);
                 }                
             }
             else
