@@ -112,7 +112,7 @@ public class EnemiesSpounController : MonoBehaviour {
         // SpounCurr is never decreased here.
         if (SpounCurr < _spawnLimit)
         {
-            int randSpoun = UnityEngine.Random.Range(0, spouwn.Length);
+            int spawnIndex = UnityEngine.Random.Range(0, spouwn.Length);
 
             if (isTutorial && TutorialBehaviour.Instance.isTutorial)
             {
@@ -120,26 +120,26 @@ public class EnemiesSpounController : MonoBehaviour {
                 {
                     // Tutorial steps force fixed spawn points, so spouwn must have at least ten
                     // entries while the tutorial is running.
-                    randSpoun = 8;
+                    spawnIndex = 8;
                 }
                 else if (TutorialBehaviour.Instance.firstAngry) {
-                    randSpoun = 9;
+                    spawnIndex = 9;
                 }
                 else if (TutorialBehaviour.Instance.firstInvurable)
                 {
-                    randSpoun = 9;
+                    spawnIndex = 9;
                 }
 				else if (TutorialBehaviour.Instance.firstHide)
 				{
-					randSpoun = 4;
+					spawnIndex = 4;
 				}
             }
 
             
-			if (!spouwn[randSpoun].isActivated && !spouwn[randSpoun].activationTimer)
+			if (!spouwn[spawnIndex].isActivated && !spouwn[spawnIndex].activationTimer)
 			{
 				// Types above 20 are never placed on points marked NotGrenader.
-				if (EnemiesTypeID[currWave] > 20 && spouwn[randSpoun].NotGrenader)
+				if (EnemiesTypeID[currWave] > 20 && spouwn[spawnIndex].NotGrenader)
 				{
 
 				}
@@ -150,7 +150,7 @@ public class EnemiesSpounController : MonoBehaviour {
 						Enemies[currWave]--;
 						SpounTime = EnemieSpounTime[currWave];
 						SpounCurr++;
-						spouwn[randSpoun].ActivationPosition(SpounTime, EnemiesTypeID[currWave], SpounPositionType[currWave]);
+						spouwn[spawnIndex].ActivationPosition(SpounTime, EnemiesTypeID[currWave], SpounPositionType[currWave]);
 						// Blocks further spawns until CanActivation is set true again outside this
 						// class.
 						CanActivation = false;
@@ -160,20 +160,20 @@ public class EnemiesSpounController : MonoBehaviour {
 						// Update.
 						if (NextEnemieWait[currWave] == 2)
 						{
-							LevelLogic.Instance.NeedKIllObject.Add(spouwn[randSpoun].gameObject);
+							LevelLogic.Instance.NeedKIllObject.Add(spouwn[spawnIndex].gameObject);
 						}
 					}
 				}
 			}
 			else
 			{
-				// The fallback loop keeps testing the same point randSpoun, so it places nothing
+				// The fallback loop keeps testing the same point spawnIndex, so it places nothing
 				// new unless that point's state changed.
 				for (int i = 0; i < spouwn.Length; i++)
 				{
-					if (!spouwn[randSpoun].isActivated && !spouwn[randSpoun].activationTimer)
+					if (!spouwn[spawnIndex].isActivated && !spouwn[spawnIndex].activationTimer)
 					{
-                        if (EnemiesTypeID[currWave] > 20 && spouwn[randSpoun].NotGrenader)
+                        if (EnemiesTypeID[currWave] > 20 && spouwn[spawnIndex].NotGrenader)
                         {
                             continue;
                         }
@@ -183,12 +183,12 @@ public class EnemiesSpounController : MonoBehaviour {
 							Enemies[currWave]--;
 							SpounCurr++;
 
-							spouwn[randSpoun].ActivationPosition(SpounTime, EnemiesTypeID[currWave], SpounPositionType[currWave]);
+							spouwn[spawnIndex].ActivationPosition(SpounTime, EnemiesTypeID[currWave], SpounPositionType[currWave]);
 							CanActivation = false;
 
 							if (NextEnemieWait[currWave] == 2)
 							{
-								LevelLogic.Instance.NeedKIllObject.Add(spouwn[randSpoun].gameObject);
+								LevelLogic.Instance.NeedKIllObject.Add(spouwn[spawnIndex].gameObject);
 							}
 						}
 					}
@@ -217,22 +217,22 @@ public class EnemiesSpounController : MonoBehaviour {
         if (Enemies[currWave + 1] > 0 && SpounPositionType[currWave + 1] == 3 && (spounBox < _spounLimitBonus))
         {
 
-            int randSpoun = UnityEngine.Random.Range(0, spouwnBonus.Length);
+            int spawnIndex = UnityEngine.Random.Range(0, spouwnBonus.Length);
 
-            if (!spouwnBonus[randSpoun].isActivated)
+            if (!spouwnBonus[spawnIndex].isActivated)
             {
                 Enemies[currWave + 1]--;
 
                 float CurTime = EnemieSpounTime[currWave + 1];
 
-                spouwnBonus[randSpoun].ActivationPosition(CurTime, EnemiesTypeID[currWave + 1], SpounPositionType[currWave + 1]);
+                spouwnBonus[spawnIndex].ActivationPosition(CurTime, EnemiesTypeID[currWave + 1], SpounPositionType[currWave + 1]);
                 spounBox++;
             }
             else
             {
                 for (int i = 0; i < spouwnBonus.Length; i++)
                 {
-                    if (!spouwnBonus[randSpoun].isActivated)
+                    if (!spouwnBonus[spawnIndex].isActivated)
                     {
                         Enemies[currWave + 1]--;
                         SpounCurr++;
@@ -241,7 +241,7 @@ public class EnemiesSpounController : MonoBehaviour {
 
 
 
-                        spouwnBonus[randSpoun].ActivationPosition(CurTime, EnemiesTypeID[currWave + 1], SpounPositionType[currWave + 1]);
+                        spouwnBonus[spawnIndex].ActivationPosition(CurTime, EnemiesTypeID[currWave + 1], SpounPositionType[currWave + 1]);
                         spounBox++;
 
                         break;
@@ -266,15 +266,15 @@ public class EnemiesSpounController : MonoBehaviour {
         if (Enemies[boxCurrWave] > 0 && SpounPositionType[boxCurrWave] == 3 && (spounBox < _spounLimitBonus))
         {
 
-            int randSpoun = UnityEngine.Random.Range(0, spouwnBonus.Length);
+            int spawnIndex = UnityEngine.Random.Range(0, spouwnBonus.Length);
 
-            if (!spouwnBonus[randSpoun].isActivated)
+            if (!spouwnBonus[spawnIndex].isActivated)
             {
                 Enemies[boxCurrWave]--;
 
                 float CurTime = EnemieSpounTime[boxCurrWave];
 
-                spouwnBonus[randSpoun].ActivationPosition(CurTime, EnemiesTypeID[boxCurrWave], SpounPositionType[boxCurrWave]);
+                spouwnBonus[spawnIndex].ActivationPosition(CurTime, EnemiesTypeID[boxCurrWave], SpounPositionType[boxCurrWave]);
                 spounBox++;
                 CanSpounBox = false;
             }
@@ -282,14 +282,14 @@ public class EnemiesSpounController : MonoBehaviour {
             {
                 for (int i = 0; i < spouwnBonus.Length; i++)
                 {
-                    if (!spouwnBonus[randSpoun].isActivated)
+                    if (!spouwnBonus[spawnIndex].isActivated)
                     {
                         Enemies[boxCurrWave]--;
                         SpounCurr++;
                         CanActivation = false;
                         float CurTime = EnemieSpounTime[boxCurrWave];
 
-                        spouwnBonus[randSpoun].ActivationPosition(CurTime, EnemiesTypeID[boxCurrWave], SpounPositionType[boxCurrWave]);
+                        spouwnBonus[spawnIndex].ActivationPosition(CurTime, EnemiesTypeID[boxCurrWave], SpounPositionType[boxCurrWave]);
                         spounBox++;
                         CanSpounBox = false;
                         return;
