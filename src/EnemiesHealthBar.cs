@@ -114,22 +114,22 @@ public class EnemiesHealthBar : MonoBehaviour {
         {
             damageLabel[i].gameObject.GetComponent<TweenAlpha>().ignoreTimeScale = false;
             TweenPosition myPos = damageLabel[i].gameObject.GetComponent<TweenPosition>();
-            Vector3 vector3 = barLabel.transform.localPosition;
+            Vector3 damagePosition = barLabel.transform.localPosition;
             myPos.ignoreTimeScale = false;
             if (needDouwnDamageText)
             {
-                vector3.x -= 200;
-                vector3.y -= 200;
+                damagePosition.x -= 200;
+                damagePosition.y -= 200;
             }
             else
             {
-                vector3.x += 82;
-                vector3.y += 50;
+                damagePosition.x += 82;
+                damagePosition.y += 50;
             }
             myPos.ignoreTimeScale = false;
-            myPos.from = vector3;
-            vector3.y += 80;
-            myPos.to = vector3;
+            myPos.from = damagePosition;
+            damagePosition.y += 80;
+            myPos.to = damagePosition;
             damageLabel[i].gameObject.SetActive(false);
             damageLabelTweener.Add(myPos);
         }
@@ -244,16 +244,16 @@ public class EnemiesHealthBar : MonoBehaviour {
 
         isMoveUp = true;
 
-        Vector3 vector3 = barLabel.transform.localPosition;
-        vector3.x -= 40f;
+        Vector3 barPosition = barLabel.transform.localPosition;
+        barPosition.x -= 40f;
 
         if (!isArmor)
         {
-            healthBar.transform.localPosition = vector3;
+            healthBar.transform.localPosition = barPosition;
         }
         else
         {
-            armorBar.transform.localPosition = vector3;
+            armorBar.transform.localPosition = barPosition;
         }
 
         // Started by name, so DeactivationSpoun stops it by that name; it hides both flat bars
@@ -354,10 +354,10 @@ public class EnemiesHealthBar : MonoBehaviour {
 
         isMoveUp = true;
 
-        Vector3 vector3 = barLabel.transform.position;
-        vector3.x += 1f;
+        Vector3 barPosition = barLabel.transform.position;
+        barPosition.x += 1f;
 
-        RadialHealthBar.transform.position = vector3;
+        RadialHealthBar.transform.position = barPosition;
 
 
     }
@@ -411,43 +411,43 @@ public class EnemiesHealthBar : MonoBehaviour {
 
                     if (id == 2)
                     {
-                        Vector3 vector31 = barLabel.transform.localPosition;
-                        vector31.y += 32;
-                        vector31.x += 32;
+                        Vector3 damagePosition = barLabel.transform.localPosition;
+                        damagePosition.y += 32;
+                        damagePosition.x += 32;
                         if (needDouwnDamageText)
                         {
-                            vector31.y -= 240;
-                            vector31.x -= 100;
+                            damagePosition.y -= 240;
+                            damagePosition.x -= 100;
                         }
-                        damageLabelTweener[i].from = vector31;
+                        damageLabelTweener[i].from = damagePosition;
 
                         // The number rises 122 units from its start; with needDouwnDamageText it
                         // starts lower and rises only 82.
-                        vector31.y += 120 + 2;
+                        damagePosition.y += 120 + 2;
                         if (needDouwnDamageText)
                         {
-                            vector31.y -= 40;
+                            damagePosition.y -= 40;
                         }
-                        damageLabelTweener[i].to = vector31;
-                        damageLabel[i].transform.localPosition = vector31;
+                        damageLabelTweener[i].to = damagePosition;
+                        damageLabel[i].transform.localPosition = damagePosition;
                     }
                     else
                     {
-                        Vector3 vector31 = barLabel.transform.localPosition;
-                        vector31.y += 70;
-                        vector31.x += 25;
+                        Vector3 damagePosition = barLabel.transform.localPosition;
+                        damagePosition.y += 70;
+                        damagePosition.x += 25;
                         if (needDouwnDamageText)
                         {
-                            vector31.y -= 160;
-                            vector31.x -= 100;
+                            damagePosition.y -= 160;
+                            damagePosition.x -= 100;
                         }
 
 
-                        damageLabelTweener[i].from = vector31;
+                        damageLabelTweener[i].from = damagePosition;
 
-                        vector31.y += 130;
-                        damageLabelTweener[i].to = vector31;
-                        damageLabel[i].transform.position = vector31;
+                        damagePosition.y += 130;
+                        damageLabelTweener[i].to = damagePosition;
+                        damageLabel[i].transform.position = damagePosition;
                     }
 
 
