@@ -361,9 +361,9 @@ public class EnemiesSpounController : MonoBehaviour {
 
                 if (emptyWaves == length)
                 {
-                    int precLength = spouwn.Length;
+                    int pointCount = spouwn.Length;
                     int z = 0;
-                    for (; z < precLength; z++)
+                    for (; z < pointCount; z++)
                     {
                         if (spouwn[z].activationTimer == true || spouwn[z].isActivated == true || spouwn[z].isPreActive == true)
                         {

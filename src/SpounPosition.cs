@@ -1006,17 +1006,17 @@ public class SpounPosition : MonoBehaviour, IEnemie
         {
             if (isPreActive)
             {
-                float multChance = Random.Range(25, 50);
-                multChance *= 0.01f;
-                damageOut = (int)Mathf.Ceil(damageOut * multChance);
+                float multiplier = Random.Range(25, 50);
+                multiplier *= 0.01f;
+                damageOut = (int)Mathf.Ceil(damageOut * multiplier);
                 return damageOut;
             }
         }
         if (isHide)
         {
-            float multChance = Random.Range(25, 50);
-            multChance /= 100;
-            damageOut = (int)Mathf.Ceil(damageOut * multChance);
+            float multiplier = Random.Range(25, 50);
+            multiplier /= 100;
+            damageOut = (int)Mathf.Ceil(damageOut * multiplier);
             return damageOut;
         }
         else
