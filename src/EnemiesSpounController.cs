@@ -19,7 +19,7 @@ public class EnemiesSpounController : MonoBehaviour {
 
     public bool TutorialComplet;
 
-    private int _spounLimit;
+    private int _spawnLimit;
 
     [SerializeField]
     private int _spounLimitBonus;
@@ -50,7 +50,7 @@ public class EnemiesSpounController : MonoBehaviour {
         set { _spounBox = value; }
     }
 
-    bool bossSpoun;
+    bool bossSpawn;
     public bool CanSpounBox = true;
     public bool CanActivation
     {
@@ -63,7 +63,7 @@ public class EnemiesSpounController : MonoBehaviour {
     [SerializeField]
     private int boxCurrWave;
 
-    bool needspownBox;
+    bool needSpawnBox;
     bool needCheck = true;
 
     bool isTutorial;
@@ -81,10 +81,9 @@ public class EnemiesSpounController : MonoBehaviour {
             currlevel = 31;
         }
 
-        List<int> EnemiesLocal = LevelController.Level[currlevel].EnemieLength;
         // This is the level's own list, not a copy, so decrementing counts below changes the
         // shared level data; OnDestroy rebuilds it from the stored config for that reason.
-        Enemies = EnemiesLocal;
+        Enemies = LevelController.Level[currlevel].EnemieLength;
         currWave = 0;
         NextEnemieWait = LevelController.Level[currlevel].NeedWaitNext;
         EnemiesTypeID = LevelController.Level[currlevel].TypeId;
@@ -92,7 +91,7 @@ public class EnemiesSpounController : MonoBehaviour {
         EnemieSpounTime = LevelController.Level[currlevel].SpounTime;
         SpounTime = EnemieSpounTime[currWave];
         _spounTime = SpounTime;
-        _spounLimit = LevelController.Level[currlevel].SpounLimitEnemie;
+        _spawnLimit = LevelController.Level[currlevel].SpounLimitEnemie;
         _spounLimitBonus = LevelController.Level[currlevel].SpounLimitBox;
         SpounBoss = LevelController.Level[currlevel].SpounBoss;
     }
@@ -109,11 +108,11 @@ public class EnemiesSpounController : MonoBehaviour {
     void ActivateType1()
     {
 
-        // _spounLimit caps the total number of enemies placed across the whole level, since
+        // _spawnLimit caps the total number of enemies placed across the whole level, since
         // SpounCurr is never decreased here.
-        if (SpounCurr < _spounLimit)
+        if (SpounCurr < _spawnLimit)
         {
-            int randSpoun = UnityEngine.Random.Range(0, spouwn.Length);
+            int spawnIndex = UnityEngine.Random.Range(0, spouwn.Length);
 
             if (isTutorial && TutorialBehaviour.Instance.isTutorial)
             {
@@ -121,26 +120,26 @@ public class EnemiesSpounController : MonoBehaviour {
                 {
                     // Tutorial steps force fixed spawn points, so spouwn must have at least ten
                     // entries while the tutorial is running.
-                    randSpoun = 8;
+                    spawnIndex = 8;
                 }
                 else if (TutorialBehaviour.Instance.firstAngry) {
-                    randSpoun = 9;
+                    spawnIndex = 9;
                 }
                 else if (TutorialBehaviour.Instance.firstInvurable)
                 {
-                    randSpoun = 9;
+                    spawnIndex = 9;
                 }
 				else if (TutorialBehaviour.Instance.firstHide)
 				{
-					randSpoun = 4;
+					spawnIndex = 4;
 				}
             }
 
             
-			if (!spouwn[randSpoun].isActivated && !spouwn[randSpoun].activationTimer)
+			if (!spouwn[spawnIndex].isActivated && !spouwn[spawnIndex].activationTimer)
 			{
 				// Types above 20 are never placed on points marked NotGrenader.
-				if (EnemiesTypeID[currWave] > 20 && spouwn[randSpoun].NotGrenader)
+				if (EnemiesTypeID[currWave] > 20 && spouwn[spawnIndex].NotGrenader)
 				{
 
 				}
@@ -151,7 +150,7 @@ public class EnemiesSpounController : MonoBehaviour {
 						Enemies[currWave]--;
 						SpounTime = EnemieSpounTime[currWave];
 						SpounCurr++;
-						spouwn[randSpoun].ActivationPosition(SpounTime, EnemiesTypeID[currWave], SpounPositionType[currWave]);
+						spouwn[spawnIndex].ActivationPosition(SpounTime, EnemiesTypeID[currWave], SpounPositionType[currWave]);
 						// Blocks further spawns until CanActivation is set true again outside this
 						// class.
 						CanActivation = false;
@@ -161,20 +160,20 @@ public class EnemiesSpounController : MonoBehaviour {
 						// Update.
 						if (NextEnemieWait[currWave] == 2)
 						{
-							LevelLogic.Instance.NeedKIllObject.Add(spouwn[randSpoun].gameObject);
+							LevelLogic.Instance.NeedKIllObject.Add(spouwn[spawnIndex].gameObject);
 						}
 					}
 				}
 			}
 			else
 			{
-				// The fallback loop keeps testing the same point randSpoun, so it places nothing
+				// The fallback loop keeps testing the same point spawnIndex, so it places nothing
 				// new unless that point's state changed.
 				for (int i = 0; i < spouwn.Length; i++)
 				{
-					if (!spouwn[randSpoun].isActivated && !spouwn[randSpoun].activationTimer)
+					if (!spouwn[spawnIndex].isActivated && !spouwn[spawnIndex].activationTimer)
 					{
-                        if (EnemiesTypeID[currWave] > 20 && spouwn[randSpoun].NotGrenader)
+                        if (EnemiesTypeID[currWave] > 20 && spouwn[spawnIndex].NotGrenader)
                         {
                             continue;
                         }
@@ -184,12 +183,12 @@ public class EnemiesSpounController : MonoBehaviour {
 							Enemies[currWave]--;
 							SpounCurr++;
 
-							spouwn[randSpoun].ActivationPosition(SpounTime, EnemiesTypeID[currWave], SpounPositionType[currWave]);
+							spouwn[spawnIndex].ActivationPosition(SpounTime, EnemiesTypeID[currWave], SpounPositionType[currWave]);
 							CanActivation = false;
 
 							if (NextEnemieWait[currWave] == 2)
 							{
-								LevelLogic.Instance.NeedKIllObject.Add(spouwn[randSpoun].gameObject);
+								LevelLogic.Instance.NeedKIllObject.Add(spouwn[spawnIndex].gameObject);
 							}
 						}
 					}
@@ -218,22 +217,22 @@ public class EnemiesSpounController : MonoBehaviour {
         if (Enemies[currWave + 1] > 0 && SpounPositionType[currWave + 1] == 3 && (spounBox < _spounLimitBonus))
         {
 
-            int randSpoun = UnityEngine.Random.Range(0, spouwnBonus.Length);
+            int spawnIndex = UnityEngine.Random.Range(0, spouwnBonus.Length);
 
-            if (!spouwnBonus[randSpoun].isActivated)
+            if (!spouwnBonus[spawnIndex].isActivated)
             {
                 Enemies[currWave + 1]--;
 
                 float CurTime = EnemieSpounTime[currWave + 1];
 
-                spouwnBonus[randSpoun].ActivationPosition(CurTime, EnemiesTypeID[currWave + 1], SpounPositionType[currWave + 1]);
+                spouwnBonus[spawnIndex].ActivationPosition(CurTime, EnemiesTypeID[currWave + 1], SpounPositionType[currWave + 1]);
                 spounBox++;
             }
             else
             {
                 for (int i = 0; i < spouwnBonus.Length; i++)
                 {
-                    if (!spouwnBonus[randSpoun].isActivated)
+                    if (!spouwnBonus[spawnIndex].isActivated)
                     {
                         Enemies[currWave + 1]--;
                         SpounCurr++;
@@ -242,7 +241,7 @@ public class EnemiesSpounController : MonoBehaviour {
 
 
 
-                        spouwnBonus[randSpoun].ActivationPosition(CurTime, EnemiesTypeID[currWave + 1], SpounPositionType[currWave + 1]);
+                        spouwnBonus[spawnIndex].ActivationPosition(CurTime, EnemiesTypeID[currWave + 1], SpounPositionType[currWave + 1]);
                         spounBox++;
 
                         break;
@@ -267,15 +266,15 @@ public class EnemiesSpounController : MonoBehaviour {
         if (Enemies[boxCurrWave] > 0 && SpounPositionType[boxCurrWave] == 3 && (spounBox < _spounLimitBonus))
         {
 
-            int randSpoun = UnityEngine.Random.Range(0, spouwnBonus.Length);
+            int spawnIndex = UnityEngine.Random.Range(0, spouwnBonus.Length);
 
-            if (!spouwnBonus[randSpoun].isActivated)
+            if (!spouwnBonus[spawnIndex].isActivated)
             {
                 Enemies[boxCurrWave]--;
 
                 float CurTime = EnemieSpounTime[boxCurrWave];
 
-                spouwnBonus[randSpoun].ActivationPosition(CurTime, EnemiesTypeID[boxCurrWave], SpounPositionType[boxCurrWave]);
+                spouwnBonus[spawnIndex].ActivationPosition(CurTime, EnemiesTypeID[boxCurrWave], SpounPositionType[boxCurrWave]);
                 spounBox++;
                 CanSpounBox = false;
             }
@@ -283,14 +282,14 @@ public class EnemiesSpounController : MonoBehaviour {
             {
                 for (int i = 0; i < spouwnBonus.Length; i++)
                 {
-                    if (!spouwnBonus[randSpoun].isActivated)
+                    if (!spouwnBonus[spawnIndex].isActivated)
                     {
                         Enemies[boxCurrWave]--;
                         SpounCurr++;
                         CanActivation = false;
                         float CurTime = EnemieSpounTime[boxCurrWave];
 
-                        spouwnBonus[randSpoun].ActivationPosition(CurTime, EnemiesTypeID[boxCurrWave], SpounPositionType[boxCurrWave]);
+                        spouwnBonus[spawnIndex].ActivationPosition(CurTime, EnemiesTypeID[boxCurrWave], SpounPositionType[boxCurrWave]);
                         spounBox++;
                         CanSpounBox = false;
                         return;
@@ -300,7 +299,7 @@ public class EnemiesSpounController : MonoBehaviour {
 
             if (Enemies[boxCurrWave] <= 0)
             {
-                needspownBox = false;
+                needSpawnBox = false;
             }
         }
     }
@@ -334,7 +333,7 @@ public class EnemiesSpounController : MonoBehaviour {
                 // only logs it.
                 if (SpounPositionType[currWave + 1] == 3)
                 {
-                    needspownBox = true;
+                    needSpawnBox = true;
                     boxCurrWave = currWave + 1;
                 }
             }
@@ -346,25 +345,25 @@ public class EnemiesSpounController : MonoBehaviour {
 
     }
 
-    void ChekWin()
+    void CheckWin()
     {
         // The win check needs no live enemies and every wave count at zero.
         if (LevelLogic.Instance.activeEnemies.Count == 0)
         {
             int length = Instance.Enemies.Count;
-            int i = 0;
+            int emptyWaves = 0;
             for (int j = 0; j < length; j++)
             {
                 if (Instance.Enemies[j] == 0)
                 {
-                    i++;
+                    emptyWaves++;
                 }
 
-                if (i == length)
+                if (emptyWaves == length)
                 {
-                    int precLength = spouwn.Length;
+                    int pointCount = spouwn.Length;
                     int z = 0;
-                    for (; z < precLength; z++)
+                    for (; z < pointCount; z++)
                     {
                         if (spouwn[z].activationTimer == true || spouwn[z].isActivated == true || spouwn[z].isPreActive == true)
                         {
@@ -390,16 +389,16 @@ public class EnemiesSpounController : MonoBehaviour {
             
 
 
-            if (!bossSpoun)
+            if (!bossSpawn)
             {
                 SpounBoss -= Time.deltaTime;
                 if (SpounBoss <= 0)
                 {
-                    bossSpoun = true;
+                    bossSpawn = true;
                 }
             }
 
-            if (needspownBox && CanSpounBox)
+            if (needSpawnBox && CanSpounBox)
             {
                 ActivateBoxNew();
             }
