@@ -105,7 +105,7 @@ public class PlayerController : MonoBehaviour
         ArmorType CurrArmor = PlayerInfo.Instance.CurrArmor;
         // Health and Armor start at zero and are then summed from the chosen armour's config, so
         // the armour alone sets the player's starting values.
-        AcrivateArmor(BasicParams.ARmorTypeToInt(CurrArmor));
+        ActivateArmor(BasicParams.ARmorTypeToInt(CurrArmor));
         damageNeedActive = new List<int>();
         Armor += ArmorConfig.Armors[CurrArmor].PlyerArmor;
         Health += ArmorConfig.Armors[CurrArmor].Hp;
@@ -138,9 +138,9 @@ public class PlayerController : MonoBehaviour
         // throws here.
         for (int i = 0; i < 7; i++)
         {
-            UILabel Student = parentDamage.transform.FindChild("BarDamage " + i).GetComponent<UILabel>();
+            UILabel label = parentDamage.transform.FindChild("BarDamage " + i).GetComponent<UILabel>();
 
-            damageLabel.Add(Student);
+            damageLabel.Add(label);
 
 
         }
@@ -205,7 +205,7 @@ public class PlayerController : MonoBehaviour
         Weapons[i].SetActive(true);
     }
 
-    void AcrivateArmor(int i)
+    void ActivateArmor(int i)
     {
         Debug.Log("Armor :" + i);
         currArmor = Armors[i];
@@ -220,10 +220,10 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles the model every 0.2 s, giving a blink, until ReanimateDeactivate clears NeedEfect;
+    /// Toggles the model every 0.2 s, giving a blink, until ReanimateDeactivate clears NeedEffect;
     /// it then leaves the model visible.
     /// </summary>
-    IEnumerator PlayerReanimateEfect()
+    IEnumerator PlayerReanimateEffect()
     {
         Debug.Log("START");
         anim.SetBool("reloadcomplet", false);
@@ -237,9 +237,9 @@ public class PlayerController : MonoBehaviour
         {
             playerObj.SetActive(true);
         }
-        if (NeedEfect)
+        if (NeedEffect)
         {
-            StartCoroutine(PlayerReanimateEfect());
+            StartCoroutine(PlayerReanimateEffect());
         }
         else
         {
@@ -250,8 +250,7 @@ public class PlayerController : MonoBehaviour
     public float ReturnPersentHealth()
     {
         // Ratio of current to maximum health, e.g. 30 / 120 = 0.25.
-        float percent = (float)Health / (float)healthMax;
-        return percent;
+        return (float)Health / (float)healthMax;
     }
     public bool isReanimate = false;
 
@@ -272,33 +271,33 @@ public class PlayerController : MonoBehaviour
         AmmoBehaviour.Instance.UpdateMagazine();
         isReloaded = false;
         isReanimate = true;
-        NeedEfect = true;
+        NeedEffect = true;
         anim.ResetTrigger("damage");
         Instance.anim.SetBool("isDead", false);
 
-        StartCoroutine(LateRewanimate());
+        StartCoroutine(LateReanimate());
         StartCoroutine(ReanimateDeactivate());
         anim.SetTrigger("isTryAgain");
 
 
     }
 
-    IEnumerator LateRewanimate()
+    IEnumerator LateReanimate()
     {
         anim.ResetTrigger("playIdle");
         yield return new WaitForSeconds(1.5f);
         // Unpauses the level 1.5 s after revival so the try-again animation plays first.
         LevelLogic.Instance.isPause = false;
-        StartCoroutine(PlayerReanimateEfect());
+        StartCoroutine(PlayerReanimateEffect());
     }
     IEnumerator ReanimateDeactivate()
     {
         yield return new WaitForSeconds(3);
         Debug.Log("STOP");
-        NeedEfect = false;
-        // The blink loop ends through NeedEfect; this StopCoroutine call is given a new
+        NeedEffect = false;
+        // The blink loop ends through NeedEffect; this StopCoroutine call is given a new
         // enumerator, not the running one.
-        StopCoroutine(PlayerReanimateEfect());
+        StopCoroutine(PlayerReanimateEffect());
         isReanimate = false;
 
     }
@@ -370,7 +369,7 @@ public class PlayerController : MonoBehaviour
     public GameObject AngryHead;
     public GameObject NormalHead;
 
-    bool NeedEfect;
+    bool NeedEffect;
 
     public bool IsAngry;
     public bool IsImmortal;
@@ -409,9 +408,9 @@ public class PlayerController : MonoBehaviour
                 {
                     // In cover a normal hit deals 10–19 % of itself, rounded up, e.g. 40 * 0.15 =
                     // 6; a sniper hit deals a third.
-                    float a = UnityEngine.Random.Range(10, 20);
-                    a *= 0.01f;
-                    damage = (int)Mathf.Ceil(damage * a);
+                    float fraction = UnityEngine.Random.Range(10, 20);
+                    fraction *= 0.01f;
+                    damage = (int)Mathf.Ceil(damage * fraction);
 
                 }
                 else
@@ -738,7 +737,7 @@ public class PlayerController : MonoBehaviour
         MissShoot(pos);
     }
 
-    void PlaySootSound()
+    void PlayShootSound()
     {
         switch (CurrWeapon)
         {
@@ -765,7 +764,7 @@ public class PlayerController : MonoBehaviour
     }
     public void ShootAngle()
     {
-        PlaySootSound();
+        PlayShootSound();
         // Euler x lies in 0..360; taking 360 away maps an upward aim to negatives, e.g. x 340
         // gives -20, which picks "shoot30". Angles outside -1..-100 fall back to "shoot0".
         float yAngle = rotationPart.transform.eulerAngles.x - 360;
@@ -917,8 +916,7 @@ public class PlayerController : MonoBehaviour
                         int skill = BasicParams.SkillTypeToInt(SkillType.Angry);
                         int skillid = PlayerInfo.Instance.Skills[skill];
 
-                        float test = SkillConfig.Skills[SkillType.Angry].Bonus[skillid];
-                        TapHold = test / 1000f;
+                        TapHold = SkillConfig.Skills[SkillType.Angry].Bonus[skillid] / 1000f;
                     }
                     else
                     {
