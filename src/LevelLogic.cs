@@ -39,8 +39,7 @@ public class LevelLogic : MonoBehaviour
         set
         {
             _killCurr = value;
-            var ii = (float)_killCurr / NeedToKill;
-            LevelProgres.value = ii;
+            LevelProgres.value = _killCurr / NeedToKill;
             CalculateSeries();
         }
     }
@@ -106,18 +105,18 @@ public class LevelLogic : MonoBehaviour
             levelId = 31;
         }
 
-        var levelEnemie = LevelController.Level[levelId].EnemieLength;
-        var SpounType = LevelController.Level[levelId].SpounType;
+        var levelEnemies = LevelController.Level[levelId].EnemieLength;
+        var spawnTypes = LevelController.Level[levelId].SpounType;
         int count = 0;
         // Spawn groups of type 3 are not counted toward the goal. For example, counts {5,3,4} with
         // types {0,3,1} give NeedToKill 9. SpounType needs at least as many entries as
         // EnemieLength.
-        for (int i = 0; i < levelEnemie.Count; i++)
+        for (int i = 0; i < levelEnemies.Count; i++)
         {
-            var current = SpounType[i];
+            var current = spawnTypes[i];
             if (current != 3)
             {
-                count += levelEnemie[i];
+                count += levelEnemies[i];
             }
         }
         NeedToKill = count;
@@ -125,7 +124,7 @@ public class LevelLogic : MonoBehaviour
         SeriesText = GameObject.FindGameObjectWithTag("SeriesKIll").GetComponent<UILabel>();
         SeriesText.gameObject.SetActive(false);
 
-        AudioManager.Instance.PlayLoop(11);
+        AudioManager.Instance.PlayLoop(AudioTags.level_bg);
     }
 
     #endregion
@@ -200,9 +199,9 @@ public class LevelLogic : MonoBehaviour
     #region AirStricke
     public bool NewAirStriceLogick()
     {
-        int skilId = BasicParams.SkillTypeToInt(SkillType.AirStrike);
-        int CurrLevel = PlayerInfo.Instance.Skills[skilId];
-        int value = SkillConfig.Skills[SkillType.AirStrike].Ammo[CurrLevel];
+        int skillId = BasicParams.SkillTypeToInt(SkillType.AirStrike);
+        int skillLevel = PlayerInfo.Instance.Skills[skillId];
+        int value = SkillConfig.Skills[SkillType.AirStrike].Ammo[skillLevel];
         AirStrikeAmmo = value;
 
         // With no enemies on screen, returns false without playing the animation or starting the
@@ -236,9 +235,9 @@ public class LevelLogic : MonoBehaviour
 
     public void AirStriceActivate()
     {
-        int skilId = BasicParams.SkillTypeToInt(SkillType.AirStrike);
-        int CurrLevel = PlayerInfo.Instance.Skills[skilId];
-        int value = SkillConfig.Skills[SkillType.AirStrike].Ammo[CurrLevel];
+        int skillId = BasicParams.SkillTypeToInt(SkillType.AirStrike);
+        int skillLevel = PlayerInfo.Instance.Skills[skillId];
+        int value = SkillConfig.Skills[SkillType.AirStrike].Ammo[skillLevel];
 
         PlayerController.Instance.AirStriceAnim();
 
@@ -269,9 +268,9 @@ public class LevelLogic : MonoBehaviour
 
         AudioManager.Instance.PlaySound(26);
         AirStrikeAmmo = 0;
-        int skilId = BasicParams.SkillTypeToInt(SkillType.AirStrike);
-        int CurrLevel = PlayerInfo.Instance.Skills[skilId];
-        int value = SkillConfig.Skills[SkillType.AirStrike].Damage[CurrLevel];
+        int skillId = BasicParams.SkillTypeToInt(SkillType.AirStrike);
+        int skillLevel = PlayerInfo.Instance.Skills[skillId];
+        int value = SkillConfig.Skills[SkillType.AirStrike].Damage[skillLevel];
 
         // Every entry must be a SpounPosition or the foreach cast throws. The list must not change
         // while it is iterated.
@@ -345,7 +344,7 @@ public class LevelLogic : MonoBehaviour
 
     public void StopAirStricke()
     {
-        // This also stops Complet and any other coroutine running on this component.
+        // This also stops Complete and any other coroutine running on this component.
         StopAllCoroutines();
 
         // Markers are hidden, but AirTargets keeps its entries.
@@ -358,13 +357,13 @@ public class LevelLogic : MonoBehaviour
     public void CompletLevelBug()
     {
         KillCurr = NeedToKill;
-        StartCoroutine(Complet());
+        StartCoroutine(Complete());
     }
 
-    IEnumerator Complet()
+    IEnumerator Complete()
     {
         yield return new WaitForSeconds(.1f); ;
-        // isWin is set only after the wait, so Update may start several Complet runs. The first
+        // isWin is set only after the wait, so Update may start several Complete runs. The first
         // one to finish stops the rest.
         StopAllCoroutines();
 
@@ -373,17 +372,17 @@ public class LevelLogic : MonoBehaviour
         UiController.Instance.LevelComplet();
     }
 
-    void ChekWin()
+    void CheckWin()
     {
         var length = EnemiesSpounController.Instance.Enemies.Count;
-        int FirstCount = 0;
+        int emptyWaves = 0;
         for (int i = 0; i < length; i++)
         {
             if (EnemiesSpounController.Instance.Enemies[i] == 0)
             {
-                FirstCount++;
+                emptyWaves++;
             }
-            if (FirstCount == length)
+            if (emptyWaves == length)
             {
                 var count = EnemiesSpounController.Instance.spouwn.Length;
                 for (int j = 0; j < count; j++)
@@ -395,7 +394,7 @@ public class LevelLogic : MonoBehaviour
                 }
 
                 KillCurr = NeedToKill;
-                StartCoroutine(Complet());
+                StartCoroutine(Complete());
             }
         }
     }
@@ -439,10 +438,10 @@ public class LevelLogic : MonoBehaviour
             if (isProgressShow)
             {
                 ProgressLabel.text = string.Empty;
-                var List = EnemiesSpounController.Instance.Enemies;
-                for (int i = 0; i < List.Count; i++)
+                var waves = EnemiesSpounController.Instance.Enemies;
+                for (int i = 0; i < waves.Count; i++)
                 {
-                    ProgressLabel.text += "\n Wave" + i + " :" + List[i].ToString() + "\n" + "kill" + KillCurr + " / needKIll" + NeedToKill;
+                    ProgressLabel.text += "\n Wave" + i + " :" + waves[i].ToString() + "\n" + "kill" + KillCurr + " / needKIll" + NeedToKill;
                 }
             }
 
@@ -464,7 +463,7 @@ public class LevelLogic : MonoBehaviour
         if (KillCurr >= NeedToKill)
         {
             if (!isWin)
-                StartCoroutine(Complet());
+                StartCoroutine(Complete());
         }
     }
 }
