@@ -116,9 +116,9 @@ public class UiController : MonoBehaviour
 	bool calculateWinStats;
 
 	bool levelConfigCheck;
-	bool enemieConfigCheck;
+	bool enemyConfigCheck;
 
-	int reanimatCount;
+	int reanimateCount;
 
 	private void Awake()
 	{
@@ -131,15 +131,15 @@ public class UiController : MonoBehaviour
 		AppSprite.transform.localScale = new Vector3(1f, 1f, 1f);
 		menu.onPress += MenuOpen;
 		MedKit.onPress += MedKitUse;
-		MedKit.onPress += PressButtonEfect;
+		MedKit.onPress += PressButtonEffect;
 		Reload.onPress += ReloadClick;
-		Reload.onPress += PressButtonEfect;
+		Reload.onPress += PressButtonEffect;
 		App.onPress += AppClick;
 		PlayerInfoButton.onPress += PlayerInfoShow;
 		PauseButton.onPress += PauseGame;
 		PauseButtonReturn.onPress += PauseGameRetuern;
-		PauseButton.onPress += PressButtonEfect;
-		PauseButtonReturn.onPress += PressButtonEfect;
+		PauseButton.onPress += PressButtonEffect;
+		PauseButtonReturn.onPress += PressButtonEffect;
 
 		MedKitSprite = MedKit.gameObject.GetComponent<UISprite>();
 
@@ -173,12 +173,11 @@ public class UiController : MonoBehaviour
 
 		if (PlayerInfo.Instance.GameBonus3Activate)
 		{
-			var bonus2 = GameBonusConfig.Bonuses[GameBonusEnum.Bonus2].Add;
-			MedKitItem += bonus2;
+			MedKitItem += GameBonusConfig.Bonuses[GameBonusEnum.Bonus2].Add;
 		}
 	}
 
-	void PressButtonEfect(GameObject go, bool state)
+	void PressButtonEffect(GameObject go, bool state)
 	{
 		var pos = go.transform.localPosition;
 		if (state)
@@ -252,7 +251,7 @@ public class UiController : MonoBehaviour
 
 		var enem = new EnemieConfig();
 		enem.Init(www.text);
-		enemieConfigCheck = true;
+		enemyConfigCheck = true;
 
 		PlayerPrefs.SetString("enemiesConfig", www.text);
 
@@ -362,7 +361,7 @@ public class UiController : MonoBehaviour
 		}
 		else
 		{				
-			if (reanimatCount >= 1)
+			if (reanimateCount >= 1)
 			{
 				PlayerController.Instance.anim.SetTrigger("Surrender");
 				PlayerController.Instance.anim.SetBool("isSurrender", true);
@@ -374,8 +373,8 @@ public class UiController : MonoBehaviour
 			else
 			{
 				ReanimateObj.SetActive(true);
-				PlayerController.Instance.anim.SetInteger("ReanimateCount", reanimatCount);
-				reanimatCount++;
+				PlayerController.Instance.anim.SetInteger("ReanimateCount", reanimateCount);
+				reanimateCount++;
 
 				PlayerController.Instance.anim.SetTrigger("Surrender");
 				PlayerController.Instance.anim.SetBool("isSurrender", true);
@@ -445,7 +444,7 @@ public class UiController : MonoBehaviour
 		Menu.SetActive(true);
 	}
 
-	void MainMenuClcick(GameObject go, bool state)
+	void MainMenuClick(GameObject go, bool state)
 	{
 		Application.LoadLevel(1);	
 	}
@@ -502,7 +501,7 @@ public class UiController : MonoBehaviour
 	void Update()
 	{
 
-	if (Input.GetKeyDown(KeyCode.Escape) && !LevelLogic.Instance.isWin && reanimatCount==0 && PlayerInfo.Instance.CurrLevel != 999)
+	if (Input.GetKeyDown(KeyCode.Escape) && !LevelLogic.Instance.isWin && reanimateCount==0 && PlayerInfo.Instance.CurrLevel != 999)
 		{
 			if (Time.timeScale == 1)
 			{
@@ -518,15 +517,15 @@ public class UiController : MonoBehaviour
 		{
 			Score = reloadAll + bonusAll + killsAll + comboAll;
 
-			if (enemieConfigCheck && levelConfigCheck)
+			if (enemyConfigCheck && levelConfigCheck)
 			{
 				Application.LoadLevel(Application.loadedLevel);
 			}
 
 			float nKills = LevelLogic.Instance.KillCurr;
 			float nKill = LevelLogic.Instance.NeedToKill;
-			double persent = ((nKills / nKill) * 100);
-			persent = System.Math.Round(persent, 1);
+			double percent = ((nKills / nKill) * 100);
+			percent = System.Math.Round(percent, 1);
 
 			if (MedKitItem > 0 && MedKitSprite.spriteName == "healing_disabled")
 			{
@@ -536,8 +535,7 @@ public class UiController : MonoBehaviour
 			TextCalculate();			
 			if (PlayerInfo.Instance.DevLevelProgress)
 			{
-				string proc = persent.ToString()+"%";
-				NeedToKIll.text = proc + "\n kill: " + nKills + "/NeedKill: " + nKill;
+				NeedToKIll.text = percent.ToString()+"%" + "\n kill: " + nKills + "/NeedKill: " + nKill;
 			}
 			PlayerLife.text = PlayerController.Instance.Health.ToString();
 			MedKitText.text = MedKitItem.ToString();
