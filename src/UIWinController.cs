@@ -24,7 +24,7 @@ public class UIWinController : MonoBehaviour {
 	private UISprite Revard1Sprite;
 	private UISprite Revard2Sprite;
 	private UISprite Revard3Sprite;
-	private UILabel LastChanceTimerLable;
+	private UILabel LastChanceTimerLabel;
 	
 	[SerializeField]
 	private UILabel statusLabel;
@@ -53,7 +53,7 @@ public class UIWinController : MonoBehaviour {
 	
 	UISprite headSprite;
 	
-	int allSoresCurr, kills, bonus, reload, combo, level, levelRevardRealMoney, levelRevardMoney, levelRevardFuel;
+	int allScoresCurr, kills, bonus, reload, combo, level, levelRevardRealMoney, levelRevardMoney, levelRevardFuel;
 	
 	public AlertBehaviour Alert;
 	
@@ -62,7 +62,7 @@ public class UIWinController : MonoBehaviour {
 	public bool lastChanceCalculate = false;
 	bool isSaved;
 	
-	int reanimatCount= 10;
+	int reanimateCount= 10;
 
 	public bool isActivated = false;
 	
@@ -106,7 +106,7 @@ public class UIWinController : MonoBehaviour {
 		defeatObject = transform.FindChild("Defeat").gameObject;
 		
 		reanimateButton =	transform.FindChild("Reanimate").FindChild("Reanimate").GetComponent<UIEventListener>();
-		LastChanceTimerLable = 	transform.FindChild("Reanimate").FindChild("LastChanceLabel").GetComponent<UILabel>();
+		LastChanceTimerLabel = 	transform.FindChild("Reanimate").FindChild("LastChanceLabel").GetComponent<UILabel>();
 		
 		 Revard1Label =	transform.FindChild("Result").FindChild("Revard1LAbel").GetComponent<UILabel>();
 		Revard2Label =	transform.FindChild("Result").FindChild("Revard2LAbel").GetComponent<UILabel>();
@@ -132,8 +132,7 @@ public class UIWinController : MonoBehaviour {
 		
 		// The restart cost label reads Locations at CurrLevel minus one, so CurrLevel must be a
 		// valid level number at this point.
-		int d =LocationConfig.Locations[PlayerInfo.Instance.CurrLevel-1].EnergyNeed;
-		EnergyLabel.text = d.ToString();
+		EnergyLabel.text = LocationConfig.Locations[PlayerInfo.Instance.CurrLevel-1].EnergyNeed.ToString();
 		
 	}
 	
@@ -176,9 +175,9 @@ public class UIWinController : MonoBehaviour {
 			}
 			else{
 			isActivated = false;
-				// reanimatCount starts at 10 and only grows, so the branch with a hint is the one
+				// reanimateCount starts at 10 and only grows, so the branch with a hint is the one
 				// taken.
-				if(reanimatCount >= 1){
+				if(reanimateCount >= 1){
 					defeatObject.SetActive(false);
 					Debug.Log("PLAY DEAD ANIM");
 					FailResult.SetActive(true);
@@ -289,70 +288,70 @@ public class UIWinController : MonoBehaviour {
 		}
 	}
 	
-	private void ChecIfCompletLOcation(int currlevel){
+	private void CheckIfCompleteLocation(int currlevel){
 		List<int> levels = PlayerInfo.Instance.LevelPass;
 		
 		int min = 0;
 		int max = 0;
-		int GPSLeaderboadrd = 0;
+		int location = 0;
 		// Levels are grouped into locations by range. A level in 7..12 counts passed levels in
 		// (6,12], and anything not matched, such as 1..6, 31 or 999, falls to location 1, which
 		// counts (0,6].
 		if(currlevel > 6 && currlevel < 13){
 			min = 6;
 			max = 12;
-			GPSLeaderboadrd = 2;
+			location = 2;
 		}
 		else if(currlevel > 12 && currlevel < 19){
 			min = 12;
 			max = 18;
-			GPSLeaderboadrd = 3;
+			location = 3;
 		}
 		else if(currlevel > 18 && currlevel < 25){
 			min = 18;
 			max = 24;
-			GPSLeaderboadrd = 4;
+			location = 4;
 		}
 		else if(currlevel > 24 && currlevel < 31){
 			min = 24;
 			max = 30;
-			GPSLeaderboadrd = 5;
+			location = 5;
 		}
 		else{
 			min = 0;
 			max = 6;
-			GPSLeaderboadrd = 1;
+			location = 1;
 		}
 		
-		int a = 0;
+		int passedCount = 0;
 		
 		// A location is complete once six of its levels appear in LevelPass. This relies on
 		// LevelPass holding no duplicates, which SavePoints keeps by checking Contains before Add.
 		foreach(int i in levels){
 			if(i <= max && i > min){
-			a++;}
+			passedCount++;}
 		}
 		
 		// The achievement is reported at 100 on every win inside an already completed location,
 		// not only the first time.
-		if(a >= 6){
-			Debug.LogError("Complet :" + GPSLeaderboadrd);
+		if(passedCount >= 6){
+			Debug.LogError("Complet :" + location);
 			
 			if(Social.localUser.authenticated)
 				{
-				if(GPSLeaderboadrd == 1){
+				if(location == 1){
 					((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_LOCATION_1_ID", 100, (bool success) => {});
 				}
-				else if(GPSLeaderboadrd == 2){
+				else if(location == 2){
 					((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_LOCATION_2_ID", 100, (bool success) => {});
 				}
-				else if(GPSLeaderboadrd ==3){
+				else if(location ==3){
 					((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_LOCATION_3_ID", 100, (bool success) => {});
 				}
-				else if(GPSLeaderboadrd ==4){
+				else if(location ==4){
 					((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_LOCATION_4_ID", 100, (bool success) => {});
 				}
-				else if(GPSLeaderboadrd ==5){
+				else if(location ==5){
 					((PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_LOCATION_5_ID", 100, (bool success) => {});
 				}
 			}
@@ -371,12 +370,12 @@ public class UIWinController : MonoBehaviour {
 		{			
 			int currentLevel = PlayerInfo.Instance.CurrLevel;
 			
-			// The level is recorded before ChecIfCompletLOcation so that the level just won counts
+			// The level is recorded before CheckIfCompleteLocation so that the level just won counts
 			// toward its location.
 			if(!PlayerInfo.Instance.LevelPass.Contains(currentLevel))
 			PlayerInfo.Instance.LevelPass.Add(currentLevel);
 			
-			ChecIfCompletLOcation(currentLevel);
+			CheckIfCompleteLocation(currentLevel);
 			
 			int level = PlayerInfo.Instance.CurrLevel;
 
@@ -537,7 +536,7 @@ public class UIWinController : MonoBehaviour {
 			PlayerInfo.Instance.needShowAds = true;
 			}
 			
-			if(reanimatCount>=1){
+			if(reanimateCount>=1){
 				defeatObject.SetActive(true);
 				reanimateObject.SetActive(false);
 				
@@ -671,7 +670,7 @@ public class UIWinController : MonoBehaviour {
 		
 		// The total is shown only on a win. A loss leaves the label empty.
 		if(LevelLogic.Instance.isWin){
-			allScoresLabel.text = allSoresCurr.ToString();
+			allScoresLabel.text = allScoresCurr.ToString();
 		}
 		else{
 			allScoresLabel.text = string.Empty;
@@ -717,9 +716,9 @@ public class UIWinController : MonoBehaviour {
 			levelRevardFuel++;
 		}
 		
-		if(allSores > allSoresCurr)
+		if(allSores > allScoresCurr)
 		{
-			allSoresCurr ++;
+			allScoresCurr ++;
 		}
 	}
 	
@@ -729,7 +728,7 @@ public class UIWinController : MonoBehaviour {
 		// Hiding this screen hands control back to the revived player. The count of revives goes
 		// up each time.
 		base.gameObject.SetActive(false);
-		reanimatCount ++;
+		reanimateCount ++;
 		LevelLogic.Instance.IsOptionActive = false;
     }
 	
@@ -790,10 +789,10 @@ public class UIWinController : MonoBehaviour {
 			
 			// Random.Range with ints excludes the upper bound, so this gives 1 to 3: an ad roughly
 			// one restart in three, never for entry 30.
-			int ralomad = UnityEngine.Random.Range(1,4);
+			int adRoll = UnityEngine.Random.Range(1,4);
 			
 
-				if(ralomad == 1 && currLevelEnergy != 30){
+				if(adRoll == 1 && currLevelEnergy != 30){
 					AdMobController.Instance.ShowAds();
 					
 				}
@@ -836,7 +835,7 @@ public class UIWinController : MonoBehaviour {
 			lastChanceTimer -= Time.deltaTime;
 			// The label shows the rounded remaining time, so 9.6 seconds displays as 10.
 			int last = (int)Mathf.Round(lastChanceTimer);
-			LastChanceTimerLable.text = last.ToString();
+			LastChanceTimerLabel.text = last.ToString();
 			// When the timer runs out, the defeat panel replaces the revive panel.
 			if(lastChanceTimer <= 0f){
 				lastChanceCalculate = false;
