@@ -15,7 +15,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 	[SerializeField]float value;
 	[SerializeField]float speed;
 	bool isStart;
-	int reloadSucces = 1;
+	int reloadSuccess = 1;
 	float curReload;
 	int greenSize = 8;
 	int orangeSize = 4;
@@ -46,7 +46,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 			petals.Add(spr);
 		}
 		Fon = transform.FindChild("Sprite 1").gameObject;
-		// One state per petal, indexed like petals; both must stay 24 long because RunCammomile
+		// One state per petal, indexed like petals; both must stay 24 long because RunCamomile
 		// wraps to index 23 directly.
 		petalsState = new int[24];
 		int level = PlayerInfo.Instance.CurrLevel;
@@ -70,7 +70,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 	void Start () {
 	}
 	/// <summary>
-	/// The tap is judged against the lit petal, the one before currpetals, since RunCammomile has
+	/// The tap is judged against the lit petal, the one before currpetals, since RunCamomile has
 	/// already advanced currpetals past it.
 	/// </summary>
 	public void RunnerClickEvent(GameObject go){
@@ -80,17 +80,15 @@ public class ReloadGameBehaviour : MonoBehaviour {
 			if(petalsState[lit] == 2){
 				PlayerController.Instance.reloadTimeMax = 0;
 				UiEfectController.Instance.ReloadTextActiv(LocalizationUI.Request("Reload Complet"), false);
-				int i = 25;
-				UiController.Instance.reloadAll += i;
-				reloadSucces++;
+				UiController.Instance.reloadAll += 25;
+				reloadSuccess++;
 				isStart = false;
 			}
 			else if(petalsState[lit] == 3){
 				PlayerController.Instance.reloadTimeMax = 0;
 				UiEfectController.Instance.ReloadTextActiv(LocalizationUI.Request("Reload Complet Advance"), false);
-				int i = 50;
-				UiController.Instance.reloadAll += i;
-				reloadSucces+=1;
+				UiController.Instance.reloadAll += 50;
+				reloadSuccess+=1;
 				PlayerController.Instance.AdvanceReloadActive();
 				isStart = false;
 			}else {
@@ -107,7 +105,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 				// through needToHide until the penalty runs out.
 				PlayerController.Instance.reloadTimeMax += 2.0f;
 				UiEfectController.Instance.ReloadTextActiv(LocalizationUI.Request("Reload Fail"), true);
-				reloadSucces = 1;
+				reloadSuccess = 1;
 				isStart =  false;
 				needToHide = true;
 				AudioManager.Instance.PlaySound(0);
@@ -184,7 +182,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 					petals[k].width =  18;
 					petals[k].height = 61;
 					// Petals 0 to 6 are shifted here and petal 5 shifted back, matching the offset
-					// RunCammomile takes off when it lights a petal and puts back when it dims
+					// RunCamomile takes off when it lights a petal and puts back when it dims
 					// one.
 					petals[k].transform.localPosition += new Vector3(Xpos,Ypos,Zpos);
 					if(k == 5){ 
@@ -393,8 +391,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 			SortPetalsFirstLocation();
 		}
 		TutorialCircle.SetActive(true);
-		int i = PlayerInfo.Instance.CurrLevel;
-		if(i < 6)
+		if(PlayerInfo.Instance.CurrLevel < 6)
 		TutorialCursor.SetActive(true);
 		// The coroutine is started by name so it can be found by that name again.
 		StartCoroutine("Timer");
@@ -403,7 +400,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 	/// Lights the petal at currpetals and dims the previous one, wrapping from 0 back to 23, then
 	/// advances the index around the ring.
 	/// </summary>
-	void RunCammomile(){
+	void RunCamomile(){
 		switch(petalsState[currpetals]){
 			case 1:
 				petals[currpetals].spriteName = "reload_1_effect";
@@ -479,9 +476,8 @@ public class ReloadGameBehaviour : MonoBehaviour {
 	/// each petal is lit for 0.1 s.
 	/// </summary>
 	IEnumerator Timer(){
-		float i = time*Time.fixedDeltaTime;
-		yield return new WaitForSeconds(i);
-		RunCammomile();
+		yield return new WaitForSeconds(time*Time.fixedDeltaTime);
+		RunCamomile();
 		// Reschedules itself only while a round is running, so a tap or timeout stops the runner
 		// after its current step.
 		if(isStart){
@@ -491,20 +487,18 @@ public class ReloadGameBehaviour : MonoBehaviour {
 	void Update(){
 		if(!LevelLogic.Instance.isPause){
 			if(isStart){
-				float time = PlayerController.Instance.reloadTimeMax;
 					curReload += Time.deltaTime;
 					// When the player's reload time runs out the ring closes, even if no tap was
 					// made.
-					if(time <= 0){
+					if(PlayerController.Instance.reloadTimeMax <= 0){
 						gameObject.SetActive(false);
 						TutorialCircle.SetActive(false);
 					TutorialCursor.SetActive(false);
 						
 					}
 			}else if(needToHide){
-				float time = PlayerController.Instance.reloadTimeMax;
 					curReload += Time.deltaTime;
-					if(time <= 0){		
+					if(PlayerController.Instance.reloadTimeMax <= 0){		
 						needToHide = false;
 						gameObject.SetActive(false);
 						TutorialCircle.SetActive(false);
