@@ -107,8 +107,8 @@ public class PauseController : MonoBehaviour
 				{
 					// Random.Range with ints excludes the upper bound, so this picks 1 to 3 and an
 					// ad shows on about one restart in three.
-					int RandomSS = Random.Range(1,4);
-					if(RandomSS == 1 && i != 30)
+					int adRoll = Random.Range(1,4);
+					if(adRoll == 1 && i != 30)
 					{
 					AdMobController.Instance.ShowAds();
 

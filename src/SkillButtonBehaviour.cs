@@ -15,11 +15,10 @@ public class SkillButtonBehaviour : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         int conv = BasicParams.SkillTypeToInt(Type);
-        int s = PlayerInfo.Instance.Skills[conv];
         int currSkillLvl = PlayerInfo.Instance.Skills[conv];
         timerToClick = SkillConfig.Skills[Type].Time[currSkillLvl];
 		currTimeToClick = timerToClick;
-		EventListener.onPress += SkillButtonClick1;
+		EventListener.onPress += SkillButtonPress;
 		int curBonus = 0;
 		if(PlayerInfo.Instance.GameBonus1Activate){
 			// Bonus values choose which skill gets a free use: 3 air strike, 2 angry, 1 immortal,
@@ -58,13 +57,13 @@ public class SkillButtonBehaviour : MonoBehaviour {
 		}
 	}
 
-	void SkillButtonClick1(GameObject go, bool state){
+	void SkillButtonPress(GameObject go, bool state){
 		if(state){
 			SkillButtonClick(go);
 		}
 	}
 
-	void ActivateBonus(){
+	void ActivateSkill(){
 		// Skills are refused while another animation plays or a reload is in progress.
 		if(!PlayerController.Instance.UseSomeAnimation && !PlayerController.Instance.isReloaded){
             Debug.Log("click");
@@ -99,10 +98,10 @@ public class SkillButtonBehaviour : MonoBehaviour {
 	}
 	void SkillButtonClick(GameObject go){
 		if(currTimeToClick <= 0){
-			ActivateBonus();
+			ActivateSkill();
 		}else if(isBonusCanUse){
 			Debug.Log("isBonusCanUse");
-			ActivateBonus();
+			ActivateSkill();
 		}else {
 			Debug.Log("isBonusCanUse False");
 			UiEfectController.Instance.ReloadTextActiv(LocalizationUI.Request("Level_SkillNotActive"), false);
@@ -121,8 +120,7 @@ public class SkillButtonBehaviour : MonoBehaviour {
 			if(currTimeToClick > 0){
 				currTimeToClick-= Time.deltaTime;
 				// Fill shows elapsed cooldown; with 10 s total and 2.5 s left it is 0.75.
-				float a =(1-(currTimeToClick / timerToClick));
-				FillSprite.fillAmount = a;
+				FillSprite.fillAmount = (1-(currTimeToClick / timerToClick));
 			}else {
 				FillSprite.fillAmount = 1;
 			}

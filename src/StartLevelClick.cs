@@ -20,11 +20,11 @@ public class StartLevelClick : MonoBehaviour {
 	public GameObject tutorial;
 	// Use this for initialization
 	void Start () {
-		FirstClick.onClick += new UIEventListener.VoidDelegate(FirsClickTap);
-		FirstClick.onDoubleClick += new UIEventListener.VoidDelegate(FirsDoubleClickTap);
+		FirstClick.onClick += new UIEventListener.VoidDelegate(FirstClickTap);
+		FirstClick.onDoubleClick += new UIEventListener.VoidDelegate(FirstDoubleClickTap);
 	}
 
-	void FirsDoubleClickTap(GameObject go)
+	void FirstDoubleClickTap(GameObject go)
 	{
 		LevelLogic.Instance.isPause = false;
 	
@@ -35,7 +35,7 @@ public class StartLevelClick : MonoBehaviour {
 		}
 	}
 
-	void FirsClickTap(GameObject go)
+	void FirstClickTap(GameObject go)
 	{
 		// isClick stops further taps from starting another coroutine chain.
 		if(!isClick)

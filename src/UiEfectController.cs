@@ -12,7 +12,7 @@ public class UiEfectController : MonoBehaviour
 
 
 	int[] activatedMedKit;
-	int currMedcitActive;
+	int currMedkitActive;
 
 	public UILabel ReloadGameText;
 	float reloadTime;
