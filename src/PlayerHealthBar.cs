@@ -24,8 +24,8 @@ public class PlayerHealthBar : MonoBehaviour
     float _healthMax;
     float _armorMax;
 
-    float _LastHealthMax;
-    float _LastArmorMax;
+    float _lastHealth;
+    float _lastArmor;
 
     bool _armorActivation;
     [SerializeField]
@@ -40,7 +40,7 @@ public class PlayerHealthBar : MonoBehaviour
         HealthBarEfect = HealthBar.transform.FindChild("Foreground").GetComponent<UIProgressBar>();
         ArmorBarEfect = ArmorBar.transform.FindChild("Foreground").GetComponent<UIProgressBar>();
 
-        // The effect foreground sits below the main bar; EfectBarChange lifts it by the same
+        // The effect foreground sits below the main bar; EffectBarChange lifts it by the same
         // amounts for one second.
         HealthBarEfect.foregroundWidget.depth = HealthBarEfect.foregroundWidget.depth - 2;
         ArmorBarEfect.foregroundWidget.depth = ArmorBarEfect.foregroundWidget.depth - 3;
@@ -66,8 +66,8 @@ public class PlayerHealthBar : MonoBehaviour
         _healthMax = PlayerController.Instance.Health;
         _armorMax = PlayerController.Instance.Armor;
 
-        _LastHealthMax = _healthMax;
-        _LastArmorMax = _armorMax;
+        _lastHealth = _healthMax;
+        _lastArmor = _armorMax;
 
         HealthBar.value = 1;
         ArmorBar.value = 1;
@@ -137,7 +137,7 @@ public class PlayerHealthBar : MonoBehaviour
         obj.SetActive(false);
     }
 
-    IEnumerator EfectBarChange(float armor, float health)
+    IEnumerator EffectBarChange(float armor, float health)
     {
         HealthBarEfect.foregroundWidget.depth = HealthBarEfect.foregroundWidget.depth + 2;
         ArmorBarEfect.foregroundWidget.depth = ArmorBarEfect.foregroundWidget.depth + 3;
@@ -160,11 +160,11 @@ public class PlayerHealthBar : MonoBehaviour
         float _healthLast = PlayerController.Instance.Health;
         float _armorLast = PlayerController.Instance.Armor;
 
-        _LastHealthMax = _healthLast;
-        _LastArmorMax = _armorLast;
+        _lastHealth = _healthLast;
+        _lastArmor = _armorLast;
 
-        float _healthCurr = (((float)(_healthLast) / _healthMax));
-        float _armorCurr = _armorMax > 0 ? (((float)(_armorLast) / _armorMax)) : 0;
+        float _healthCurr = _healthLast / _healthMax;
+        float _armorCurr = _armorMax > 0 ? _armorLast / _armorMax : 0;
 
 
         HealthBar.value = _healthCurr;

@@ -25,7 +25,7 @@ public class ReanimateController : MonoBehaviour {
 
 	void Reanimate(GameObject go)
 	{
-		if(ChecRealMoney())
+		if(CheckRealMoney())
 		{
 		    PlayerController.Instance.Reanimate();
 			gameObject.SetActive(false);
@@ -44,7 +44,7 @@ public class ReanimateController : MonoBehaviour {
 	/// Despite its name this deducts the price when the balance is enough, so call it only when the
 	/// player is actually being reanimated.
 	/// </summary>
-	bool ChecRealMoney()
+	bool CheckRealMoney()
 	{
 	
 		if(PlayerInfo.Instance.RealMoney >= ReanimatePrice)
@@ -71,8 +71,8 @@ public class ReanimateController : MonoBehaviour {
 		// fill goes from 1 to 0. Reaching zero finishes the level the same way the Finish button
 		// does.
 		lastChanceTimer -= Time.deltaTime;
-		int S = (int)Mathf.Round(lastChanceTimer);
-		LastChanceTimerLable.text = S.ToString();
+		int seconds = (int)Mathf.Round(lastChanceTimer);
+		LastChanceTimerLable.text = seconds.ToString();
 
 		slicedSprite.fillAmount = lastChanceTimer / 10 ;
 		if(lastChanceTimer <= 0)
