@@ -319,11 +319,11 @@ public class PlayerController : MonoBehaviour
         StartCoroutine(UseSomeAnimationEnum());
 
         int skill = BasicParams.SkillTypeToInt(SkillType.Medkit);
-        int skillid = PlayerInfo.Instance.Skills[skill];
+        int skillLevel = PlayerInfo.Instance.Skills[skill];
 
         // Bonus is the flat health restored at the medkit's current level; the sum is capped at
         // healthMax.
-        int Bonus = SkillConfig.Skills[SkillType.Medkit].Bonus[skillid];
+        int Bonus = SkillConfig.Skills[SkillType.Medkit].Bonus[skillLevel];
 
         isMedKitUse = true;
         anim.SetBool("isUseMedKit", true);
@@ -423,9 +423,9 @@ public class PlayerController : MonoBehaviour
             if (IsImmortal)
             {
                 int skill = BasicParams.SkillTypeToInt(SkillType.Immortal);
-                int skillid = PlayerInfo.Instance.Skills[skill];
+                int skillLevel = PlayerInfo.Instance.Skills[skill];
 
-                int Bonus = SkillConfig.Skills[SkillType.Immortal].Bonus[skillid];
+                int Bonus = SkillConfig.Skills[SkillType.Immortal].Bonus[skillLevel];
                 // Integer division comes first: 250 with Bonus 30 gives 2 * 30 = 60, and any hit
                 // under 100 becomes 0.
                 damage = (damage / 100) * Bonus;
@@ -544,9 +544,9 @@ public class PlayerController : MonoBehaviour
         if (IsImmortal)
         {
             int skill = BasicParams.SkillTypeToInt(SkillType.Immortal);
-            int skillid = PlayerInfo.Instance.Skills[skill];
+            int skillLevel = PlayerInfo.Instance.Skills[skill];
 
-            int Bonus = SkillConfig.Skills[SkillType.Immortal].Bonus[skillid];
+            int Bonus = SkillConfig.Skills[SkillType.Immortal].Bonus[skillLevel];
             damage = (damage / 100) * Bonus;
         }
         if (PlayerInfo.Instance.ShowEnemieDamage)
@@ -823,15 +823,15 @@ public class PlayerController : MonoBehaviour
         StartCoroutine(UseSomeAnimationEnum());
 
         int skill = BasicParams.SkillTypeToInt(SkillType.Angry);
-        int skillid = PlayerInfo.Instance.Skills[skill];
+        int skillLevel = PlayerInfo.Instance.Skills[skill];
 
-        float Duration = SkillConfig.Skills[SkillType.Angry].Duration[skillid];
+        float Duration = SkillConfig.Skills[SkillType.Angry].Duration[skillLevel];
 
         anim.SetTrigger("isAngry");
         IsAngry = true;
         // Rage swaps the tap cooldown for the skill's Bonus in milliseconds, e.g. 200 gives 0.2 s;
         // Update keeps using it until AngryEnd.
-        TapHold = SkillConfig.Skills[SkillType.Angry].Bonus[skillid] / 1000f;
+        TapHold = SkillConfig.Skills[SkillType.Angry].Bonus[skillLevel] / 1000f;
 
         StartCoroutine(AngryEnd(Duration + 1.3f));
 
@@ -854,9 +854,9 @@ public class PlayerController : MonoBehaviour
         StartCoroutine(UseSomeAnimationEnum());
 
         int skill = BasicParams.SkillTypeToInt(SkillType.Immortal);
-        int skillid = PlayerInfo.Instance.Skills[skill];
+        int skillLevel = PlayerInfo.Instance.Skills[skill];
 
-        float Duration = SkillConfig.Skills[SkillType.Immortal].Duration[skillid];
+        float Duration = SkillConfig.Skills[SkillType.Immortal].Duration[skillLevel];
 
         anim.SetTrigger("isArmor");
         IsImmortal = true;
@@ -914,9 +914,9 @@ public class PlayerController : MonoBehaviour
                     if (IsAngry)
                     {
                         int skill = BasicParams.SkillTypeToInt(SkillType.Angry);
-                        int skillid = PlayerInfo.Instance.Skills[skill];
+                        int skillLevel = PlayerInfo.Instance.Skills[skill];
 
-                        TapHold = SkillConfig.Skills[SkillType.Angry].Bonus[skillid] / 1000f;
+                        TapHold = SkillConfig.Skills[SkillType.Angry].Bonus[skillLevel] / 1000f;
                     }
                     else
                     {
