@@ -105,7 +105,7 @@ public class PlayerController : MonoBehaviour
         ArmorType CurrArmor = PlayerInfo.Instance.CurrArmor;
         // Health and Armor start at zero and are then summed from the chosen armour's config, so
         // the armour alone sets the player's starting values.
-        AcrivateArmor(BasicParams.ARmorTypeToInt(CurrArmor));
+        ActivateArmor(BasicParams.ARmorTypeToInt(CurrArmor));
         damageNeedActive = new List<int>();
         Armor += ArmorConfig.Armors[CurrArmor].PlayerArmor;
         Health += ArmorConfig.Armors[CurrArmor].Hp;
@@ -138,9 +138,9 @@ public class PlayerController : MonoBehaviour
         // throws here.
         for (int i = 0; i < 7; i++)
         {
-            UILabel Student = parentDamage.transform.FindChild("BarDamage " + i).GetComponent<UILabel>();
+            UILabel label = parentDamage.transform.FindChild("BarDamage " + i).GetComponent<UILabel>();
 
-            damageLabel.Add(Student);
+            damageLabel.Add(label);
 
 
         }
@@ -205,7 +205,7 @@ public class PlayerController : MonoBehaviour
         Weapons[i].SetActive(true);
     }
 
-    void AcrivateArmor(int i)
+    void ActivateArmor(int i)
     {
         Debug.Log("Armor :" + i);
         currArmor = Armors[i];
@@ -220,10 +220,10 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles the model every 0.2 s, giving a blink, until ReanimateDeactivate clears NeedEfect;
+    /// Toggles the model every 0.2 s, giving a blink, until ReanimateDeactivate clears NeedEffect;
     /// it then leaves the model visible.
     /// </summary>
-    IEnumerator PlayerReanimateEfect()
+    IEnumerator PlayerReanimateEffect()
     {
         Debug.Log("START");
         anim.SetBool("reloadcomplet", false);
@@ -237,9 +237,9 @@ public class PlayerController : MonoBehaviour
         {
             playerObj.SetActive(true);
         }
-        if (NeedEfect)
+        if (NeedEffect)
         {
-            StartCoroutine(PlayerReanimateEfect());
+            StartCoroutine(PlayerReanimateEffect());
         }
         else
         {
@@ -250,8 +250,7 @@ public class PlayerController : MonoBehaviour
     public float ReturnPersentHealth()
     {
         // Ratio of current to maximum health, e.g. 30 / 120 = 0.25.
-        float percent = (float)Health / (float)healthMax;
-        return percent;
+        return (float)Health / (float)healthMax;
     }
     public bool isReanimate = false;
 
@@ -272,33 +271,33 @@ public class PlayerController : MonoBehaviour
         AmmoBehaviour.Instance.UpdateMagazine();
         isReloaded = false;
         isReanimate = true;
-        NeedEfect = true;
+        NeedEffect = true;
         anim.ResetTrigger("damage");
         Instance.anim.SetBool("isDead", false);
 
-        StartCoroutine(LateRewanimate());
+        StartCoroutine(LateReanimate());
         StartCoroutine(ReanimateDeactivate());
         anim.SetTrigger("isTryAgain");
 
 
     }
 
-    IEnumerator LateRewanimate()
+    IEnumerator LateReanimate()
     {
         anim.ResetTrigger("playIdle");
         yield return new WaitForSeconds(1.5f);
         // Unpauses the level 1.5 s after revival so the try-again animation plays first.
         LevelLogic.Instance.isPause = false;
-        StartCoroutine(PlayerReanimateEfect());
+        StartCoroutine(PlayerReanimateEffect());
     }
     IEnumerator ReanimateDeactivate()
     {
         yield return new WaitForSeconds(3);
         Debug.Log("STOP");
-        NeedEfect = false;
-        // The blink loop ends through NeedEfect; this StopCoroutine call is given a new
+        NeedEffect = false;
+        // The blink loop ends through NeedEffect; this StopCoroutine call is given a new
         // enumerator, not the running one.
-        StopCoroutine(PlayerReanimateEfect());
+        StopCoroutine(PlayerReanimateEffect());
         isReanimate = false;
 
     }
@@ -320,11 +319,11 @@ public class PlayerController : MonoBehaviour
         StartCoroutine(UseSomeAnimationEnum());
 
         int skill = BasicParams.SkillTypeToInt(SkillType.Medkit);
-        int skillid = PlayerInfo.Instance.Skills[skill];
+        int skillLevel = PlayerInfo.Instance.Skills[skill];
 
         // Bonus is the flat health restored at the medkit's current level; the sum is capped at
         // healthMax.
-        int Bonus = SkillConfig.Skills[SkillType.Medkit].Bonus[skillid];
+        int Bonus = SkillConfig.Skills[SkillType.Medkit].Bonus[skillLevel];
 
         isMedKitUse = true;
         anim.SetBool("isUseMedKit", true);
@@ -370,7 +369,7 @@ public class PlayerController : MonoBehaviour
     public GameObject AngryHead;
     public GameObject NormalHead;
 
-    bool NeedEfect;
+    bool NeedEffect;
 
     public bool IsAngry;
     public bool IsImmortal;
@@ -409,9 +408,9 @@ public class PlayerController : MonoBehaviour
                 {
                     // In cover a normal hit deals 10–19 % of itself, rounded up, e.g. 40 * 0.15 =
                     // 6; a sniper hit deals a third.
-                    float a = UnityEngine.Random.Range(10, 20);
-                    a *= 0.01f;
-                    damage = (int)Mathf.Ceil(damage * a);
+                    float fraction = UnityEngine.Random.Range(10, 20);
+                    fraction *= 0.01f;
+                    damage = (int)Mathf.Ceil(damage * fraction);
 
                 }
                 else
@@ -424,9 +423,9 @@ public class PlayerController : MonoBehaviour
             if (IsImmortal)
             {
                 int skill = BasicParams.SkillTypeToInt(SkillType.Immortal);
-                int skillid = PlayerInfo.Instance.Skills[skill];
+                int skillLevel = PlayerInfo.Instance.Skills[skill];
 
-                int Bonus = SkillConfig.Skills[SkillType.Immortal].Bonus[skillid];
+                int Bonus = SkillConfig.Skills[SkillType.Immortal].Bonus[skillLevel];
                 // Integer division comes first: 250 with Bonus 30 gives 2 * 30 = 60, and any hit
                 // under 100 becomes 0.
                 damage = (damage / 100) * Bonus;
@@ -545,9 +544,9 @@ public class PlayerController : MonoBehaviour
         if (IsImmortal)
         {
             int skill = BasicParams.SkillTypeToInt(SkillType.Immortal);
-            int skillid = PlayerInfo.Instance.Skills[skill];
+            int skillLevel = PlayerInfo.Instance.Skills[skill];
 
-            int Bonus = SkillConfig.Skills[SkillType.Immortal].Bonus[skillid];
+            int Bonus = SkillConfig.Skills[SkillType.Immortal].Bonus[skillLevel];
             damage = (damage / 100) * Bonus;
         }
         if (PlayerInfo.Instance.ShowEnemieDamage)
@@ -738,7 +737,7 @@ public class PlayerController : MonoBehaviour
         MissShoot(pos);
     }
 
-    void PlaySootSound()
+    void PlayShootSound()
     {
         switch (CurrWeapon)
         {
@@ -765,7 +764,7 @@ public class PlayerController : MonoBehaviour
     }
     public void ShootAngle()
     {
-        PlaySootSound();
+        PlayShootSound();
         // Euler x lies in 0..360; taking 360 away maps an upward aim to negatives, e.g. x 340
         // gives -20, which picks "shoot30". Angles outside -1..-100 fall back to "shoot0".
         float yAngle = rotationPart.transform.eulerAngles.x - 360;
@@ -824,15 +823,15 @@ public class PlayerController : MonoBehaviour
         StartCoroutine(UseSomeAnimationEnum());
 
         int skill = BasicParams.SkillTypeToInt(SkillType.Angry);
-        int skillid = PlayerInfo.Instance.Skills[skill];
+        int skillLevel = PlayerInfo.Instance.Skills[skill];
 
-        float Duration = SkillConfig.Skills[SkillType.Angry].Duration[skillid];
+        float Duration = SkillConfig.Skills[SkillType.Angry].Duration[skillLevel];
 
         anim.SetTrigger("isAngry");
         IsAngry = true;
         // Rage swaps the tap cooldown for the skill's Bonus in milliseconds, e.g. 200 gives 0.2 s;
         // Update keeps using it until AngryEnd.
-        TapHold = SkillConfig.Skills[SkillType.Angry].Bonus[skillid] / 1000f;
+        TapHold = SkillConfig.Skills[SkillType.Angry].Bonus[skillLevel] / 1000f;
 
         StartCoroutine(AngryEnd(Duration + 1.3f));
 
@@ -855,9 +854,9 @@ public class PlayerController : MonoBehaviour
         StartCoroutine(UseSomeAnimationEnum());
 
         int skill = BasicParams.SkillTypeToInt(SkillType.Immortal);
-        int skillid = PlayerInfo.Instance.Skills[skill];
+        int skillLevel = PlayerInfo.Instance.Skills[skill];
 
-        float Duration = SkillConfig.Skills[SkillType.Immortal].Duration[skillid];
+        float Duration = SkillConfig.Skills[SkillType.Immortal].Duration[skillLevel];
 
         anim.SetTrigger("isArmor");
         IsImmortal = true;
@@ -915,10 +914,9 @@ public class PlayerController : MonoBehaviour
                     if (IsAngry)
                     {
                         int skill = BasicParams.SkillTypeToInt(SkillType.Angry);
-                        int skillid = PlayerInfo.Instance.Skills[skill];
+                        int skillLevel = PlayerInfo.Instance.Skills[skill];
 
-                        float test = SkillConfig.Skills[SkillType.Angry].Bonus[skillid];
-                        TapHold = test / 1000f;
+                        TapHold = SkillConfig.Skills[SkillType.Angry].Bonus[skillLevel] / 1000f;
                     }
                     else
                     {
