@@ -39,14 +39,14 @@ public class AlertBehaviour : MonoBehaviour
     /// <summary>
     /// moneyIcon: 1 cash, 2 diamond, 3 fuel, 4 energy, 5 no icon. On success, only 4 shows an icon.
     /// </summary>
-    private void ShowAlertTest(string message, bool state, int moneyIcon=0)
+    private void ShowAlertWindow(string message, bool state, int moneyIcon=0)
     {
         // Cancels the previous alert's countdown so it cannot hide this new alert early.
         StopAllCoroutines();
         AlertWindow1.SetActive(true);
         Tweener1.Play();
 
-        StartCoroutine(TweenRevers(Tweener1));
+        StartCoroutine(TweenReverse(Tweener1));
         if (state)
         {
             Fon1.color = new Color(0.14f, 0.75f, 0.0f);
@@ -107,7 +107,7 @@ public class AlertBehaviour : MonoBehaviour
     public void ShowAlert(string message, bool state, int moneyIcon=0)
     {
          Debug.Log("Alert");
-        ShowAlertTest(message, state, moneyIcon);
+        ShowAlertWindow(message, state, moneyIcon);
     }
 
     public void ResetObj()
@@ -115,7 +115,7 @@ public class AlertBehaviour : MonoBehaviour
         Tweener1.PlayReverse();
     }
 
-    private IEnumerator TweenRevers(TweenTransform tweener)
+    private IEnumerator TweenReverse(TweenTransform tweener)
     {
         // Counted in frames, not seconds: at 60 fps the tween reverses after 1.5 s and the window
         // hides after about 1.8 s.

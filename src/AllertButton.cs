@@ -43,7 +43,7 @@ public class AllertButton : MonoBehaviour {
     /// Enlarges the current petal and shrinks the previous one. From index 0, the previous petal
     /// wraps to the last one. petals must not be empty.
     /// </summary>
-    private void RunCammomile()
+    private void RunChamomile()
     {
         petals[currpetals].spriteName = "icon_free_red";
         petals[currpetals].width = 27;
@@ -75,7 +75,7 @@ public class AllertButton : MonoBehaviour {
     private IEnumerator Timer()
     {
         yield return new WaitForSeconds(0.082f);
-        RunCammomile();
+        RunChamomile();
         StartCoroutine("Timer");
     }
 

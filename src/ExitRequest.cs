@@ -18,7 +18,7 @@ public class ExitRequest: MonoBehaviour
 		UnityEngine.Application.Quit ();	
 	}
 
-	void CloseInterstitioal (ChartboostSDK.CBLocation obj)
+	void CloseInterstitial (ChartboostSDK.CBLocation obj)
 	{
 		UnityEngine.Application.Quit ();
 	}
@@ -32,7 +32,7 @@ public class ExitRequest: MonoBehaviour
 		if (PlayerInfo.Instance.CheckForInternetConnection ()) {
 			if (PlayerInfo.Instance.DevShowAds) {
 				Debug.Log ("YES");
-				ChartboostSDK.Chartboost.didCloseInterstitial += CloseInterstitioal;
+				ChartboostSDK.Chartboost.didCloseInterstitial += CloseInterstitial;
 				ChartboostSDK.Chartboost.didFailToLoadInterstitial += FailLoadInterstitial;
 				ChartboostSDK.Chartboost.showInterstitial (ChartboostSDK.CBLocation.Default);
 			} else {

@@ -49,16 +49,16 @@ public class SlideCursor : MonoBehaviour {
 			Scroll.value -= ScrollSpeed;
 		}
 
-		var ss = Scroll.value;
+		var scrollValue = Scroll.value;
 
 		// The ends use different thresholds: below 0.01 counts as the left end and 0.98 or above
 		// as the right end. Only the arrow at the end reached changes sprite; the other keeps its
 		// previous one.
-		if (ss < 0.01) 
+		if (scrollValue < 0.01) 
 		{
 			Left.spriteName = "arrow_onclick-big";
 		}
-		else  if (ss >= 0.98f) 
+		else  if (scrollValue >= 0.98f) 
 		{
 			Right.spriteName = "arrow_onclick-big";
 			
