@@ -51,10 +51,10 @@ public class InfoController : MonoBehaviour {
 		AddMonetButton.onPress += AddmoneyClick;
 
 		// Each button also gets the press effect, run after its click handler in the order added.
-		ShopButton.onPress += PressButtonEfect;
-		SkillButton.onPress += PressButtonEfect;
-		BackButton.onPress += PressButtonEfect;
-		AddMonetButton.onPress += PressButtonEfect;
+		ShopButton.onPress += PressButtonEffect;
+		SkillButton.onPress += PressButtonEffect;
+		BackButton.onPress += PressButtonEffect;
+		AddMonetButton.onPress += PressButtonEffect;
 
 		HomeButton.onPress += HomePressButton;
 
@@ -94,9 +94,9 @@ public class InfoController : MonoBehaviour {
 		// previous text in place.
 		if (i < 10) {
 			InformationLabel.text = LocalizationUI.Request ("LevelOpenBonus_" + i);
-		} else if (i == 11) {
+		} else if (i == OptionsController.DamageHint) {
 			InformationLabel.text = LocalizationUI.Request("OptionsHindDamage");
-		} else if (i == 12) {
+		} else if (i == OptionsController.IndicatorHint) {
 			InformationLabel.text =	LocalizationUI.Request("OptionsHindIndicator");
 		} else if (i == 13) {
 			InformationLabel.text = LocalizationUI.Request ("Internet_error");
@@ -207,7 +207,7 @@ public class InfoController : MonoBehaviour {
 	/// Pressed buttons shrink to 0.9 and move 5 units down-left; release reverses both, so presses
 	/// and releases must pair up.
 	/// </summary>
-	private void PressButtonEfect (GameObject go, bool state) {
+	private void PressButtonEffect (GameObject go, bool state) {
 		Vector3 currPos = go.transform.localPosition;
 		if (state) {
 			go.transform.localScale = new Vector3(0.9f,0.9f,1.0f);
@@ -226,7 +226,7 @@ public class InfoController : MonoBehaviour {
 	/// Waits until end of frame before hiding the bars, so it runs after this frame's other
 	/// changes.
 	/// </summary>
-	IEnumerator CloseEn () {
+	IEnumerator CloseAtEndOfFrame () {
 		yield return new WaitForEndOfFrame ();
 		Money.gameObject.SetActive (false);
 		RealMoney.gameObject.SetActive (false);
@@ -241,7 +241,7 @@ public class InfoController : MonoBehaviour {
 		BottomGround.SetActive (false);
 	}
 	public void Close () {
-		StartCoroutine (CloseEn ());
+		StartCoroutine (CloseAtEndOfFrame ());
 	}
 	
 	public void ChangePopup (GameObject obj) {
