@@ -69,8 +69,8 @@ public class OptionsController : MonoBehaviour
 		if (!isDevOptions) {
 			if (!isLevel)
 				InfoController.Instance.Close ();
-			SoundOn.onClick += OnClickbutton;
-			SoundOff.onClick += OffClickbutton;
+			SoundOn.onClick += SoundOnClickbutton;
+			SoundOff.onClick += SoundOffClickbutton;
 
 			MusicOn.onClick += MusicOnClickbutton;
 			MusicOff.onClick += MusicOffClickbutton;
@@ -174,8 +174,7 @@ public class OptionsController : MonoBehaviour
 	/// </summary>
 	void LanguageOnClickButton(GameObject go)
 	{
-		string selectedLanguage = go.name;
-		PlayerInfo.Instance.Language = (LanguageEnum)Enum.Parse (typeof(LanguageEnum), selectedLanguage);
+		PlayerInfo.Instance.Language = (LanguageEnum)Enum.Parse (typeof(LanguageEnum), go.name);
 		AudioManager.Instance.PlaySound(AudioTags.menu_click);
 		switch (PlayerInfo.Instance.Language)
 		{
@@ -293,7 +292,7 @@ public class OptionsController : MonoBehaviour
 			PlayerInfo.Instance.LevelPass.Add (idx);
 	}
 	
-	void OnClickbutton(GameObject go)
+	void SoundOnClickbutton(GameObject go)
 	{
 		SoundOff.gameObject.SetActive (true);
 		SoundOn.gameObject.SetActive (false);
@@ -301,7 +300,7 @@ public class OptionsController : MonoBehaviour
 		AudioManager.Instance.PlaySound (AudioTags.menu_click);
 	}
 	
-	void OffClickbutton(GameObject go)
+	void SoundOffClickbutton(GameObject go)
 	{
 		AudioManager.Instance.PlaySound (AudioTags.menu_click);
 		SoundOn.gameObject.SetActive (true);
