@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class LocationItemBehaviour : MonoBehaviour
 {
-	UILabel persentLabel;
+	UILabel percentLabel;
 
 	int LocationNumber;
 
@@ -41,7 +41,7 @@ public class LocationItemBehaviour : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		persentLabel = transform.FindChild ("Progres").GetComponent<UILabel> ();
+		percentLabel = transform.FindChild ("Progres").GetComponent<UILabel> ();
 		// Only the sixth character of the object name is read, as one digit, and 1 is added: '0'
 		// gives location 1 and '1' gives location 2. A non-digit there makes Int32.Parse throw.
 		LocationNumber = Int32.Parse (name [5].ToString ()) + 1;
@@ -69,17 +69,17 @@ public class LocationItemBehaviour : MonoBehaviour
 
 		// Example: 4 of 6 levels passed gives 0.667, which rounds to 67.
 		float result = levelComplet / LevelAll;
-		int persentResult = (int)Mathf.Round(100 * result);
+		int percentResult = (int)Mathf.Round(100 * result);
 
 		// Capped so the label never reads above 100, even when the count exceeds LevelAll.
-		if (persentResult >= 100) {
-			persentResult = 100;
+		if (percentResult >= 100) {
+			percentResult = 100;
 			progressFon.spriteName = "card_progress_completed";
 		} else {
 			progressFon.spriteName = "card_progress_process";
 		}
 
-		persentLabel.text = persentResult.ToString ();
+		percentLabel.text = percentResult.ToString ();
 		ChecTimer ();
 
 		// StartLevel is a 1-based index into LocationConfig.Locations. The card unlocks once every
@@ -130,7 +130,7 @@ public class LocationItemBehaviour : MonoBehaviour
 	}
 	/// <summary>
 	/// Caches the timer flag and end time for this location. Locations outside 1 to 5 keep the
-	/// previous values. Alert is hidden either way; only CompletTimer shows it.
+	/// previous values. Alert is hidden either way; only CompleteTimer shows it.
 	/// </summary>
 	public void ChecTimer()
 	{
@@ -198,7 +198,7 @@ public class LocationItemBehaviour : MonoBehaviour
 		return false;
 	}
 
-	void CompletTimer()
+	void CompleteTimer()
 	{
 		needUpdateTimer = false;
 		BonusTimer.text = String.Empty;
@@ -237,10 +237,10 @@ public class LocationItemBehaviour : MonoBehaviour
 			else
 				BonusTimer.text = hours + ":" + mmins + ":" + sseconds;
 
-			// Once the end time is reached, CompletTimer clears the label written just above and
+			// Once the end time is reached, CompleteTimer clears the label written just above and
 			// shows the alert.
 			if (timetoContinue <= dt) {
-				CompletTimer();
+				CompleteTimer();
 			}
 
 		} else {

@@ -51,10 +51,10 @@ public class SelectorLevel : MonoBehaviour
 
 		// The object name after its first five characters must be an integer: the level number.
 		currLock = Int32.Parse (this.name.Remove (0, 5));
-		BoxCollider b = this.GetComponent<BoxCollider> ();
+		BoxCollider box = this.GetComponent<BoxCollider> ();
 		// The collider size is set here and replaces any size set in the inspector.
-		b.size = new Vector3 (120, 200, 0);
-		b.center = new Vector3 (0, -30, 0);
+		box.size = new Vector3 (120, 200, 0);
+		box.center = new Vector3 (0, -30, 0);
 
 		//если уровень пройден
 		if (isLevelPassed (currLock)) {
@@ -299,7 +299,7 @@ public class SelectorLevel : MonoBehaviour
 	/// <summary>
 	/// Stops the countdown and shows BonusInfo until ChecTimer hides it again.
 	/// </summary>
-	void CompletTimer()
+	void CompleteTimer()
 	{
 		needUpdateTimer = false;
 		BonusInfo.SetActive (true);
@@ -397,7 +397,7 @@ public class SelectorLevel : MonoBehaviour
 			
 			// Once the end time is reached, the countdown ends.
 			if (timetoContinue <= dt) {
-				CompletTimer();
+				CompleteTimer();
 			}			
 
 		} else {
