@@ -37,30 +37,30 @@ public class LevelSelecterController : MonoBehaviour {
 				AdMobController.Instance.LoadAds(true);
 				PlayerInfo.Instance.needShowAds = false;
 			}
-			int l = 0;
+			int location = 0;
 			int i = PlayerInfo.Instance.CurrLevel;
 			Debug.Log(i);
 			// Maps the current level to a location of six or seven levels, e.g. level 13 gives
 			// location 2; levels above 31 stay at location 0.
 			if (i <= 6) {
-				l = 0;
+				location = 0;
 			} else if (i > 6 && i <= 12)  {
-				l = 1;
+				location = 1;
 			} else if (i > 12 && i <= 18){
-				l = 2;
+				location = 2;
 			} else if (i > 18 && i < 25) {
-				l = 3;
+				location = 3;
 			}else if (i > 24 && i <= 31) {
-				l = 4;
+				location = 4;
 			}
-			Debug.Log("LOCATION " +l);
-			mainMenuController.Instance.CurrLocattion = l;
-			// Read back right after being set, so oldLocation always equals l.
-			int oldLocation = mainMenuController.Instance.CurrLocattion;
+			Debug.Log("LOCATION " +location);
+			mainMenuController.Instance.CurrLocattion = location;
+			// Read back right after being set, so currLocation always equals location.
+			int currLocation = mainMenuController.Instance.CurrLocattion;
 			base.gameObject.SetActive (false);
-			LocationSelecter [oldLocation].SetActive (true);
-			LocationSelecter [oldLocation].SendMessage ("Activate");
-			InfoController.Instance.ChangeTextEmidietly(LocationSelecter[l].name, LocationSelecter[l]);
+			LocationSelecter [currLocation].SetActive (true);
+			LocationSelecter [currLocation].SendMessage ("Activate");
+			InfoController.Instance.ChangeTextEmidietly(LocationSelecter[location].name, LocationSelecter[location]);
 		}
 	}
 
@@ -71,7 +71,7 @@ public class LevelSelecterController : MonoBehaviour {
 		this.Skill.SendMessage ("Show");
 	}
 
-	void OPenShop (GameObject go) {
+	void ShopOpen (GameObject go) {
 		StartCoroutine ("OpenShop");
 		mainMenuController.Instance.ClosePopup (base.gameObject,false);
 	}
@@ -102,10 +102,10 @@ public class LevelSelecterController : MonoBehaviour {
 		if (go.name == "SceneSelecter") {
 			i = 0;
 			mainMenuController.Instance.CurrLocattion = i;
-			int oldLocation = mainMenuController.Instance.CurrLocattion;
+			int currLocation = mainMenuController.Instance.CurrLocattion;
 			base.gameObject.SetActive (false);
-			LocationSelecter [oldLocation].SetActive (true);
-			LocationSelecter [oldLocation].SendMessage ("Activate");
+			LocationSelecter [currLocation].SetActive (true);
+			LocationSelecter [currLocation].SendMessage ("Activate");
 			InfoController.Instance.ChangePopup(LocationSelecter[i]);
 		} else {
 			//e.g. Item1 - Item 5
@@ -127,12 +127,12 @@ public class LevelSelecterController : MonoBehaviour {
 
 	IEnumerator ShowCurtains () {
 		yield return new WaitForEndOfFrame ();
-		int currlock = mainMenuController.Instance.CurrLocattion;
+		int currLocation = mainMenuController.Instance.CurrLocattion;
 		base.gameObject.SetActive (false);
 		// An index outside LocationSelecter is caught here and only logged.
 		try {
-		LocationSelecter [currlock].SetActive (true);
-			LocationSelecter [currlock].SendMessage ("Activate");
+		LocationSelecter [currLocation].SetActive (true);
+			LocationSelecter [currLocation].SendMessage ("Activate");
 		}
 		catch {
 			Debug.LogError("curtains Error");
