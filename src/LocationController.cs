@@ -42,10 +42,10 @@ public class LocationController : MonoBehaviour {
 	
 	
 	private UILabel levelScoreNumbers;
-	private UILabel levelRevardNumbers;
+	private UILabel levelRewardNumbers;
 	
 	private UILabel levelScore;
-	private UILabel levelRevard;
+	private UILabel levelReward;
 	private UILabel TimerLabel;
 	private UILabel ClockLabel;
 	private UILabel ButtonLabel;
@@ -87,14 +87,14 @@ public class LocationController : MonoBehaviour {
 	void Awake()
 	{
 		levelScore 			= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("BestSCORE").GetComponent<UILabel>();
-		levelRevard 		= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Reward").GetComponent<UILabel>();
+		levelReward 		= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Reward").GetComponent<UILabel>();
 		TimerLabel 			= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("TimerLabel").GetComponent<UILabel>();
 		ClockLabel 			= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("ClockLabel").GetComponent<UILabel>();
 		ButtonLabel 		= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Ready").FindChild("Label").GetComponent<UILabel>();
 		
 		
 		levelScoreNumbers 	= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Score Numbers").GetComponent<UILabel>();
-		levelRevardNumbers 	= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Reward Numbers").GetComponent<UILabel>();
+		levelRewardNumbers 	= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Reward Numbers").GetComponent<UILabel>();
 		
 		foreach (UIEventListener one in Levels)
 		{
@@ -378,16 +378,16 @@ public class LocationController : MonoBehaviour {
 		
 		
 		
-		string revard ;
+		string reward ;
 		
 		if (PlayerInfo.Instance.LevelBestScore[level] == 0)
 		{
-			revard = LocationConfig.Locations[level - 1].EasyPoint.ToString();
+			reward = LocationConfig.Locations[level - 1].EasyPoint.ToString();
 			OkSprite.SetActive(false);
 		}
 		else
 		{
-			revard = LocationConfig.Locations[level - 1].EasyPoint.ToString();
+			reward = LocationConfig.Locations[level - 1].EasyPoint.ToString();
 			OkSprite.SetActive(true);
 		}
 		
@@ -417,9 +417,9 @@ public class LocationController : MonoBehaviour {
 			string EnergyNeed = LocationConfig.Locations[level - 1].EnergyNeed.ToString();
 			EnergyInfoLabel.text = EnergyNeed;
 			Revard.SetActive(true);
-			RevardIconChange(3);
-			levelRevard.text = LocalizationUI.Request("Reward");
-			levelRevardNumbers.text = revard;
+			RewardIconChange(3);
+			levelReward.text = LocalizationUI.Request("Reward");
+			levelRewardNumbers.text = reward;
 			ButtonLabel.text 	= LocalizationUI.Request("Ready");
 			
 		}
@@ -470,7 +470,7 @@ public class LocationController : MonoBehaviour {
 		}
 	}
 	
-	private void RevardIconChange(int sprite)
+	private void RewardIconChange(int sprite)
 	{
 		UISprite temp = Revard.GetComponent<UISprite>();
 		
@@ -540,7 +540,7 @@ public class LocationController : MonoBehaviour {
 		EnergyInfo.SetActive(false);
 		
 		int bonusType 			= LocationConfig.Locations[level - 1].BonusType;
-		string revard 			= LocationConfig.Locations[level - 1].BonusValue1.ToString();
+		string reward 			= LocationConfig.Locations[level - 1].BonusValue1.ToString();
 		string FuelNeed 		= LocationConfig.Locations[level - 1].SearchNeedMoney.ToString();
 		
 		needUpdateTimer = false;
@@ -587,13 +587,13 @@ public class LocationController : MonoBehaviour {
 				ButtonTweener.SetActive(true);
 				
 				levelScore.text 		= LocalizationUI.Request("BonusLevelSearch");
-				levelScoreNumbers.text 	= revard;
+				levelScoreNumbers.text 	= reward;
 				
-				levelRevard.text = LocalizationUI.Request("BonusLevelNeed");
-				levelRevardNumbers.text = FuelNeed;
+				levelReward.text = LocalizationUI.Request("BonusLevelNeed");
+				levelRewardNumbers.text = FuelNeed;
 				
 				Revard.SetActive(true);
-				RevardIconChange(bonusType);
+				RewardIconChange(bonusType);
 				Fuel.SetActive(true);
 				FuelIconChange(99);
 				
@@ -608,7 +608,7 @@ public class LocationController : MonoBehaviour {
 			{
 				
 				Revard.SetActive(true);
-				RevardIconChange(bonusType);
+				RewardIconChange(bonusType);
 				Fuel.SetActive(true);
 				FuelIconChange(99);
 				
@@ -622,10 +622,10 @@ public class LocationController : MonoBehaviour {
 				
 				
 				levelScore.text = LocalizationUI.Request("BonusLevelSearch");
-				levelScoreNumbers.text = revard;
+				levelScoreNumbers.text = reward;
 				
-				levelRevard.text = LocalizationUI.Request("BonusLevelNeed");
-				levelRevardNumbers.text = FuelNeed;
+				levelReward.text = LocalizationUI.Request("BonusLevelNeed");
+				levelRewardNumbers.text = FuelNeed;
 
 				// The clock text set here is replaced on the next Update once needUpdateTimer is
 				// true.
@@ -645,7 +645,7 @@ public class LocationController : MonoBehaviour {
 			
 			
 			Revard.SetActive(true);
-			RevardIconChange(bonusType);
+			RewardIconChange(bonusType);
 			Fuel.SetActive(true);
 			FuelIconChange(99);
 			
@@ -655,10 +655,10 @@ public class LocationController : MonoBehaviour {
 			
 			
 			levelScore.text = LocalizationUI.Request("BonusLevelSearch");
-			levelScoreNumbers.text = revard;
+			levelScoreNumbers.text = reward;
 			
-			levelRevard.text = LocalizationUI.Request("BonusLevelNeed");
-			levelRevardNumbers.text = FuelNeed;
+			levelReward.text = LocalizationUI.Request("BonusLevelNeed");
+			levelRewardNumbers.text = FuelNeed;
 			
 			ButtonLabel.text 		= LocalizationUI.Request("Search");
 			
@@ -710,7 +710,7 @@ public class LocationController : MonoBehaviour {
 		
 		ButtonLabel.text 	= LocalizationUI.Request("Ready");
 		Revard.SetActive(true);
-		RevardIconChange(3);
+		RewardIconChange(3);
 		
 		Fuel.SetActive(true);
 		FuelIconChange(level);
@@ -718,10 +718,10 @@ public class LocationController : MonoBehaviour {
 		ClockLabel.gameObject.SetActive(false);
 		
 		
-		levelRevard.text = EnergyNeed;
+		levelReward.text = EnergyNeed;
 		
 		Debug.Log("Revard Value " + LocationConfig.Locations[level - 1].EasyPoint.ToString());
-		levelRevardNumbers.text = LocationConfig.Locations[level - 1].EasyPoint.ToString();
+		levelRewardNumbers.text = LocationConfig.Locations[level - 1].EasyPoint.ToString();
 		
 		string bestScore 	= string.Empty;
 		
