@@ -282,7 +282,7 @@ public class LocationController : MonoBehaviour {
 					// false routes the launch button into the search flow in CanActivateSearch
 					// rather than loading the level.
 					_bonusIsLoadLevel = false;
-					TapToBonusLEvel(currLevel);
+					BonusSearchInfo(currLevel);
 				}
 			}
 		}
@@ -464,7 +464,7 @@ public class LocationController : MonoBehaviour {
 				LeftSprite.depth 	= 0;
 				RightSprite.depth 	= 1;
 				_bonusIsLoadLevel 	= false;
-				TapToBonusLEvel(level);
+				BonusSearchInfo(level);
 			}
 			
 		}
@@ -528,7 +528,7 @@ public class LocationController : MonoBehaviour {
 	}
 	
 	
-	private void TapToBonusLEvel(int level)
+	private void BonusSearchInfo(int level)
 	{
 		Debug.Log("Tap");
 		OkSprite.SetActive(false);
@@ -578,7 +578,7 @@ public class LocationController : MonoBehaviour {
 			
 			ButtonTweener.SetActive(false);
 			
-			if (IsTimerComplet())
+			if (IsTimerComplete())
 			{
 				Debug.Log("timerComplet");
 				TimerLabel.gameObject.SetActive(true);
@@ -742,7 +742,7 @@ public class LocationController : MonoBehaviour {
 	/// <summary>
 	/// Compares local time with the stored target, so changing the device clock moves completion.
 	/// </summary>
-	private bool IsTimerComplet()
+	private bool IsTimerComplete()
 	{
 		DateTime CurrTimer = DateTime.Now;
 		
@@ -1043,7 +1043,7 @@ public class LocationController : MonoBehaviour {
 		TimerLabel.gameObject.SetActive(false);
 		ClockLabel.gameObject.SetActive(true);
 		
-		SetDateTocomplet();
+		SetDateToComplete();
 		
 		Debug.Log(timetoContinue);
 		
@@ -1058,7 +1058,7 @@ public class LocationController : MonoBehaviour {
 	}
 	
 	
-	private void SetDateTocomplet()
+	private void SetDateToComplete()
 	{
 		
 		// The target time is stored for CurrLevel, which ShowInformation and OnLevelClick keep
@@ -1066,14 +1066,14 @@ public class LocationController : MonoBehaviour {
 		// timer.
 		int level 				= PlayerInfo.Instance.CurrLevel;
 		
-		float CompletTime 		= LocationConfig.Locations[level - 1].SearchTime;                    
+		float searchTime 		= LocationConfig.Locations[level - 1].SearchTime;                    
 		DateTime currTime 	  	= DateTime.Now;
 		
 		Debug.Log("Timer " + currTime);
 		
 		// DateTime is immutable, so this call returns a new value that is discarded; currTime
 		// still holds the current time and the search duration is added by hand below.
-		currTime.AddMinutes(CompletTime);
+		currTime.AddMinutes(searchTime);
 		int year       	= currTime.Year;                
 		int month      	= currTime.Month;
 		int day       	= currTime.Day;
@@ -1083,9 +1083,9 @@ public class LocationController : MonoBehaviour {
 		
 		Debug.Log(year + "/" + month + "/" + day + "/" + hour + "/"  + minute + "/" + second);
 		
-		float CompletTimeHours			= CompletTime / 60;
+		float searchTimeHours			= searchTime / 60;
 		// The search time is truncated to whole minutes; 2.9 minutes adds 2.
-		minute = minute + (int ) CompletTime;
+		minute = minute + (int ) searchTime;
 		
 		int hCount = 0;
 		// Carries whole hours out of the minute count. Because the test is "> 60", exactly 60
@@ -1102,37 +1102,37 @@ public class LocationController : MonoBehaviour {
 		// The date is rebuilt from midnight plus the adjusted hour and minute, so an hour past 23
 		// rolls into the next day through AddHours. Example: 23:50 plus 30 minutes gives minute
 		// 80, hour 24, so 00:20 the next day.
-		DateTime CurrTimer 	  = new DateTime(year, month, day, 0, 0, second).AddHours(hour).AddMinutes(minute);
+		DateTime completeTime 	  = new DateTime(year, month, day, 0, 0, second).AddHours(hour).AddMinutes(minute);
 		
-		Debug.Log("Timer Add " + CurrTimer);
+		Debug.Log("Timer Add " + completeTime);
 		
 		if (level == 6)
 		{
 			PlayerInfo.Instance.BonusLevel1TimerActive = true;
-			PlayerInfo.Instance.Bonus1Timer = CurrTimer;     
+			PlayerInfo.Instance.Bonus1Timer = completeTime;     
 		}
 		else if (level == 12)
 		{
 			PlayerInfo.Instance.BonusLevel2TimerActive = true;
-			PlayerInfo.Instance.Bonus2Timer = CurrTimer;  
+			PlayerInfo.Instance.Bonus2Timer = completeTime;  
 		}
 		else if (level == 18)
 		{
 			PlayerInfo.Instance.BonusLevel3TimerActive = true;
-			PlayerInfo.Instance.Bonus3Timer = CurrTimer;  
+			PlayerInfo.Instance.Bonus3Timer = completeTime;  
 		}
 		else if (level == 24)
 		{
 			PlayerInfo.Instance.BonusLevel4TimerActive = true;
-			PlayerInfo.Instance.Bonus4Timer = CurrTimer;  
+			PlayerInfo.Instance.Bonus4Timer = completeTime;  
 		}
 		else if (level == 30)
 		{
 			PlayerInfo.Instance.BonusLevel5TimerActive = true;
-			PlayerInfo.Instance.Bonus5Timer = CurrTimer;  
+			PlayerInfo.Instance.Bonus5Timer = completeTime;  
 		}
 		
-		timetoContinue = CurrTimer;
+		timetoContinue = completeTime;
 	}
 	
 	private void DeactivateBonusTimer()
@@ -1273,7 +1273,7 @@ public class LocationController : MonoBehaviour {
 		
 		LevelInfo(level);
 		
-		// CurrLevel is written after LevelInfo has run, so the level handlers and SetDateTocomplet
+		// CurrLevel is written after LevelInfo has run, so the level handlers and SetDateToComplete
 		// read the newly selected level.
 		PlayerInfo.Instance.CurrLevel =level;
 		
@@ -1322,7 +1322,7 @@ public class LocationController : MonoBehaviour {
 	
 	
 	
-	private void CompletTimer()
+	private void CompleteTimer()
 	{
 		needUpdateTimer = false;
 		TimerLabel.gameObject.SetActive(false);
@@ -1373,10 +1373,10 @@ public class LocationController : MonoBehaviour {
 			}
 			
 			// Completion is detected only while needUpdateTimer is set; a timer that ran out while
-			// this screen was inactive is instead caught by IsTimerComplet when the level info is
+			// this screen was inactive is instead caught by IsTimerComplete when the level info is
 			// rebuilt.
 			if (timetoContinue <= currT)
-				CompletTimer();
+				CompleteTimer();
 			
 		}
 		
