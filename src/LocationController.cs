@@ -114,8 +114,7 @@ public class LocationController : MonoBehaviour {
 		// 1.
 		try
 		{
-			int temp  = PlayerInfo.Instance.CurrLevel;
-			if (temp == 0)
+			if (PlayerInfo.Instance.CurrLevel == 0)
 			{
 				PlayerInfo.Instance.CurrLevel = 1;
 			}
@@ -334,9 +333,8 @@ public class LocationController : MonoBehaviour {
 	
 	private void DoubleClickEvent(GameObject go)
 	{
-		string name = go.name;
 		// Uses the same five-character name prefix rule as ShowInformation.
-		int level  = int.Parse(name.Remove(0, 5));
+		int level  = int.Parse(go.name.Remove(0, 5));
 		Debug.Log("Location Selected " + level);
 		if (isLevelPassed(level))
 		{
@@ -364,8 +362,7 @@ public class LocationController : MonoBehaviour {
             level = 1;
         }
 
-		string name 		= LocationConfig.Locations[level - 1].Name;	
-		levelName.text 		= LocalizationUI.Request(name);
+		levelName.text 		= LocalizationUI.Request(LocationConfig.Locations[level - 1].Name);
 		Revard.SetActive(false);
 		Fuel.SetActive(false);
 		int type 			= LocationConfig.Locations[level - 1].Type;
@@ -414,8 +411,7 @@ public class LocationController : MonoBehaviour {
 			TimerLabel.gameObject.SetActive(false);
 			ClockLabel.gameObject.SetActive(false);
 			EnergyInfo.SetActive(true);
-			string EnergyNeed = LocationConfig.Locations[level - 1].EnergyNeed.ToString();
-			EnergyInfoLabel.text = EnergyNeed;
+			EnergyInfoLabel.text = LocationConfig.Locations[level - 1].EnergyNeed.ToString();
 			Revard.SetActive(true);
 			RewardIconChange(3);
 			levelReward.text = LocalizationUI.Request("Reward");
@@ -428,7 +424,7 @@ public class LocationController : MonoBehaviour {
 			TapToBonusLevel.gameObject.SetActive(true);
 			TapFromBonusLevel.gameObject.SetActive(true);
 			
-			int b = int.Parse(bestScore);
+			int bestScoreValue = int.Parse(bestScore);
 			
 			if (LocationNumber == 1)
 			{
@@ -451,7 +447,7 @@ public class LocationController : MonoBehaviour {
 			
 			// A bonus level not yet scored opens on the play tab; otherwise it opens on the search
 			// tab.
-			if (b == 0)
+			if (bestScoreValue == 0)
 			{
 				LeftSprite.depth 	= 1;
 				RightSprite.depth 	= 0;
@@ -470,24 +466,24 @@ public class LocationController : MonoBehaviour {
 		}
 	}
 	
-	private void RewardIconChange(int sprite)
+	private void RewardIconChange(int iconType)
 	{
 		UISprite temp = Revard.GetComponent<UISprite>();
 		
 		
-		if (sprite == 1)
+		if (iconType == 1)
 		{
 			temp.spriteName = "icon_cash";		
 			temp.height = 44;
 			temp.width = 60;		
 		}
-		else if (sprite == 2)
+		else if (iconType == 2)
 		{
 			temp.spriteName = "icon_diamond";
 			temp.height = 44;
 			temp.width = 52;		
 		}
-		else if (sprite == 3)
+		else if (iconType == 3)
 		{
 			temp.spriteName = "icon_star";
 			temp.height = 44;
@@ -508,9 +504,9 @@ public class LocationController : MonoBehaviour {
 		else
 		{
 			// MoneyType 1 shows cash; any other value shows diamonds.
-			int FuelNeed = LocationConfig.Locations[level - 1].MoneyType;
+			int moneyType = LocationConfig.Locations[level - 1].MoneyType;
 			
-			if (FuelNeed == 1)
+			if (moneyType == 1)
 			{
 				temp.spriteName = "icon_cash";
 				temp.height = 44;
@@ -533,8 +529,7 @@ public class LocationController : MonoBehaviour {
 		Debug.Log("Tap");
 		OkSprite.SetActive(false);
 		
-		string name 		= LocationConfig.Locations[ level - 1].Name;	
-		levelName.text 		= LocalizationUI.Request(name);
+		levelName.text 		= LocalizationUI.Request(LocationConfig.Locations[ level - 1].Name);
 		int type 			= LocationConfig.Locations[level - 1].Type;
 		
 		EnergyInfo.SetActive(false);
@@ -679,8 +674,7 @@ public class LocationController : MonoBehaviour {
 	
 	private void BonusLevelInfo(int level)
 	{
-		string name 		= LocationConfig.Locations[ level - 1].Name;	
-		levelName.text 		= LocalizationUI.Request(name);
+		levelName.text 		= LocalizationUI.Request(LocationConfig.Locations[ level - 1].Name);
 		
 		int type 			= LocationConfig.Locations[level - 1].Type;
 		
@@ -705,7 +699,7 @@ public class LocationController : MonoBehaviour {
 		}
 		
 		
-		string EnergyNeed = LocalizationUI.Request("Reward");
+		string rewardText = LocalizationUI.Request("Reward");
 		
 		
 		ButtonLabel.text 	= LocalizationUI.Request("Ready");
@@ -718,7 +712,7 @@ public class LocationController : MonoBehaviour {
 		ClockLabel.gameObject.SetActive(false);
 		
 		
-		levelReward.text = EnergyNeed;
+		levelReward.text = rewardText;
 		
 		Debug.Log("Revard Value " + LocationConfig.Locations[level - 1].EasyPoint.ToString());
 		levelRewardNumbers.text = LocationConfig.Locations[level - 1].EasyPoint.ToString();
@@ -731,8 +725,7 @@ public class LocationController : MonoBehaviour {
 		
 		EnergyInfo.SetActive(true);
 		
-		string EnergyNeedNumers  		= LocationConfig.Locations[level - 1].EnergyNeed.ToString();
-		EnergyInfoLabel.text = EnergyNeedNumers;
+		EnergyInfoLabel.text = LocationConfig.Locations[level - 1].EnergyNeed.ToString();
 		
 	}
 	
@@ -799,8 +792,8 @@ public class LocationController : MonoBehaviour {
 			int playerEnergy = PlayerInfo.Instance.Energy;
 			
 			Debug.Log("Type" + TypeS);
-			int energyRequer = LocationConfig.Locations[templevel - 1].EnergyNeed;
-			if (playerEnergy >= energyRequer)
+			int energyRequired = LocationConfig.Locations[templevel - 1].EnergyNeed;
+			if (playerEnergy >= energyRequired)
 			{
 				// Loads currLevel, which ShowInformation and OnLevelClick keep in step with
 				// CurrLevel.
@@ -917,11 +910,11 @@ public class LocationController : MonoBehaviour {
 	/// </summary>
 	private void CanActivateSearch(int level, int _energy)
 	{
-		int energyRequer = LocationConfig.Locations[level - 1].EnergyNeed;
+		int energyRequired = LocationConfig.Locations[level - 1].EnergyNeed;
 		
 		if (_bonusIsLoadLevel)
 		{
-			if (_energy >= energyRequer)
+			if (_energy >= energyRequired)
 			{
 				mainMenuController.Instance.LoadLevel(currLevel);	
 			}
@@ -1169,9 +1162,9 @@ public class LocationController : MonoBehaviour {
 		
 		// The reward object is spawned at the fifth level slot, so Levels must contain at least
 		// five entries.
-		GameObject prefab 			= (GameObject) Instantiate(Bonus,  Levels[4].transform.position, transform.rotation);
-		prefab.transform.parent 	= this.transform;
-		prefab.transform.localScale = new Vector3(1, 1, 1);
+		GameObject bonusObject 			= (GameObject) Instantiate(Bonus,  Levels[4].transform.position, transform.rotation);
+		bonusObject.transform.parent 	= this.transform;
+		bonusObject.transform.localScale = new Vector3(1, 1, 1);
 	}
 	
 	
@@ -1225,17 +1218,17 @@ public class LocationController : MonoBehaviour {
 
 		List<int> levels = PlayerInfo.Instance.LevelPass;
 		List<int> CloseLevels = LocationConfig.Locations[level - 1].CloseLevel;
-		int num = CloseLevels.Count;
+		int notPassed = CloseLevels.Count;
 		
 		foreach (int one in CloseLevels)
 		{
 			if (levels.Contains(one))
 			{
-				num--;
+				notPassed--;
 			}
 		}
 		
-		if (num <= 0)
+		if (notPassed <= 0)
 		{
 			return true;
 		}
@@ -1248,8 +1241,7 @@ public class LocationController : MonoBehaviour {
 		Debug.LogError("show information " + go.name);
 		
 		this.isFirstClick = true;
-		string name  	= go.name;
-		int level 	 	= int.Parse(name.Remove(0, 5));
+		int level 	 	= int.Parse(go.name.Remove(0, 5));
 		
 		if (isLevelPassed(level))
 		{
@@ -1285,8 +1277,7 @@ public class LocationController : MonoBehaviour {
         if (state)
         {
             AudioManager.Instance.PlaySound(25);
-		string name  	= go.name;
-		int level 	 	= int.Parse(name.Remove(0, 5));
+		int level 	 	= int.Parse(go.name.Remove(0, 5));
 		
 		if (isLevelPassed(level))
 		{
