@@ -468,38 +468,38 @@ public class LocationController : MonoBehaviour {
 	
 	private void RewardIconChange(int iconType)
 	{
-		UISprite temp = Revard.GetComponent<UISprite>();
+		UISprite icon = Revard.GetComponent<UISprite>();
 		
 		
 		if (iconType == 1)
 		{
-			temp.spriteName = "icon_cash";		
-			temp.height = 44;
-			temp.width = 60;		
+			icon.spriteName = "icon_cash";		
+			icon.height = 44;
+			icon.width = 60;		
 		}
 		else if (iconType == 2)
 		{
-			temp.spriteName = "icon_diamond";
-			temp.height = 44;
-			temp.width = 52;		
+			icon.spriteName = "icon_diamond";
+			icon.height = 44;
+			icon.width = 52;		
 		}
 		else if (iconType == 3)
 		{
-			temp.spriteName = "icon_star";
-			temp.height = 44;
-			temp.width = 46;	
+			icon.spriteName = "icon_star";
+			icon.height = 44;
+			icon.width = 46;	
 		}	
 	}
 	
 	private void FuelIconChange(int level)
 	{
-		UISprite temp = Fuel.GetComponent<UISprite>();
+		UISprite icon = Fuel.GetComponent<UISprite>();
 		// 99 is used as a flag for the fuel icon shown on the search tab, not as a level number.
 		if (level == 99)
 		{
-			temp.spriteName = "icon_fuel";
-			temp.height = 46;
-			temp.width = 36;	
+			icon.spriteName = "icon_fuel";
+			icon.height = 46;
+			icon.width = 36;	
 		}
 		else
 		{
@@ -508,15 +508,15 @@ public class LocationController : MonoBehaviour {
 			
 			if (moneyType == 1)
 			{
-				temp.spriteName = "icon_cash";
-				temp.height = 44;
-				temp.width = 60;
+				icon.spriteName = "icon_cash";
+				icon.height = 44;
+				icon.width = 60;
 			}
 			else
 			{
-				temp.spriteName = "icon_diamond";
-				temp.height = 44;
-				temp.width = 52;
+				icon.spriteName = "icon_diamond";
+				icon.height = 44;
+				icon.width = 52;
 			} 
 		}
 		
@@ -1356,7 +1356,7 @@ public class LocationController : MonoBehaviour {
 			
 			if( hours < 1)
 			{
-				ClockLabel.text 	= LocalizationUI.Request("Search...") + minuteText.ToString() + ":" + secText;
+				ClockLabel.text 	= LocalizationUI.Request("Search...") + minuteText + ":" + secText;
 			}
 			else
 			{
