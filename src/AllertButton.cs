@@ -6,7 +6,7 @@ public class AllertButton : MonoBehaviour {
     [SerializeField]
     private UISprite[] petals;
 
-    private int currpetals=0;
+    private int currPetal=0;
     public UIEventListener Button;
 
     private void Start()
@@ -45,16 +45,16 @@ public class AllertButton : MonoBehaviour {
     /// </summary>
     private void RunChamomile()
     {
-        petals[currpetals].spriteName = "icon_free_red";
-        petals[currpetals].width = 27;
-        petals[currpetals].height = 27;
+        petals[currPetal].spriteName = "icon_free_red";
+        petals[currPetal].width = 27;
+        petals[currPetal].height = 27;
 
 
-        if (currpetals > 0)
+        if (currPetal > 0)
         {
-            petals[currpetals - 1].spriteName = "icon_free_yellow";
-            petals[currpetals - 1].width = 19;
-            petals[currpetals - 1].height = 19;
+            petals[currPetal - 1].spriteName = "icon_free_yellow";
+            petals[currPetal - 1].width = 19;
+            petals[currPetal - 1].height = 19;
         }
         else
         {
@@ -63,9 +63,9 @@ public class AllertButton : MonoBehaviour {
             petals[petals.Length - 1].height = 19;
         }
             
-        currpetals++;
-        if (currpetals >= petals.Length)
-            currpetals = 0;
+        currPetal++;
+        if (currPetal >= petals.Length)
+            currPetal = 0;
 
     }
 
