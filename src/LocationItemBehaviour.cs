@@ -216,26 +216,26 @@ public class LocationItemBehaviour : MonoBehaviour
 			int secs = (timetoContinue-dt).Seconds;
 			int hours = (int)(timetoContinue-dt).TotalHours;
 			
-			string sseconds = String.Empty;
-			sseconds = secs.ToString ();
+			string secText = String.Empty;
+			secText = secs.ToString ();
 			// Pads to two digits: 5 becomes "05".
 			if (secs < 10) {
-				sseconds = "0" + secs.ToString ();		
+				secText = "0" + secs.ToString ();		
 			}
 			
-			string mmins = String.Empty;
-			mmins = mins.ToString ();
+			string minuteText = String.Empty;
+			minuteText = mins.ToString ();
 			
 			if (mins < 10) {
-				mmins = "0" + mins.ToString ();		
+				minuteText = "0" + mins.ToString ();		
 			}         
 
 			// Hours, days included, appear only from one hour up: 1h 5m 3s shows "1:05:03", 1d 2h
 			// shows "26:00:00", and 4m 9s shows "04:09".
 			if(hours < 1)
-				BonusTimer.text = mmins + ":" + sseconds;
+				BonusTimer.text = minuteText + ":" + secText;
 			else
-				BonusTimer.text = hours + ":" + mmins + ":" + sseconds;
+				BonusTimer.text = hours + ":" + minuteText + ":" + secText;
 
 			// Once the end time is reached, CompleteTimer clears the label written just above and
 			// shows the alert.

@@ -382,17 +382,17 @@ public class SelectorLevel : MonoBehaviour
 			int secs = (timetoContinue-dt).Seconds;
 			int hours = (timetoContinue-dt).Hours;
 			
-			string sseconds = String.Empty;
-			sseconds = secs.ToString ();
+			string secText = String.Empty;
+			secText = secs.ToString ();
 			if (secs < 10) {
-				sseconds = "0" + secs.ToString ();		
+				secText = "0" + secs.ToString ();		
 			}
 			
-			string mmins = String.Empty;
-			mmins = mins.ToString ();
+			string minuteText = String.Empty;
+			minuteText = mins.ToString ();
 			
 			if (mins < 10) {
-				mmins = "0" + mins.ToString ();		
+				minuteText = "0" + mins.ToString ();		
 			}         
 			
 			// Once the end time is reached, the countdown ends.
