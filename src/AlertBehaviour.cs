@@ -39,7 +39,7 @@ public class AlertBehaviour : MonoBehaviour
     /// <summary>
     /// moneyIcon: 1 cash, 2 diamond, 3 fuel, 4 energy, 5 no icon. On success, only 4 shows an icon.
     /// </summary>
-    private void ShowAlertWindow(string message, bool state, int moneyIcon=0)
+    private void ShowAlertWindow(string message, bool success, int moneyIcon=0)
     {
         // Cancels the previous alert's countdown so it cannot hide this new alert early.
         StopAllCoroutines();
@@ -47,7 +47,7 @@ public class AlertBehaviour : MonoBehaviour
         Tweener1.Play();
 
         StartCoroutine(TweenReverse(Tweener1));
-        if (state)
+        if (success)
         {
             Fon1.color = new Color(0.14f, 0.75f, 0.0f);
             FonBorder1.color = new Color(0.03f, 0.28f, 0.011f);
@@ -104,10 +104,10 @@ public class AlertBehaviour : MonoBehaviour
         Label1.text = message;
     }
 
-    public void ShowAlert(string message, bool state, int moneyIcon=0)
+    public void ShowAlert(string message, bool success, int moneyIcon=0)
     {
          Debug.Log("Alert");
-        ShowAlertWindow(message, state, moneyIcon);
+        ShowAlertWindow(message, success, moneyIcon);
     }
 
     public void ResetObj()

@@ -38,19 +38,19 @@ public class LevelSelecterController : MonoBehaviour {
 				PlayerInfo.Instance.needShowAds = false;
 			}
 			int location = 0;
-			int i = PlayerInfo.Instance.CurrLevel;
-			Debug.Log(i);
+			int level = PlayerInfo.Instance.CurrLevel;
+			Debug.Log(level);
 			// Maps the current level to a location of six or seven levels, e.g. level 13 gives
 			// location 2; levels above 31 stay at location 0.
-			if (i <= 6) {
+			if (level <= 6) {
 				location = 0;
-			} else if (i > 6 && i <= 12)  {
+			} else if (level > 6 && level <= 12)  {
 				location = 1;
-			} else if (i > 12 && i <= 18){
+			} else if (level > 12 && level <= 18){
 				location = 2;
-			} else if (i > 18 && i < 25) {
+			} else if (level > 18 && level < 25) {
 				location = 3;
-			}else if (i > 24 && i <= 31) {
+			}else if (level > 24 && level <= 31) {
 				location = 4;
 			}
 			Debug.Log("LOCATION " +location);
