@@ -42,10 +42,10 @@ public class LocationController : MonoBehaviour {
 	
 	
 	private UILabel levelScoreNumbers;
-	private UILabel levelRevardNumbers;
+	private UILabel levelRewardNumbers;
 	
 	private UILabel levelScore;
-	private UILabel levelRevard;
+	private UILabel levelReward;
 	private UILabel TimerLabel;
 	private UILabel ClockLabel;
 	private UILabel ButtonLabel;
@@ -87,14 +87,14 @@ public class LocationController : MonoBehaviour {
 	void Awake()
 	{
 		levelScore 			= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("BestSCORE").GetComponent<UILabel>();
-		levelRevard 		= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Reward").GetComponent<UILabel>();
+		levelReward 		= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Reward").GetComponent<UILabel>();
 		TimerLabel 			= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("TimerLabel").GetComponent<UILabel>();
 		ClockLabel 			= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("ClockLabel").GetComponent<UILabel>();
 		ButtonLabel 		= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Ready").FindChild("Label").GetComponent<UILabel>();
 		
 		
 		levelScoreNumbers 	= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Score Numbers").GetComponent<UILabel>();
-		levelRevardNumbers 	= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Reward Numbers").GetComponent<UILabel>();
+		levelRewardNumbers 	= transform.parent.FindChild("Panel").FindChild("MissionInfo").FindChild("Reward Numbers").GetComponent<UILabel>();
 		
 		foreach (UIEventListener one in Levels)
 		{
@@ -114,8 +114,7 @@ public class LocationController : MonoBehaviour {
 		// 1.
 		try
 		{
-			int temp  = PlayerInfo.Instance.CurrLevel;
-			if (temp == 0)
+			if (PlayerInfo.Instance.CurrLevel == 0)
 			{
 				PlayerInfo.Instance.CurrLevel = 1;
 			}
@@ -282,7 +281,7 @@ public class LocationController : MonoBehaviour {
 					// false routes the launch button into the search flow in CanActivateSearch
 					// rather than loading the level.
 					_bonusIsLoadLevel = false;
-					TapToBonusLEvel(currLevel);
+					BonusSearchInfo(currLevel);
 				}
 			}
 		}
@@ -334,9 +333,8 @@ public class LocationController : MonoBehaviour {
 	
 	private void DoubleClickEvent(GameObject go)
 	{
-		string name = go.name;
 		// Uses the same five-character name prefix rule as ShowInformation.
-		int level  = int.Parse(name.Remove(0, 5));
+		int level  = int.Parse(go.name.Remove(0, 5));
 		Debug.Log("Location Selected " + level);
 		if (isLevelPassed(level))
 		{
@@ -364,8 +362,7 @@ public class LocationController : MonoBehaviour {
             level = 1;
         }
 
-		string name 		= LocationConfig.Locations[level - 1].Name;	
-		levelName.text 		= LocalizationUI.Request(name);
+		levelName.text 		= LocalizationUI.Request(LocationConfig.Locations[level - 1].Name);
 		Revard.SetActive(false);
 		Fuel.SetActive(false);
 		int type 			= LocationConfig.Locations[level - 1].Type;
@@ -378,16 +375,16 @@ public class LocationController : MonoBehaviour {
 		
 		
 		
-		string revard ;
+		string reward ;
 		
 		if (PlayerInfo.Instance.LevelBestScore[level] == 0)
 		{
-			revard = LocationConfig.Locations[level - 1].EasyPoint.ToString();
+			reward = LocationConfig.Locations[level - 1].EasyPoint.ToString();
 			OkSprite.SetActive(false);
 		}
 		else
 		{
-			revard = LocationConfig.Locations[level - 1].EasyPoint.ToString();
+			reward = LocationConfig.Locations[level - 1].EasyPoint.ToString();
 			OkSprite.SetActive(true);
 		}
 		
@@ -414,12 +411,11 @@ public class LocationController : MonoBehaviour {
 			TimerLabel.gameObject.SetActive(false);
 			ClockLabel.gameObject.SetActive(false);
 			EnergyInfo.SetActive(true);
-			string EnergyNeed = LocationConfig.Locations[level - 1].EnergyNeed.ToString();
-			EnergyInfoLabel.text = EnergyNeed;
+			EnergyInfoLabel.text = LocationConfig.Locations[level - 1].EnergyNeed.ToString();
 			Revard.SetActive(true);
-			RevardIconChange(3);
-			levelRevard.text = LocalizationUI.Request("Reward");
-			levelRevardNumbers.text = revard;
+			RewardIconChange(3);
+			levelReward.text = LocalizationUI.Request("Reward");
+			levelRewardNumbers.text = reward;
 			ButtonLabel.text 	= LocalizationUI.Request("Ready");
 			
 		}
@@ -428,7 +424,7 @@ public class LocationController : MonoBehaviour {
 			TapToBonusLevel.gameObject.SetActive(true);
 			TapFromBonusLevel.gameObject.SetActive(true);
 			
-			int b = int.Parse(bestScore);
+			int bestScoreValue = int.Parse(bestScore);
 			
 			if (LocationNumber == 1)
 			{
@@ -451,7 +447,7 @@ public class LocationController : MonoBehaviour {
 			
 			// A bonus level not yet scored opens on the play tab; otherwise it opens on the search
 			// tab.
-			if (b == 0)
+			if (bestScoreValue == 0)
 			{
 				LeftSprite.depth 	= 1;
 				RightSprite.depth 	= 0;
@@ -464,63 +460,63 @@ public class LocationController : MonoBehaviour {
 				LeftSprite.depth 	= 0;
 				RightSprite.depth 	= 1;
 				_bonusIsLoadLevel 	= false;
-				TapToBonusLEvel(level);
+				BonusSearchInfo(level);
 			}
 			
 		}
 	}
 	
-	private void RevardIconChange(int sprite)
+	private void RewardIconChange(int iconType)
 	{
-		UISprite temp = Revard.GetComponent<UISprite>();
+		UISprite icon = Revard.GetComponent<UISprite>();
 		
 		
-		if (sprite == 1)
+		if (iconType == 1)
 		{
-			temp.spriteName = "icon_cash";		
-			temp.height = 44;
-			temp.width = 60;		
+			icon.spriteName = "icon_cash";		
+			icon.height = 44;
+			icon.width = 60;		
 		}
-		else if (sprite == 2)
+		else if (iconType == 2)
 		{
-			temp.spriteName = "icon_diamond";
-			temp.height = 44;
-			temp.width = 52;		
+			icon.spriteName = "icon_diamond";
+			icon.height = 44;
+			icon.width = 52;		
 		}
-		else if (sprite == 3)
+		else if (iconType == 3)
 		{
-			temp.spriteName = "icon_star";
-			temp.height = 44;
-			temp.width = 46;	
+			icon.spriteName = "icon_star";
+			icon.height = 44;
+			icon.width = 46;	
 		}	
 	}
 	
 	private void FuelIconChange(int level)
 	{
-		UISprite temp = Fuel.GetComponent<UISprite>();
+		UISprite icon = Fuel.GetComponent<UISprite>();
 		// 99 is used as a flag for the fuel icon shown on the search tab, not as a level number.
 		if (level == 99)
 		{
-			temp.spriteName = "icon_fuel";
-			temp.height = 46;
-			temp.width = 36;	
+			icon.spriteName = "icon_fuel";
+			icon.height = 46;
+			icon.width = 36;	
 		}
 		else
 		{
 			// MoneyType 1 shows cash; any other value shows diamonds.
-			int FuelNeed = LocationConfig.Locations[level - 1].MoneyType;
+			int moneyType = LocationConfig.Locations[level - 1].MoneyType;
 			
-			if (FuelNeed == 1)
+			if (moneyType == 1)
 			{
-				temp.spriteName = "icon_cash";
-				temp.height = 44;
-				temp.width = 60;
+				icon.spriteName = "icon_cash";
+				icon.height = 44;
+				icon.width = 60;
 			}
 			else
 			{
-				temp.spriteName = "icon_diamond";
-				temp.height = 44;
-				temp.width = 52;
+				icon.spriteName = "icon_diamond";
+				icon.height = 44;
+				icon.width = 52;
 			} 
 		}
 		
@@ -528,19 +524,18 @@ public class LocationController : MonoBehaviour {
 	}
 	
 	
-	private void TapToBonusLEvel(int level)
+	private void BonusSearchInfo(int level)
 	{
 		Debug.Log("Tap");
 		OkSprite.SetActive(false);
 		
-		string name 		= LocationConfig.Locations[ level - 1].Name;	
-		levelName.text 		= LocalizationUI.Request(name);
+		levelName.text 		= LocalizationUI.Request(LocationConfig.Locations[ level - 1].Name);
 		int type 			= LocationConfig.Locations[level - 1].Type;
 		
 		EnergyInfo.SetActive(false);
 		
 		int bonusType 			= LocationConfig.Locations[level - 1].BonusType;
-		string revard 			= LocationConfig.Locations[level - 1].BonusValue1.ToString();
+		string reward 			= LocationConfig.Locations[level - 1].BonusValue1.ToString();
 		string FuelNeed 		= LocationConfig.Locations[level - 1].SearchNeedMoney.ToString();
 		
 		needUpdateTimer = false;
@@ -578,7 +573,7 @@ public class LocationController : MonoBehaviour {
 			
 			ButtonTweener.SetActive(false);
 			
-			if (IsTimerComplet())
+			if (IsTimerComplete())
 			{
 				Debug.Log("timerComplet");
 				TimerLabel.gameObject.SetActive(true);
@@ -587,13 +582,13 @@ public class LocationController : MonoBehaviour {
 				ButtonTweener.SetActive(true);
 				
 				levelScore.text 		= LocalizationUI.Request("BonusLevelSearch");
-				levelScoreNumbers.text 	= revard;
+				levelScoreNumbers.text 	= reward;
 				
-				levelRevard.text = LocalizationUI.Request("BonusLevelNeed");
-				levelRevardNumbers.text = FuelNeed;
+				levelReward.text = LocalizationUI.Request("BonusLevelNeed");
+				levelRewardNumbers.text = FuelNeed;
 				
 				Revard.SetActive(true);
-				RevardIconChange(bonusType);
+				RewardIconChange(bonusType);
 				Fuel.SetActive(true);
 				FuelIconChange(99);
 				
@@ -608,7 +603,7 @@ public class LocationController : MonoBehaviour {
 			{
 				
 				Revard.SetActive(true);
-				RevardIconChange(bonusType);
+				RewardIconChange(bonusType);
 				Fuel.SetActive(true);
 				FuelIconChange(99);
 				
@@ -622,10 +617,10 @@ public class LocationController : MonoBehaviour {
 				
 				
 				levelScore.text = LocalizationUI.Request("BonusLevelSearch");
-				levelScoreNumbers.text = revard;
+				levelScoreNumbers.text = reward;
 				
-				levelRevard.text = LocalizationUI.Request("BonusLevelNeed");
-				levelRevardNumbers.text = FuelNeed;
+				levelReward.text = LocalizationUI.Request("BonusLevelNeed");
+				levelRewardNumbers.text = FuelNeed;
 
 				// The clock text set here is replaced on the next Update once needUpdateTimer is
 				// true.
@@ -645,7 +640,7 @@ public class LocationController : MonoBehaviour {
 			
 			
 			Revard.SetActive(true);
-			RevardIconChange(bonusType);
+			RewardIconChange(bonusType);
 			Fuel.SetActive(true);
 			FuelIconChange(99);
 			
@@ -655,10 +650,10 @@ public class LocationController : MonoBehaviour {
 			
 			
 			levelScore.text = LocalizationUI.Request("BonusLevelSearch");
-			levelScoreNumbers.text = revard;
+			levelScoreNumbers.text = reward;
 			
-			levelRevard.text = LocalizationUI.Request("BonusLevelNeed");
-			levelRevardNumbers.text = FuelNeed;
+			levelReward.text = LocalizationUI.Request("BonusLevelNeed");
+			levelRewardNumbers.text = FuelNeed;
 			
 			ButtonLabel.text 		= LocalizationUI.Request("Search");
 			
@@ -679,8 +674,7 @@ public class LocationController : MonoBehaviour {
 	
 	private void BonusLevelInfo(int level)
 	{
-		string name 		= LocationConfig.Locations[ level - 1].Name;	
-		levelName.text 		= LocalizationUI.Request(name);
+		levelName.text 		= LocalizationUI.Request(LocationConfig.Locations[ level - 1].Name);
 		
 		int type 			= LocationConfig.Locations[level - 1].Type;
 		
@@ -705,12 +699,12 @@ public class LocationController : MonoBehaviour {
 		}
 		
 		
-		string EnergyNeed = LocalizationUI.Request("Reward");
+		string rewardText = LocalizationUI.Request("Reward");
 		
 		
 		ButtonLabel.text 	= LocalizationUI.Request("Ready");
 		Revard.SetActive(true);
-		RevardIconChange(3);
+		RewardIconChange(3);
 		
 		Fuel.SetActive(true);
 		FuelIconChange(level);
@@ -718,10 +712,10 @@ public class LocationController : MonoBehaviour {
 		ClockLabel.gameObject.SetActive(false);
 		
 		
-		levelRevard.text = EnergyNeed;
+		levelReward.text = rewardText;
 		
 		Debug.Log("Revard Value " + LocationConfig.Locations[level - 1].EasyPoint.ToString());
-		levelRevardNumbers.text = LocationConfig.Locations[level - 1].EasyPoint.ToString();
+		levelRewardNumbers.text = LocationConfig.Locations[level - 1].EasyPoint.ToString();
 		
 		string bestScore 	= string.Empty;
 		
@@ -731,8 +725,7 @@ public class LocationController : MonoBehaviour {
 		
 		EnergyInfo.SetActive(true);
 		
-		string EnergyNeedNumers  		= LocationConfig.Locations[level - 1].EnergyNeed.ToString();
-		EnergyInfoLabel.text = EnergyNeedNumers;
+		EnergyInfoLabel.text = LocationConfig.Locations[level - 1].EnergyNeed.ToString();
 		
 	}
 	
@@ -742,7 +735,7 @@ public class LocationController : MonoBehaviour {
 	/// <summary>
 	/// Compares local time with the stored target, so changing the device clock moves completion.
 	/// </summary>
-	private bool IsTimerComplet()
+	private bool IsTimerComplete()
 	{
 		DateTime CurrTimer = DateTime.Now;
 		
@@ -799,8 +792,8 @@ public class LocationController : MonoBehaviour {
 			int playerEnergy = PlayerInfo.Instance.Energy;
 			
 			Debug.Log("Type" + TypeS);
-			int energyRequer = LocationConfig.Locations[templevel - 1].EnergyNeed;
-			if (playerEnergy >= energyRequer)
+			int energyRequired = LocationConfig.Locations[templevel - 1].EnergyNeed;
+			if (playerEnergy >= energyRequired)
 			{
 				// Loads currLevel, which ShowInformation and OnLevelClick keep in step with
 				// CurrLevel.
@@ -917,11 +910,11 @@ public class LocationController : MonoBehaviour {
 	/// </summary>
 	private void CanActivateSearch(int level, int _energy)
 	{
-		int energyRequer = LocationConfig.Locations[level - 1].EnergyNeed;
+		int energyRequired = LocationConfig.Locations[level - 1].EnergyNeed;
 		
 		if (_bonusIsLoadLevel)
 		{
-			if (_energy >= energyRequer)
+			if (_energy >= energyRequired)
 			{
 				mainMenuController.Instance.LoadLevel(currLevel);	
 			}
@@ -1043,7 +1036,7 @@ public class LocationController : MonoBehaviour {
 		TimerLabel.gameObject.SetActive(false);
 		ClockLabel.gameObject.SetActive(true);
 		
-		SetDateTocomplet();
+		SetDateToComplete();
 		
 		Debug.Log(timetoContinue);
 		
@@ -1058,7 +1051,7 @@ public class LocationController : MonoBehaviour {
 	}
 	
 	
-	private void SetDateTocomplet()
+	private void SetDateToComplete()
 	{
 		
 		// The target time is stored for CurrLevel, which ShowInformation and OnLevelClick keep
@@ -1066,14 +1059,14 @@ public class LocationController : MonoBehaviour {
 		// timer.
 		int level 				= PlayerInfo.Instance.CurrLevel;
 		
-		float CompletTime 		= LocationConfig.Locations[level - 1].SearchTime;                    
+		float searchTime 		= LocationConfig.Locations[level - 1].SearchTime;                    
 		DateTime currTime 	  	= DateTime.Now;
 		
 		Debug.Log("Timer " + currTime);
 		
 		// DateTime is immutable, so this call returns a new value that is discarded; currTime
 		// still holds the current time and the search duration is added by hand below.
-		currTime.AddMinutes(CompletTime);
+		currTime.AddMinutes(searchTime);
 		int year       	= currTime.Year;                
 		int month      	= currTime.Month;
 		int day       	= currTime.Day;
@@ -1083,9 +1076,9 @@ public class LocationController : MonoBehaviour {
 		
 		Debug.Log(year + "/" + month + "/" + day + "/" + hour + "/"  + minute + "/" + second);
 		
-		float CompletTimeHours			= CompletTime / 60;
+		float searchTimeHours			= searchTime / 60;
 		// The search time is truncated to whole minutes; 2.9 minutes adds 2.
-		minute = minute + (int ) CompletTime;
+		minute = minute + (int ) searchTime;
 		
 		int hCount = 0;
 		// Carries whole hours out of the minute count. Because the test is "> 60", exactly 60
@@ -1102,37 +1095,37 @@ public class LocationController : MonoBehaviour {
 		// The date is rebuilt from midnight plus the adjusted hour and minute, so an hour past 23
 		// rolls into the next day through AddHours. Example: 23:50 plus 30 minutes gives minute
 		// 80, hour 24, so 00:20 the next day.
-		DateTime CurrTimer 	  = new DateTime(year, month, day, 0, 0, second).AddHours(hour).AddMinutes(minute);
+		DateTime completeTime 	  = new DateTime(year, month, day, 0, 0, second).AddHours(hour).AddMinutes(minute);
 		
-		Debug.Log("Timer Add " + CurrTimer);
+		Debug.Log("Timer Add " + completeTime);
 		
 		if (level == 6)
 		{
 			PlayerInfo.Instance.BonusLevel1TimerActive = true;
-			PlayerInfo.Instance.Bonus1Timer = CurrTimer;     
+			PlayerInfo.Instance.Bonus1Timer = completeTime;     
 		}
 		else if (level == 12)
 		{
 			PlayerInfo.Instance.BonusLevel2TimerActive = true;
-			PlayerInfo.Instance.Bonus2Timer = CurrTimer;  
+			PlayerInfo.Instance.Bonus2Timer = completeTime;  
 		}
 		else if (level == 18)
 		{
 			PlayerInfo.Instance.BonusLevel3TimerActive = true;
-			PlayerInfo.Instance.Bonus3Timer = CurrTimer;  
+			PlayerInfo.Instance.Bonus3Timer = completeTime;  
 		}
 		else if (level == 24)
 		{
 			PlayerInfo.Instance.BonusLevel4TimerActive = true;
-			PlayerInfo.Instance.Bonus4Timer = CurrTimer;  
+			PlayerInfo.Instance.Bonus4Timer = completeTime;  
 		}
 		else if (level == 30)
 		{
 			PlayerInfo.Instance.BonusLevel5TimerActive = true;
-			PlayerInfo.Instance.Bonus5Timer = CurrTimer;  
+			PlayerInfo.Instance.Bonus5Timer = completeTime;  
 		}
 		
-		timetoContinue = CurrTimer;
+		timetoContinue = completeTime;
 	}
 	
 	private void DeactivateBonusTimer()
@@ -1169,9 +1162,9 @@ public class LocationController : MonoBehaviour {
 		
 		// The reward object is spawned at the fifth level slot, so Levels must contain at least
 		// five entries.
-		GameObject prefab 			= (GameObject) Instantiate(Bonus,  Levels[4].transform.position, transform.rotation);
-		prefab.transform.parent 	= this.transform;
-		prefab.transform.localScale = new Vector3(1, 1, 1);
+		GameObject bonusObject 			= (GameObject) Instantiate(Bonus,  Levels[4].transform.position, transform.rotation);
+		bonusObject.transform.parent 	= this.transform;
+		bonusObject.transform.localScale = new Vector3(1, 1, 1);
 	}
 	
 	
@@ -1225,17 +1218,17 @@ public class LocationController : MonoBehaviour {
 
 		List<int> levels = PlayerInfo.Instance.LevelPass;
 		List<int> CloseLevels = LocationConfig.Locations[level - 1].CloseLevel;
-		int num = CloseLevels.Count;
+		int notPassed = CloseLevels.Count;
 		
 		foreach (int one in CloseLevels)
 		{
 			if (levels.Contains(one))
 			{
-				num--;
+				notPassed--;
 			}
 		}
 		
-		if (num <= 0)
+		if (notPassed <= 0)
 		{
 			return true;
 		}
@@ -1248,8 +1241,7 @@ public class LocationController : MonoBehaviour {
 		Debug.LogError("show information " + go.name);
 		
 		this.isFirstClick = true;
-		string name  	= go.name;
-		int level 	 	= int.Parse(name.Remove(0, 5));
+		int level 	 	= int.Parse(go.name.Remove(0, 5));
 		
 		if (isLevelPassed(level))
 		{
@@ -1273,7 +1265,7 @@ public class LocationController : MonoBehaviour {
 		
 		LevelInfo(level);
 		
-		// CurrLevel is written after LevelInfo has run, so the level handlers and SetDateTocomplet
+		// CurrLevel is written after LevelInfo has run, so the level handlers and SetDateToComplete
 		// read the newly selected level.
 		PlayerInfo.Instance.CurrLevel =level;
 		
@@ -1285,8 +1277,7 @@ public class LocationController : MonoBehaviour {
         if (state)
         {
             AudioManager.Instance.PlaySound(25);
-		string name  	= go.name;
-		int level 	 	= int.Parse(name.Remove(0, 5));
+		int level 	 	= int.Parse(go.name.Remove(0, 5));
 		
 		if (isLevelPassed(level))
 		{
@@ -1322,7 +1313,7 @@ public class LocationController : MonoBehaviour {
 	
 	
 	
-	private void CompletTimer()
+	private void CompleteTimer()
 	{
 		needUpdateTimer = false;
 		TimerLabel.gameObject.SetActive(false);
@@ -1365,7 +1356,7 @@ public class LocationController : MonoBehaviour {
 			
 			if( hours < 1)
 			{
-				ClockLabel.text 	= LocalizationUI.Request("Search...") + minuteText.ToString() + ":" + secText;
+				ClockLabel.text 	= LocalizationUI.Request("Search...") + minuteText + ":" + secText;
 			}
 			else
 			{
@@ -1373,10 +1364,10 @@ public class LocationController : MonoBehaviour {
 			}
 			
 			// Completion is detected only while needUpdateTimer is set; a timer that ran out while
-			// this screen was inactive is instead caught by IsTimerComplet when the level info is
+			// this screen was inactive is instead caught by IsTimerComplete when the level info is
 			// rebuilt.
 			if (timetoContinue <= currT)
-				CompletTimer();
+				CompleteTimer();
 			
 		}
 		
