@@ -8,7 +8,7 @@ public static class AudioTags
     public const int menu_click = 18;
     public const int menu_bg = 19;
     /// <summary>
-    /// The same loop LevelLogic starts with PlayLoop(11).
+    /// The loop LevelLogic starts when a level begins.
     /// </summary>
     public const int level_bg = 11;
 }

@@ -46,7 +46,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 			petals.Add(spr);
 		}
 		Fon = transform.FindChild("Sprite 1").gameObject;
-		// One state per petal, indexed like petals; both must stay 24 long because RunCamomile
+		// One state per petal, indexed like petals; both must stay 24 long because RunChamomile
 		// wraps to index 23 directly.
 		petalsState = new int[24];
 		int level = PlayerInfo.Instance.CurrLevel;
@@ -70,7 +70,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 	void Start () {
 	}
 	/// <summary>
-	/// The tap is judged against the lit petal, the one before currpetals, since RunCamomile has
+	/// The tap is judged against the lit petal, the one before currpetals, since RunChamomile has
 	/// already advanced currpetals past it.
 	/// </summary>
 	public void RunnerClickEvent(GameObject go){
@@ -182,7 +182,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 					petals[k].width =  18;
 					petals[k].height = 61;
 					// Petals 0 to 6 are shifted here and petal 5 shifted back, matching the offset
-					// RunCamomile takes off when it lights a petal and puts back when it dims
+					// RunChamomile takes off when it lights a petal and puts back when it dims
 					// one.
 					petals[k].transform.localPosition += new Vector3(Xpos,Ypos,Zpos);
 					if(k == 5){ 
@@ -400,7 +400,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 	/// Lights the petal at currpetals and dims the previous one, wrapping from 0 back to 23, then
 	/// advances the index around the ring.
 	/// </summary>
-	void RunCamomile(){
+	void RunChamomile(){
 		switch(petalsState[currpetals]){
 			case 1:
 				petals[currpetals].spriteName = "reload_1_effect";
@@ -477,7 +477,7 @@ public class ReloadGameBehaviour : MonoBehaviour {
 	/// </summary>
 	IEnumerator Timer(){
 		yield return new WaitForSeconds(time*Time.fixedDeltaTime);
-		RunCamomile();
+		RunChamomile();
 		// Reschedules itself only while a round is running, so a tap or timeout stops the runner
 		// after its current step.
 		if(isStart){
